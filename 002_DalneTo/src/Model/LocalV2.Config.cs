@@ -1,0 +1,55 @@
+/*
+ * Two enums in two namespaces. ConfigType names kinds of form configuration, and TyStyle lists
+ * colour themes. Neither sets explicit values, so each member's integer comes from its declaration
+ * order. Inserting a member mid-list shifts every later value, which matters wherever these
+ * numbers are saved.
+ */
+namespace DalneTo.Model
+{
+    /// <summary>
+    /// 窗体配置类型
+    /// </summary>
+    public enum ConfigType
+    {
+        FormInfo, Theme, Record
+    }
+}
+
+namespace DalneTo.LormeDor
+{
+    public enum TyStyle
+    {
+        /// <summary>
+        /// 高兴的蓝色
+        /// </summary>
+        HighBlue,
+        /// <summary>
+        /// 光荣的黄色
+        /// </summary>
+        HonorableYellow,
+        /// <summary>
+        /// 醒目的红色
+        /// </summary>
+        StrikingRed,
+        /// <summary>
+        /// 深红色
+        /// </summary>
+        DeepRed,
+        /// <summary>
+        /// 快乐的红色
+        /// </summary>
+        HappyRed,
+        /// <summary>
+        /// 活力的绿色
+        /// </summary>
+        LivelyGreen,
+        /// <summary>
+        /// 淡绿色
+        /// </summary>
+        LightGreen,
+        /// <summary>
+        /// 白底
+        /// </summary>
+        WhiteBackground
+    }
+}

@@ -1,0 +1,18 @@
+/*
+ * Holds typing report data and the list of points found from it. SetSource supplies the reports
+ * together with the source text.
+ */
+using System.Collections.Generic;
+using DalneTo.LormeDor;
+
+namespace DalneTo.Model.SpeedPointModel
+{
+    public interface ISpeedPointModel
+    {
+        List<TypeReportData> Source { get; set; }
+
+        List<SpeedPointEntity> FindFlag { get; set; }
+
+        void SetSource(List<TypeReportData> source, string sourceText);
+    }
+}
