@@ -29,7 +29,7 @@ namespace DalneTo.Extension
         /// 
         /// </summary>
         /// <param name="form"></param>
-        public static void SetIco(Form form)
+        public static void SetIco(this Form form)
         {
             form.Icon = Icon;
         }

@@ -26,7 +26,7 @@ namespace DalneTo.Model.JaldaTo
 
         public virtual CommonResult<TyUpdateEntity> GetCurrentUpdate()
         {
-            TyException exception = null;
+            CalsaTix exception = null;
             TyUpdateEntity entity = null;
             var data = PostWebRequest(Config.GetUpgradeUrl(), null, Encoding.UTF8);
             exception = data.Exception;
@@ -38,7 +38,7 @@ namespace DalneTo.Model.JaldaTo
                 }
                 catch (Exception ex)
                 {
-                    exception = new TyException(ex, "更新实体转换失败");
+                    exception = new CalsaTix(ex, "更新实体转换失败");
                 }
             }
             return new CommonResult<TyUpdateEntity>(entity, exception);
@@ -89,7 +89,7 @@ namespace DalneTo.Model.JaldaTo
         protected virtual CommonResult<string> PostWebRequest(string postUrl, IDictionary<string, string> paramData, Encoding dataEncode)
         {
             var respond = string.Empty;
-            TyException exception = null;
+            CalsaTix exception = null;
             try
             {
                 HttpWebRequest req;
@@ -142,7 +142,7 @@ namespace DalneTo.Model.JaldaTo
             }
             catch (Exception ex)
             {
-                exception = new TyException(ex, ex.Message);
+                exception = new CalsaTix(ex, ex.Message);
             }
             return new CommonResult<string>(respond, exception);
         }
@@ -152,7 +152,7 @@ namespace DalneTo.Model.JaldaTo
         {
             T respond = default(T);
             var data = PostWebRequest(url, msg, Encoding.UTF8);
-            TyException exception = data.Exception;
+            CalsaTix exception = data.Exception;
             CommonResult<T> result;
             if (exception == null)
             {
@@ -172,17 +172,17 @@ namespace DalneTo.Model.JaldaTo
                         }
                         catch (Exception ex)
                         {
-                            exception = new TyException(ex, "服务返回数据转换失败！");
+                            exception = new CalsaTix(ex, "服务返回数据转换失败！");
                         }
                     }
                     else
                     {
-                        exception = new TyException(new Exception("服务返回无数据"), "服务返回无数据");
+                        exception = new CalsaTix(new Exception("服务返回无数据"), "服务返回无数据");
                     }
                 }
                 catch (Exception ex)
                 {
-                    exception = new TyException(ex, errorMsg);
+                    exception = new CalsaTix(ex, errorMsg);
                 }
             }
             else

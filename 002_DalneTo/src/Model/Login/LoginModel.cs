@@ -27,7 +27,7 @@ namespace DalneTo.Model.Login
             private set
             {
                 this._state = value;
-                OnChangeState(new PrivaRen<CommonState>(this._state));
+                OnChangeState(new TyEventArgs<CommonState>(this._state));
             }
         }
 
@@ -46,8 +46,8 @@ namespace DalneTo.Model.Login
             }
         }
 
-        public event EventHandler<PrivaRen<CommonState>> ChangeState;
-        protected virtual void OnChangeState(PrivaRen<CommonState> e)
+        public event EventHandler<TyEventArgs<CommonState>> ChangeState;
+        protected virtual void OnChangeState(TyEventArgs<CommonState> e)
         {
             this.ChangeState?.Invoke(this, e);
         }
@@ -75,7 +75,7 @@ namespace DalneTo.Model.Login
             this._thread.Start();
         }
 
-        public event EventHandler<PrivaRen<LoginRespond>> Completed;
+        public event EventHandler<TyEventArgs<LoginRespond>> Completed;
 
 
         private void InnerLogin()
@@ -102,17 +102,17 @@ namespace DalneTo.Model.Login
                     this.State = CommonState.Success;
                     this.SetDisplayName(this.RespondEntity.Result.DisplayName);
                 }
-                OnCompleted(new PrivaRen<LoginRespond>(result.Result, exception));
+                OnCompleted(new TyEventArgs<LoginRespond>(result.Result, exception));
             }
             catch (Exception ex)
             {
                 this.State = CommonState.Error;
                 TelsaLix.Instance.WriteLog(LogType.ServiceError, ex);
-                OnCompleted(new PrivaRen<LoginRespond>(null, new Exception("登录失败！", ex)));
+                OnCompleted(new TyEventArgs<LoginRespond>(null, new Exception("登录失败！", ex)));
             }
         }
 
-        public event EventHandler<PrivaRen<string>> ChangeDisplayName;
+        public event EventHandler<TyEventArgs<string>> ChangeDisplayName;
         public void SetDisplayName(string displayName)
         {
             if (this.RespondEntity != null)
@@ -122,15 +122,15 @@ namespace DalneTo.Model.Login
                     this.RespondEntity.Result.DisplayName = displayName;
                 }
             }
-            this.OnChangeDisplayName(new PrivaRen<string>(this.RespondEntity.Result.DisplayName));
+            this.OnChangeDisplayName(new TyEventArgs<string>(this.RespondEntity.Result.DisplayName));
         }
 
-        protected virtual void OnChangeDisplayName(PrivaRen<string> e)
+        protected virtual void OnChangeDisplayName(TyEventArgs<string> e)
         {
             this.ChangeDisplayName?.Invoke(this, e);
         }
 
-        protected virtual void OnCompleted(PrivaRen<LoginRespond> e)
+        protected virtual void OnCompleted(TyEventArgs<LoginRespond> e)
         {
             this.Completed?.Invoke(this, e);
         }

@@ -9,15 +9,15 @@ namespace DalneTo.Model.Login
     /// <summary>
     /// 用户信息模块
     /// </summary>
-    public class UserInfoModel : NorvoNor<UserInfoRespond>
+    public class UserInfoModel : TyExcute<UserInfoRespond>
     {
         public UserInfoModel() : base()
         {
 
         }
 
-        public event EventHandler<PrivaRen<ModifyUserInfoRespond>> ModifyCompleted;
-        protected virtual void OnModifyCompleted(PrivaRen<ModifyUserInfoRespond> e)
+        public event EventHandler<TyEventArgs<ModifyUserInfoRespond>> ModifyCompleted;
+        protected virtual void OnModifyCompleted(TyEventArgs<ModifyUserInfoRespond> e)
         {
             this.ModifyCompleted?.Invoke(this, e);
         }
@@ -40,23 +40,23 @@ namespace DalneTo.Model.Login
                             {
                                 MainInitModel.Instance.LocalService.ChangePassword(qid, userInfoEntity.PassWord);
                             }
-                            this.OnModifyCompleted(new PrivaRen<ModifyUserInfoRespond>(result.Result));
+                            this.OnModifyCompleted(new TyEventArgs<ModifyUserInfoRespond>(result.Result));
                         }
                         else
                         {
-                            this.OnModifyCompleted(new PrivaRen<ModifyUserInfoRespond>(result.Result, new Exception(result.Result.Msg)));
+                            this.OnModifyCompleted(new TyEventArgs<ModifyUserInfoRespond>(result.Result, new Exception(result.Result.Msg)));
                         }
                     }
                     else
                     {
-                        this.OnModifyCompleted(new PrivaRen<ModifyUserInfoRespond>(null, new Exception("设置用户信息失败")));
+                        this.OnModifyCompleted(new TyEventArgs<ModifyUserInfoRespond>(null, new Exception("设置用户信息失败")));
                     }
                 }
             }
             catch (Exception ex)
             {
                 TelsaLix.Instance.WriteLog(LogType.Error, ex);
-                this.OnModifyCompleted(new PrivaRen<ModifyUserInfoRespond>(null, new Exception("设置用户信息失败")));
+                this.OnModifyCompleted(new TyEventArgs<ModifyUserInfoRespond>(null, new Exception("设置用户信息失败")));
             }
         }
 
@@ -76,16 +76,16 @@ namespace DalneTo.Model.Login
                 {
                     if (respond.Result.Code == EnumRespondType.Success)
                     {
-                        this.RaiseAsynCompleted(new PrivaRen<UserInfoRespond>(respond.Result));
+                        this.RaiseAsynCompleted(new TyEventArgs<UserInfoRespond>(respond.Result));
                     }
                     else
                     {
-                        this.RaiseAsynCompleted(new PrivaRen<UserInfoRespond>(respond.Result, new Exception(respond.Result.Msg)));
+                        this.RaiseAsynCompleted(new TyEventArgs<UserInfoRespond>(respond.Result, new Exception(respond.Result.Msg)));
                     }
                 }
                 else
                 {
-                    this.RaiseAsynCompleted(new PrivaRen<UserInfoRespond>(null, new Exception("获取用户信息失败")));
+                    this.RaiseAsynCompleted(new TyEventArgs<UserInfoRespond>(null, new Exception("获取用户信息失败")));
                 }
             }
         }

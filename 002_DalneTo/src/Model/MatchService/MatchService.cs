@@ -30,12 +30,12 @@ namespace DalneTo.Model.MatchService
             this.WaitUploadModel = new LocalService.Model.WaitUploadModel();
         }
 
-        private void Instance_ChangeLoginModel(object sender, PrivaRen<ILoginModel<LoginEntity>> e)
+        private void Instance_ChangeLoginModel(object sender, TyEventArgs<ILoginModel<LoginEntity>> e)
         {
             this.LoginModel = e.Result;
         }
 
-        private void _loginModel_ChangeState(object sender, PrivaRen<CommonState> e)
+        private void _loginModel_ChangeState(object sender, TyEventArgs<CommonState> e)
         {
             if (e.Exception == null && e.Result == CommonState.Success)
             {
@@ -48,7 +48,7 @@ namespace DalneTo.Model.MatchService
             }
         }
 
-        void SourceModel_TypeStart(CalnoBex.DalneTos.JalveDex jalveDex, DateTime dateTime, bool tickOut)
+        void SourceModel_TypeStart(CalnoBex.DalneTos.TyInfo jalveDex, DateTime dateTime, bool tickOut)
         {
             if (this.CurrentMatch == null)
             {
@@ -67,7 +67,7 @@ namespace DalneTo.Model.MatchService
         private static readonly object SyncRoot = new object();
         private static readonly object UploadSync = new object();
 
-        void DgetSourceModel_TypeEnd(CalnoBex.DalneTos.JalveDex jalvedex, DateTime datetime, bool tickout)
+        void DgetSourceModel_TypeEnd(CalnoBex.DalneTos.TyInfo jalvedex, DateTime datetime, bool tickout)
         {
             if (this.CurrentMatch == null)
             {
@@ -408,7 +408,7 @@ namespace DalneTo.Model.MatchService
                             CurrentMatch.Matched = true;
                             this.CountDownModel = new CountDownModel(second);
                             this.CountDownModel.Start();
-                            OnMatchAction(new PrivaRen<MatchActionArgs>(new MatchActionArgs() { Entity = CurrentMatch, CountDown = this.CountDownModel }));
+                            OnMatchAction(new TyEventArgs<MatchActionArgs>(new MatchActionArgs() { Entity = CurrentMatch, CountDown = this.CountDownModel }));
                         }
                     }
                     Thread.Sleep(1000);
@@ -436,7 +436,7 @@ namespace DalneTo.Model.MatchService
             this.ServerEvent.Set();
         }
 
-        private void _countDownModel_ChanageCurrentTime(object sender, PrivaRen<int> e)
+        private void _countDownModel_ChanageCurrentTime(object sender, TyEventArgs<int> e)
         {
         }
 
@@ -451,8 +451,8 @@ namespace DalneTo.Model.MatchService
             this.CurrentMatch = null;
         }
 
-        public event EventHandler<PrivaRen<MatchActionArgs>> MatchAction;
-        protected virtual void OnMatchAction(PrivaRen<MatchActionArgs> e)
+        public event EventHandler<TyEventArgs<MatchActionArgs>> MatchAction;
+        protected virtual void OnMatchAction(TyEventArgs<MatchActionArgs> e)
         {
             this.MatchAction?.Invoke(this, e);
         }
