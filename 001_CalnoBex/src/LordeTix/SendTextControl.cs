@@ -39,18 +39,18 @@ namespace CalnoBex.LordeTix
                 var bgColor = Color.FromArgb(23, 156, 82);
                 switch (state)
                 {
-                    case ArticleSendEnum.Sending:
+                    case ArticleSendEnum.Doing:
                         str = "正在发文";
                         break;
-                    case ArticleSendEnum.NotSend:
+                    case ArticleSendEnum.Wait:
                         str = "等待发文";
                         bgColor = Color.Yellow;
                         break;
-                    case ArticleSendEnum.Paused:
+                    case ArticleSendEnum.Pause:
                         str = "暂停发文";
                         bgColor = Color.Tomato;
                         break;
-                    case ArticleSendEnum.OutSend:
+                    case ArticleSendEnum.Exit:
                         str = "退出发文";
                         bgColor = Color.Salmon;
                         break;
@@ -72,7 +72,7 @@ namespace CalnoBex.LordeTix
 
         private void btnStop_Click(object sender, EventArgs e)
         {
-            this.OnUICommand(new UIEventArgs<SendTextEnum> { CommandType = SendTextEnum.OutSend });
+            this.OnUICommand(new UIEventArgs<SendTextEnum> { CommandType = SendTextEnum.StopSendText });
         }
 
         private void mmButtonWin82_Click(object sender, EventArgs e)

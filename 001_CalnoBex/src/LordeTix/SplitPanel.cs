@@ -28,7 +28,7 @@ namespace CalnoBex.LordeTix
         string RecordTips { get { return "跟打记录【今日跟打/总字数/连续跟打天数/跟打总天数】"; } }
         string PauseTips { get { return "(Pause)(F11)(F1打开暂停)" + (GlobalModel.Instance.Config.IsAutoPause ? "已启用自动暂停" + (TimeModel.Instance.IsPause ? "【已暂停】" : "") : "右键点我启用失去焦点自动暂停"); } }
         string LimitTips { get { return "(Limit)(F12)" + (GlobalModel.Instance.Config.IsLimitSend ? "已启用限制发送，当前限制速度" + GlobalModel.Instance.Config.LimitCount : "右键点我启用限制发送功能"); } }
-        string MatchTips { get { return "(Competition)(C + F9)比赛状态：" + (TypeData.Instance.TypeInfo.MatchMode == DalneTo.Data.MatchMode.Player ? "当前为比赛状态" : "当前为正常打字状态"); } }
+        string MatchTips { get { return "(Competition)(C + F9)比赛状态：" + (TypeData.Instance.TypeInfo.MatchMode == DalneTo.Data.MatchMode.Match ? "当前为比赛状态" : "当前为正常打字状态"); } }
         string F3Tips { get { return "(重打)(F3)" + (GlobalModel.Instance.Config.F3Global.IsGlobal ? "当前为【全局】快捷键" : "当前为【非全局】快捷键"); } }
         string F4Tips { get { return "(载文)(F4)" + (GlobalModel.Instance.Config.F4Global.IsGlobal ? "当前为【全局】快捷键" : "当前为【非全局】快捷键"); } }
         string F5Tips { get { return "(换群)(F5)" + (GlobalModel.Instance.Config.F5Global.IsGlobal ? "当前为【全局】快捷键" : "当前为【非全局】快捷键"); } }
@@ -73,7 +73,7 @@ namespace CalnoBex.LordeTix
                 TypeData.Instance.ChangeTypeState += Instance_ChangeTypeState;
                 TypeData.Instance.TypeInfo.ChangeMatchMode += ((sender, args) =>
                 {
-                    if (args.Result == MatchMode.Player)
+                    if (args.Result == MatchMode.Match)
                     {
                         SubButton.Disabled = true;
                         ReplaceButton.Disabled = true;
@@ -113,7 +113,7 @@ namespace CalnoBex.LordeTix
                 {
                     TypeData.Instance.ChangeSendState += (sender, args) =>
                     {
-                        if (args.Result == SendState.CeaseFire)
+                        if (args.Result == SendState.Limited)
                         {
                             LimitButton.BtnFlashClass.Start();
                         }
@@ -126,14 +126,14 @@ namespace CalnoBex.LordeTix
 
         private void Instance_ChangeTypeState(object sender, TyEventArgs<TypeState> e)
         {
-            if (e.Result == TypeState.Completed)
+            if (e.Result == TypeState.TypeOver)
             {
                 if (GlobalModel.Instance.Config.IsSub)
                 {
                     FlashSub();
                 }
             }
-            else if (e.Result == TypeState.Replace)
+            else if (e.Result == TypeState.Waiting)
             {
                 ReplaceButton.BtnFlashClass.Start();
 

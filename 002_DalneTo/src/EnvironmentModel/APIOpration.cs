@@ -129,6 +129,24 @@ namespace DalneTo.EnvironmentModel
 		//获取标签的大小  使用矩形结构
 		[DllImport("user32.dll")]
 		public static extern IntPtr SendMessage(IntPtr hWnd, int msg, int wParam, ref RECT lParam);
+
+		public const int KEYEVENTF_KEYUP = 2;          //键盘事件-抬起
+
+		//模拟按键
+		[DllImport("user32.dll")]
+		public static extern void keybd_event(byte bVk, byte bScan, uint dwFlags, UIntPtr dwExtraInfo);
+
+		public delegate bool EnumWindowsProc(IntPtr hWnd, IntPtr lParam);
+
+		//枚举顶层窗口
+		[DllImport("user32.dll")]
+		public static extern bool EnumWindows(EnumWindowsProc lpEnumFunc, IntPtr lParam);
+
+		[DllImport("user32.dll")]
+		public static extern bool IsWindowVisible(IntPtr hWnd);
+
+		[DllImport("user32.dll", CharSet = CharSet.Unicode)]
+		public static extern int GetWindowText(IntPtr hWnd, System.Text.StringBuilder lpString, int nMaxCount);
 		#endregion
 
 	}

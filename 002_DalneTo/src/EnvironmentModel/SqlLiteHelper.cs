@@ -84,7 +84,7 @@ namespace DalneTo.EnvironmentModel
         }
 
         //获取数据表集合DataTable,不用锁表
-        public static DataTable GetDataTable(out string sError, string sSQL)
+        public static DataTable GetDataTable(out string sError, string sSQL, params SQLiteParameter[] parameters)
         {
             // The result stays null only when an exception occurs before the table is created, for
             // example when the connection cannot be opened.
@@ -98,6 +98,7 @@ namespace DalneTo.EnvironmentModel
                     CommandText = sSQL,
                     Connection = GetSqliteConn()
                 };
+                cmd.Parameters.AddRange(parameters);
                 rtnValue = new DataTable();
                 DaOrder = new SQLiteDataAdapter(cmd);
                 DaOrder.Fill(rtnValue);

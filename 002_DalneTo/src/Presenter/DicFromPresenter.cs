@@ -241,7 +241,7 @@ namespace DalneTo.Presenter
                                       string where = "";
                                       if (!string.IsNullOrWhiteSpace(word))
                                       {
-                                          where = "word='" + word.Replace("'", "''") + "'";
+                                          where = "word='" + word.Replace("'", "''") + "' or code='" + word.Replace("'", "''") + "'";
                                       }
                                       DataSet ds = DalDicItem.GetListByPage(where, "", 0, 100, tblName);
 
@@ -294,7 +294,7 @@ namespace DalneTo.Presenter
                                                                   name = dicName,
                                                                   status = 1
                                                               };
-                                          string[] lines = text.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                                          string[] lines = text.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
                                           if (lines.Length == 0)
                                           {
                                               View.ShowWorkMsg("该文件内没有找到匹配的内容(点击关闭)");
@@ -412,7 +412,7 @@ namespace DalneTo.Presenter
             }
 
             //删除数据表数据
-            cmdText = @"Vacuum " + name;
+            cmdText = @"Vacuum";
             using (SQLiteCommand cmd = DicDbHelper.CreateCommand(cmdText))
             {
                 result = cmd.ExecuteNonQuery();

@@ -527,7 +527,7 @@ namespace DalneTo.Presenter
             var commandType = e.CommandType;
             switch (commandType)
             {
-                case SendTextEnum.Close:
+                case SendTextEnum.StopSendText:
                     WindowState = WindowState.Normal;
                     var article = GlobalModel.Instance.TyArticleModel;
                     if (article != null)

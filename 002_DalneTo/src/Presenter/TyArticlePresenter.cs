@@ -96,7 +96,7 @@ namespace DalneTo.Presenter
                 case TyArticleEnum.Start:
                     try
                     {
-                        if (e.ArgsCount == 0)
+                        if (e.ArgsCount < 2)
                         {
                             if (View != null)
                                 View.ShowError("参数空异常");

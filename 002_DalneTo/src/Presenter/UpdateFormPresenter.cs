@@ -51,12 +51,37 @@ namespace DalneTo.Presenter
             try
             {
                 EnumUpdateForm type = e.CommandType;
-
+                TyUpdateEntity entity = GlobalModel.Instance.TyUpgradeModel.CurrentEntity;
+                if (type == EnumUpdateForm.Update && entity != null)
+                {
+                    Update(entity);
+                }
             }
             catch (Exception ex)
             {
+                View.ShowMessage("启动更新失败：" + ex.Message);
                 TelsaLix.Instance.WriteLog(LogType.Error, ex);
             }
+        }
+
+        /// <summary>
+        /// UpdateWay为0时打开下载页，否则下载安装包后运行
+        /// </summary>
+        private void Update(TyUpdateEntity entity)
+        {
+            if (entity.UpdateWay == 0)
+            {
+                System.Diagnostics.Process.Start(entity.DownloadUrl);
+                return;
+            }
+            View.SetDoing(true);
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(new Uri(entity.DownloadUrl).LocalPath));
+            using (var client = new System.Net.WebClient())
+            {
+                client.DownloadFile(entity.DownloadUrl, file);
+            }
+            View.SetDoing(false);
+            System.Diagnostics.Process.Start(file);
         }
 
         protected override void OnDispose()

@@ -78,7 +78,7 @@ namespace DalneTo.Presenter
         public override void PresenterInit()
         {
             ILoginModel<LoginEntity> m = GlobalModel.Instance.CurrentLoginModel;
-            if (m != null)
+            if (m != null && m.State == CommonState.Success)
             {
                 View.SetUserEntity(m.GetRepondEntity().Result);
                 UserInfoModel.Asyn();
@@ -173,7 +173,7 @@ namespace DalneTo.Presenter
             if (e.Exception == null)
             {
                 ILoginModel<LoginEntity> m = GlobalModel.Instance.CurrentLoginModel;
-                if (m != null && CurrentModifyEntity != null)
+                if (m != null && m.State == CommonState.Success && CurrentModifyEntity != null)
                 {
                     m.SetDisplayName(CurrentModifyEntity.DisplayName);
                     View.SetUserEntity(m.GetRepondEntity().Result);

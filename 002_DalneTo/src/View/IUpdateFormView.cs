@@ -7,7 +7,8 @@ namespace DalneTo.View
 {
     public enum EnumUpdateForm
     {
-        Update
+        Update,
+        提交更新请求 = Update
     }
 
     public interface IUpdateFormView:IUICommand<EnumUpdateForm>,IShowMessage

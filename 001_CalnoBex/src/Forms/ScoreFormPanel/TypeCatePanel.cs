@@ -87,15 +87,15 @@ namespace CalnoBex.Forms.ScoreFormPanel
             {
                 switch (e.Result)
                 {
-                    case CommonState.CReceiving:
+                    case CommonState.Doing:
                         lblState.Text = "正在生成数据，请稍候...";
                         ShowAll(false);
                         break;
-                    case CommonState.EError:
+                    case CommonState.Error:
                         lblState.Visible = true;
                         ShowAll(false);
                         break;
-                    case CommonState.AReceived:
+                    case CommonState.Completed:
                         lblState.Text = "";
                         ShowAll(true);
                         break;

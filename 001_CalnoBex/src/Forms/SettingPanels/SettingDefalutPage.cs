@@ -153,6 +153,8 @@ namespace CalnoBex.Forms.SettingPanels
 
             config.ImmediateSpeed = cbxImmediateSpeed.Checked;
 
+            config.AutoGetMatch = cbxAutoGetMatch.Checked;
+
             // Reached only when both numeric boxes parsed, so every assignment above has run.
             MessageBox.Show("保存成功!", FormInfo.FormTitleAndVersion);
         }

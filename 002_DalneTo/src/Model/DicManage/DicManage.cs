@@ -5,7 +5,6 @@ using DalneTo.Entity;
 using DalneTo.Model;
 using System.Data;
 using DalneTo.DAL;
-using DalneTo.DAL.SqliteLibrary;
 using System.Drawing;
 using DalneTo.BLL;
 using DalneTo.Base;
@@ -31,12 +30,12 @@ namespace DalneTo.Model.DicManage
         /// <summary>
         /// 词典DAL
         /// </summary>
-        public tblDic DALDic { get; private set; }
+        public DAL.tblDic DALDic { get; private set; }
 
         /// <summary>
         /// 词典列表
         /// </summary>
-        public _Dic_List DicList { get; private set; }
+        public BLL._Dic_List DicList { get; private set; }
 
 
         /// <summary>
@@ -70,7 +69,7 @@ namespace DalneTo.Model.DicManage
         /// </summary>
         public DicManage()
         {
-            DALDic = new tblDic();
+            DALDic = new DAL.tblDic();
             DicList = MainInitModel.Instance.SqliteModel.DicList;
             Colors = new List<Color>() { Color.FromArgb(0, 143, 182),
                                     Color.FromArgb(58, 155, 55),

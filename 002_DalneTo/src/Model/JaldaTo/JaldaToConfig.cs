@@ -6,6 +6,21 @@ namespace DalneTo.Model.JaldaTo
 {
     public class JaldaToConfig : IJaldaToConfig
     {
+        /// <summary>
+        /// 设置项：服务地址（环境变量），未设置时用默认地址
+        /// </summary>
+        public const string ServicesUrlSetting = "DALNETO_SERVICES_URL";
+
+        public JaldaToConfig()
+        {
+            CurrentTime = "getCurrentTime";
+            var url = Environment.GetEnvironmentVariable(ServicesUrlSetting);
+            if (url != null && _regex_url.IsMatch(url))
+            {
+                ServicesUrl = url;
+            }
+        }
+
         private string _servicesUpdateUrl = "";
         public string ServicesUpdateUrl
         {

@@ -44,6 +44,34 @@ namespace DalneTo.Model.JaldaTo
             return new CommonResult<TyUpdateEntity>(entity, exception);
         }
 
+        public virtual CommonResult<CurrentTimeEntity> GetCurrentTime()
+        {
+            CalsaTix exception = null;
+            CurrentTimeEntity entity = null;
+            var data = PostWebRequest(Config.GetCurrentTimeUrl(), null, Encoding.UTF8);
+            exception = data.Exception;
+            if (exception == null)
+            {
+                try
+                {
+                    entity = BriveTec.LoadJson(data.Result).ToObject<CurrentTimeEntity>();
+                }
+                catch (Exception ex)
+                {
+                    exception = new CalsaTix(ex, "服务器时间转换失败");
+                }
+            }
+            return new CommonResult<CurrentTimeEntity>(entity, exception);
+        }
+
+        /// <summary>
+        /// 测试服务是否可用，返回服务的原始应答
+        /// </summary>
+        public virtual CommonResult<string> TestCode()
+        {
+            return PostWebRequest(Config.GetUrl(), null, Encoding.UTF8);
+        }
+
         /// <summary>
         /// User
         /// </summary>

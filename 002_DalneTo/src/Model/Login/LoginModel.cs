@@ -120,9 +120,9 @@ namespace DalneTo.Model.Login
                 if (this.RespondEntity.Result != null)
                 {
                     this.RespondEntity.Result.DisplayName = displayName;
+                    this.OnChangeDisplayName(new TyEventArgs<string>(this.RespondEntity.Result.DisplayName));
                 }
             }
-            this.OnChangeDisplayName(new TyEventArgs<string>(this.RespondEntity.Result.DisplayName));
         }
 
         protected virtual void OnChangeDisplayName(TyEventArgs<string> e)

@@ -28,6 +28,7 @@ namespace DalneTo.Model.MatchService
             DgetSourceModel.SourceModel.TypeEnd += DgetSourceModel_TypeEnd;
             DgetSourceModel.SourceModel.TypeStart += SourceModel_TypeStart;
             this.WaitUploadModel = new LocalService.Model.WaitUploadModel();
+            this.WaitUploadModel.Init();
         }
 
         private void Instance_ChangeLoginModel(object sender, TyEventArgs<ILoginModel<LoginEntity>> e)
@@ -193,7 +194,6 @@ namespace DalneTo.Model.MatchService
 
         public void Asyn()
         {
-            this.WaitUploadModel.Init();
             if (this.IsDisposed)
             {
                 return;
@@ -337,6 +337,7 @@ namespace DalneTo.Model.MatchService
             {
                 return;
             }
+            this.ServerState = CommonState.Doing;
             Thread thread = new Thread(this.InnerServer);
             thread.IsBackground = true;
             thread.Start();
@@ -449,6 +450,13 @@ namespace DalneTo.Model.MatchService
                 this.LocalServiceModel.UserMatchModel.Insert(this.CurrentMatch);
             }
             this.CurrentMatch = null;
+            if (this.CountDownModel != null)
+            {
+                this.CountDownModel.Dispose();
+                this.CountDownModel = null;
+            }
+            this.ServerEvent.Set();
+            this.MatchEvent.Set();
         }
 
         public event EventHandler<TyEventArgs<MatchActionArgs>> MatchAction;

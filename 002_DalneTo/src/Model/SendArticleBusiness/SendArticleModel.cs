@@ -120,8 +120,8 @@ namespace DalneTo.Model.SendArticleBusiness
         public void SetConfig(IArticleConfig articleConfig)
         {
             CurrentConfig = articleConfig;
-            if (CurrentEntity == null&&CurrentConfig.StartDuanhao!=null)
-                CurrentEntity = new ArticleEntity { DuanHao = CurrentConfig.StartDuanhao.Value - 1, Title = articleConfig.Title };
+            if (CurrentEntity == null)
+                CurrentEntity = new ArticleEntity { DuanHao = (CurrentConfig.StartDuanhao ?? 1) - 1, Title = articleConfig.Title };
         }
 
         public void SetArticle(IArticle article)
@@ -165,6 +165,7 @@ namespace DalneTo.Model.SendArticleBusiness
                     var key = CurrentEntity.DuanHao + 1;
                     if (!History.ContainsKey(key) && !string.IsNullOrWhiteSpace(text))
                     {
+                        CurrentEntity = new ArticleEntity { HasSendCount = CurrentEntity.HasSendCount, HasSendDuan = CurrentEntity.HasSendDuan, Text = CurrentEntity.Text, Title = CurrentEntity.Title };
                         CurrentEntity.DuanHao = key;
                         CurrentEntity.CurrentText = text;
                         CurrentEntity.HasSendCount += CurrentEntity.CurrentText.Length;
@@ -184,9 +185,9 @@ namespace DalneTo.Model.SendArticleBusiness
 
 
                     }
-                    else
+                    else if (History.ContainsKey(key))
                     {
-                        CurrentEntity = History[CurrentEntity.DuanHao];
+                        CurrentEntity = History[key];
                     }
                     break;
                 case 0:
@@ -261,6 +262,7 @@ namespace DalneTo.Model.SendArticleBusiness
                     var text = GetText();
                     if (!History.ContainsKey(key) && !string.IsNullOrWhiteSpace(text))
                     {
+                        CurrentEntity = new ArticleEntity { HasSendCount = CurrentEntity.HasSendCount, HasSendDuan = CurrentEntity.HasSendDuan, Text = CurrentEntity.Text, Title = CurrentEntity.Title };
                         CurrentEntity.DuanHao = key;
                         CurrentEntity.CurrentText = text;
                         CurrentEntity.HasSendCount += CurrentEntity.CurrentText.Length;
@@ -278,7 +280,7 @@ namespace DalneTo.Model.SendArticleBusiness
                             Title = (CurrentEntity.Title)
                         });
                     }
-                    else
+                    else if (History.ContainsKey(key))
                     {
                         CurrentEntity = History[key];
                     }

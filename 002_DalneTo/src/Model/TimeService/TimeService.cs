@@ -24,7 +24,7 @@ namespace DalneTo.Model.TimeService
         {
             try
             {
-                Client = new SNTPTime.SNTPTimeClient("182.92.12.11", "123");
+                Client = new SNTPTime.SNTPTimeClient(GlobalModel.Instance.Config.TimeServer, "123");
                 Thread thread = new Thread(() =>
                 {
                     try

@@ -1,0 +1,10 @@
+namespace CalnoBex.LordeTix
+{
+    /// <summary>
+    /// 可收缩面板按钮的鼠标状态
+    /// </summary>
+    public enum EButtonStyle
+    {
+        Normal, Hover, Down
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalnoBex.LordeTix
+{
+    /// <summary>
+    /// MMButtonWin8 的鼠标状态
+    /// </summary>
+    public enum Style
+    {
+        Normal, Moving, Down
+    }
+}

@@ -1,0 +1,22 @@
+using System.Drawing;
+
+namespace DalneTo.LormeDor
+{
+    /// <summary>
+    /// 自绘控件共用的颜色、画笔和画刷
+    /// </summary>
+    public static class DrawModel
+    {
+        public static readonly Color BaseColor = Color.FromArgb(56, 56, 67);
+
+        public static Pen BorderPen(Color color)
+        {
+            return new Pen(color);
+        }
+
+        public static SolidBrush TextBrushes(Color color)
+        {
+            return new SolidBrush(color);
+        }
+    }
+}

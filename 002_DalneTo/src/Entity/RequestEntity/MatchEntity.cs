@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+namespace DalneTo.Entity.RequestEntity
+{
+    /// <summary>
+    /// 获取下一场比赛请求
+    /// </summary>
+    public class MatchEntity
+    {
+        public string Qid { get; set; }
+
+        public Dictionary<string, string> ToDic(Func<string, string> encry)
+        {
+            return new Dictionary<string, string> { { "Qid", encry(Qid ?? "") } };
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace DalneTo.Entity.RespondEntity
+{
+    /// <summary>
+    /// 上传成绩返回
+    /// </summary>
+    public class AchievementRespond : ServiceBaseEntity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace DalneTo.Entity.RespondEntity
+{
+    /// <summary>
+    /// 登录返回
+    /// </summary>
+    public class LoginRespond : ServiceRespondEntity<LoginRespondEntity>
+    {
+    }
+}

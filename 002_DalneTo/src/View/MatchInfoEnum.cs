@@ -1,0 +1,10 @@
+namespace DalneTo.View
+{
+    /// <summary>
+    /// 赛程详情窗口的操作
+    /// </summary>
+    public enum MatchInfoEnum
+    {
+        Close
+    }
+}

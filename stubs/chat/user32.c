@@ -1,0 +1,393 @@
+/*
+ * Stand-in for the Windows API (user32.dll) on Linux: a small native library that Mono loads for
+ * DllImport("user32.dll") through the <dllmap> in DalneTo.dll.config. It is not the Windows API.
+ * Windows are this X11 display's top-level windows (the children of the root window): found by
+ * title, raised and focused, their rectangles read. Cursor, mouse and key events go through XTest.
+ * A window handle is given in the form Mono's Form.Handle has: the first child of the top-level
+ * window (Mono's client window), or the top-level window itself when it has no child. The
+ * foreground window is the one with the input focus, or under the pointer while the focus follows
+ * the pointer (the X default when no window manager runs). Hotkeys are only kept in a table
+ * (no key is grabbed, no WM_HOTKEY is sent); no keyboard hook can be installed.
+ */
+#include <X11/Xlib.h>
+#include <X11/Xatom.h>
+#include <X11/Xutil.h>
+#include <X11/keysym.h>
+#include <X11/extensions/XTest.h>
+#include <pthread.h>
+#include <stdint.h>
+#include <stdlib.h>
+#include <string.h>
+
+typedef struct { int Left, Top, Right, Bottom; } RECT;
+typedef struct { int X, Y; } POINT;
+typedef int (*EnumWindowsProc)(intptr_t hWnd, intptr_t lParam);
+
+static Display *dpy;
+static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
+
+static Display *display(void)
+{
+	if (!dpy) {
+		XInitThreads();
+		dpy = XOpenDisplay(NULL);
+	}
+	return dpy;
+}
+
+/* the child of the root window that holds w */
+static Window top_level(Window w)
+{
+	Window root, parent, *children;
+	unsigned int n;
+	while (w && XQueryTree(dpy, w, &root, &parent, &children, &n)) {
+		if (children) XFree(children);
+		if (parent == root) return w;
+		w = parent;
+	}
+	return 0;
+}
+
+/* the handle form of a top-level window */
+static intptr_t handle_of(Window top)
+{
+	Window root, parent, *children;
+	unsigned int n;
+	Window h = top;
+	if (XQueryTree(dpy, top, &root, &parent, &children, &n) && children) {
+		if (n > 0) h = children[0];
+		XFree(children);
+	}
+	return (intptr_t)h;
+}
+
+/* top-level windows, topmost first; free with XFree */
+static Window *top_levels(unsigned int *n)
+{
+	Window root, parent, *children = NULL;
+	if (!XQueryTree(dpy, DefaultRootWindow(dpy), &root, &parent, &children, n)) { *n = 0; return NULL; }
+	for (unsigned int i = 0; i < *n / 2; i++) {
+		Window t = children[i]; children[i] = children[*n - 1 - i]; children[*n - 1 - i] = t;
+	}
+	return children;
+}
+
+/* UTF-8 title (_NET_WM_NAME, else WM_NAME); free with free() */
+static char *title_of(Window w)
+{
+	Atom type; int format; unsigned long count, after; unsigned char *data = NULL;
+	Atom name = XInternAtom(dpy, "_NET_WM_NAME", False), utf8 = XInternAtom(dpy, "UTF8_STRING", False);
+	if (XGetWindowProperty(dpy, w, name, 0, 4096, False, utf8, &type, &format, &count, &after, &data) == Success && data) {
+		char *s = strdup((char *)data);
+		XFree(data);
+		return s;
+	}
+	char *old = NULL;
+	if (XFetchName(dpy, w, &old) && old) {
+		char *s = strdup(old);
+		XFree(old);
+		return s;
+	}
+	return NULL;
+}
+
+static int class_is(Window w, const char *cls)
+{
+	XClassHint hint;
+	int same = 0;
+	if (!XGetClassHint(dpy, w, &hint)) return 0;
+	same = (hint.res_class && !strcmp(hint.res_class, cls)) || (hint.res_name && !strcmp(hint.res_name, cls));
+	if (hint.res_name) XFree(hint.res_name);
+	if (hint.res_class) XFree(hint.res_class);
+	return same;
+}
+
+intptr_t FindWindow(const char *className, const char *windowName)
+{
+	intptr_t found = 0;
+	unsigned int n;
+	pthread_mutex_lock(&lock);
+	if (display()) {
+		Window *wins = top_levels(&n);
+		for (unsigned int i = 0; i < n && !found; i++) {
+			if (className && !class_is(wins[i], className)) continue;
+			if (windowName) {
+				char *t = title_of(wins[i]);
+				int same = t && !strcmp(t, windowName);
+				free(t);
+				if (!same) continue;
+			}
+			found = handle_of(wins[i]);
+		}
+		if (wins) XFree(wins);
+	}
+	pthread_mutex_unlock(&lock);
+	return found;
+}
+
+int EnumWindows(EnumWindowsProc proc, intptr_t lParam)
+{
+	unsigned int n;
+	intptr_t *handles;
+	pthread_mutex_lock(&lock);
+	if (!display()) { pthread_mutex_unlock(&lock); return 0; }
+	Window *wins = top_levels(&n);
+	handles = calloc(n + 1, sizeof(intptr_t));
+	for (unsigned int i = 0; i < n; i++) handles[i] = handle_of(wins[i]);
+	if (wins) XFree(wins);
+	pthread_mutex_unlock(&lock);
+	/* the callback may call back into this library */
+	for (unsigned int i = 0; i < n; i++)
+		if (!proc(handles[i], lParam)) break;
+	free(handles);
+	return 1;
+}
+
+int IsWindowVisible(intptr_t hWnd)
+{
+	XWindowAttributes attr;
+	int visible = 0;
+	pthread_mutex_lock(&lock);
+	if (display()) {
+		Window top = top_level((Window)hWnd);
+		visible = top && XGetWindowAttributes(dpy, top, &attr) && attr.map_state == IsViewable;
+	}
+	pthread_mutex_unlock(&lock);
+	return visible;
+}
+
+/* copies the title as UTF-16, returns its length in UTF-16 units */
+int GetWindowText(intptr_t hWnd, uint16_t *buf, int max)
+{
+	int len = 0;
+	if (max <= 0) return 0;
+	pthread_mutex_lock(&lock);
+	if (display()) {
+		Window top = top_level((Window)hWnd);
+		char *t = top ? title_of(top) : NULL;
+		const unsigned char *p = (const unsigned char *)t;
+		while (p && *p && len < max - 1) {
+			uint32_t c = *p++;
+			int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
+			if (more) c &= 0x3F >> more;
+			while (more-- && (*p & 0xC0) == 0x80) c = (c << 6) | (*p++ & 0x3F);
+			if (c >= 0x10000) {
+				if (len + 2 > max - 1) break;
+				c -= 0x10000;
+				buf[len++] = 0xD800 | (c >> 10);
+				buf[len++] = 0xDC00 | (c & 0x3FF);
+			} else buf[len++] = (uint16_t)c;
+		}
+		free(t);
+	}
+	buf[len] = 0;
+	pthread_mutex_unlock(&lock);
+	return len;
+}
+
+intptr_t GetForegroundWindow(void)
+{
+	Window focus = 0;
+	int revert;
+	intptr_t h = 0;
+	pthread_mutex_lock(&lock);
+	if (display()) {
+		XGetInputFocus(dpy, &focus, &revert);
+		if (focus == PointerRoot) {
+			/* keys go to the window under the pointer */
+			Window root, child;
+			int x, y, wx, wy;
+			unsigned int mask;
+			if (XQueryPointer(dpy, DefaultRootWindow(dpy), &root, &child, &x, &y, &wx, &wy, &mask))
+				focus = child;
+		}
+		if (focus > PointerRoot) {
+			Window top = top_level(focus);
+			if (top) h = handle_of(top);
+		}
+	}
+	pthread_mutex_unlock(&lock);
+	return h;
+}
+
+void SwitchToThisWindow(intptr_t hWnd, int altTab)
+{
+	pthread_mutex_lock(&lock);
+	if (display()) {
+		Window top = top_level((Window)hWnd);
+		if (top) {
+			XMapRaised(dpy, top);
+			XSync(dpy, False);
+			XSetInputFocus(dpy, top, RevertToParent, CurrentTime);
+			XSync(dpy, False);
+		}
+	}
+	pthread_mutex_unlock(&lock);
+}
+
+int GetWindowRect(intptr_t hWnd, RECT *rect)
+{
+	XWindowAttributes attr;
+	Window child;
+	int x, y, ok = 0;
+	pthread_mutex_lock(&lock);
+	if (display()) {
+		Window top = top_level((Window)hWnd);
+		if (top && XGetWindowAttributes(dpy, top, &attr)
+		    && XTranslateCoordinates(dpy, top, attr.root, 0, 0, &x, &y, &child)) {
+			rect->Left = x; rect->Top = y;
+			rect->Right = x + attr.width; rect->Bottom = y + attr.height;
+			ok = 1;
+		}
+	}
+	pthread_mutex_unlock(&lock);
+	return ok;
+}
+
+int GetCursorPos(POINT *p)
+{
+	Window root, child;
+	int wx, wy, ok = 0;
+	unsigned int mask;
+	pthread_mutex_lock(&lock);
+	if (display())
+		ok = XQueryPointer(dpy, DefaultRootWindow(dpy), &root, &child, &p->X, &p->Y, &wx, &wy, &mask);
+	pthread_mutex_unlock(&lock);
+	return ok;
+}
+
+int SetCursorPos(int x, int y)
+{
+	pthread_mutex_lock(&lock);
+	if (display()) {
+		XTestFakeMotionEvent(dpy, DefaultScreen(dpy), x, y, CurrentTime);
+		XSync(dpy, False);
+	}
+	pthread_mutex_unlock(&lock);
+	return dpy != NULL;
+}
+
+static void button(unsigned int b, int down)
+{
+	XTestFakeButtonEvent(dpy, b, down, CurrentTime);
+}
+
+void mouse_event(unsigned int flags, int dx, int dy, unsigned int data, uintptr_t extra)
+{
+	pthread_mutex_lock(&lock);
+	if (display()) {
+		if (flags & 0x0001) {
+			if (flags & 0x8000)
+				XTestFakeMotionEvent(dpy, DefaultScreen(dpy),
+						     (int)((long)dx * DisplayWidth(dpy, DefaultScreen(dpy)) / 65536),
+						     (int)((long)dy * DisplayHeight(dpy, DefaultScreen(dpy)) / 65536), CurrentTime);
+			else
+				XTestFakeRelativeMotionEvent(dpy, dx, dy, CurrentTime);
+		}
+		if (flags & 0x0002) button(1, True);
+		if (flags & 0x0004) button(1, False);
+		if (flags & 0x0008) button(3, True);
+		if (flags & 0x0010) button(3, False);
+		if (flags & 0x0020) button(2, True);
+		if (flags & 0x0040) button(2, False);
+		if (flags & 0x0080) button((data & 2) ? 9 : 8, True);
+		if (flags & 0x0100) button((data & 2) ? 9 : 8, False);
+		if (flags & 0x0800) {
+			int clicks = (int)data / 120;
+			unsigned int b = clicks > 0 ? 4 : 5;
+			for (int i = abs(clicks); i > 0; i--) { button(b, True); button(b, False); }
+		}
+		XSync(dpy, False);
+	}
+	pthread_mutex_unlock(&lock);
+}
+
+static KeySym keysym_of(unsigned char vk)
+{
+	if (vk >= 'A' && vk <= 'Z') return XK_a + (vk - 'A');
+	if (vk >= '0' && vk <= '9') return XK_0 + (vk - '0');
+	if (vk >= 0x70 && vk <= 0x7B) return XK_F1 + (vk - 0x70);
+	if (vk >= 0x25 && vk <= 0x28) return XK_Left + (vk - 0x25);
+	switch (vk) {
+	case 0x08: return XK_BackSpace;
+	case 0x09: return XK_Tab;
+	case 0x0D: return XK_Return;
+	case 0x10: case 0xA0: return XK_Shift_L;
+	case 0xA1: return XK_Shift_R;
+	case 0x11: case 0xA2: return XK_Control_L;
+	case 0xA3: return XK_Control_R;
+	case 0x12: case 0xA4: return XK_Alt_L;
+	case 0xA5: return XK_Alt_R;
+	case 0x1B: return XK_Escape;
+	case 0x20: return XK_space;
+	case 0x21: return XK_Prior;
+	case 0x22: return XK_Next;
+	case 0x23: return XK_End;
+	case 0x24: return XK_Home;
+	case 0x2D: return XK_Insert;
+	case 0x2E: return XK_Delete;
+	}
+	return NoSymbol;
+}
+
+void keybd_event(unsigned char vk, unsigned char scan, unsigned int flags, uintptr_t extra)
+{
+	pthread_mutex_lock(&lock);
+	if (display()) {
+		KeySym sym = keysym_of(vk);
+		KeyCode code = sym == NoSymbol ? 0 : XKeysymToKeycode(dpy, sym);
+		if (code) {
+			XTestFakeKeyEvent(dpy, code, (flags & 2) ? False : True, CurrentTime);
+			XSync(dpy, False);
+		}
+	}
+	pthread_mutex_unlock(&lock);
+}
+
+/* hotkeys: a table of (window, id); a second registration of the same pair fails */
+#define MAX_HOTKEYS 64
+static struct { intptr_t hWnd; int id, mods, vk; } hotkeys[MAX_HOTKEYS];
+static int hotkeyCount;
+
+int RegisterHotKey(intptr_t hWnd, int id, int modifiers, int vk)
+{
+	int ok = 0;
+	pthread_mutex_lock(&lock);
+	for (int i = 0; i < hotkeyCount; i++)
+		if ((hotkeys[i].hWnd == hWnd && hotkeys[i].id == id) || (hotkeys[i].mods == modifiers && hotkeys[i].vk == vk))
+			goto done;
+	if (hotkeyCount < MAX_HOTKEYS) {
+		hotkeys[hotkeyCount].hWnd = hWnd; hotkeys[hotkeyCount].id = id;
+		hotkeys[hotkeyCount].mods = modifiers; hotkeys[hotkeyCount].vk = vk;
+		hotkeyCount++;
+		ok = 1;
+	}
+done:
+	pthread_mutex_unlock(&lock);
+	return ok;
+}
+
+int UnregisterHotKey(intptr_t hWnd, int id)
+{
+	int ok = 0;
+	pthread_mutex_lock(&lock);
+	for (int i = 0; i < hotkeyCount; i++)
+		if (hotkeys[i].hWnd == hWnd && hotkeys[i].id == id) {
+			hotkeys[i] = hotkeys[--hotkeyCount];
+			ok = 1;
+			break;
+		}
+	pthread_mutex_unlock(&lock);
+	return ok;
+}
+
+/* keyboard hooks: none can be installed here, so the caller sees a failed SetWindowsHookEx */
+intptr_t SetWindowsHookEx(int idHook, void *proc, intptr_t hMod, unsigned int threadId)
+{
+	return 0;
+}
+
+intptr_t CallNextHookEx(intptr_t hhk, int nCode, intptr_t wParam, intptr_t lParam)
+{
+	return 0;
+}
