@@ -57,7 +57,10 @@ namespace Tests
                 Directory.CreateDirectory(dir);
                 TelsaLix.Instance = new TelsaLix(dir);
                 GlobalModel.Instance.WorkingPath = dir;
-                SETUP_DB
+                var created = new ManualResetEvent(false);
+                MainInitModel.Instance.SqliteModel.AsynCompleted += (s, e) => created.Set();
+                MainInitModel.Instance.SqliteModel.Asyn();
+                Assert.True(created.WaitOne(30000));
             }
             presenter = new DicFromPresenter(view);
             presenter.PresenterInit();

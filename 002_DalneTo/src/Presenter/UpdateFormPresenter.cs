@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DalneTo.Common;
-using DalneTo.Common.Service;
 using DalneTo.Model;
 using DalneTo.Model.UpgradeBusiness;
 using DalneTo.View;

@@ -8,6 +8,7 @@ using DalneTo.Entity;
 using DalneTo.Entity.RequestEntity;
 using DalneTo.Entity.RespondEntity;
 using DalneTo.LocalService.Base;
+using DalneTo.LocalService.Entity;
 using DalneTo.Model;
 using DalneTo.Model.Login;
 using Newtonsoft.Json.Linq;

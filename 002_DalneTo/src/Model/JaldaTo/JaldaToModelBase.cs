@@ -11,7 +11,6 @@ using DalneTo.Entity.RespondEntity;
 using DalneTo.Interface;
 using DalneTo.Model.ServiceTime;
 using DalneTo.Model.UpgradeBusiness;
-using DalneTo.Utility;
 namespace DalneTo.Model.JaldaTo
 {
     public abstract class JaldaToModelBase : IJaldaTo

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using DalneTo.Base;
+using DalneTo.Entity;
 using DalneTo.Entity.RequestEntity;
 using DalneTo.Entity.RespondEntity;
 using DalneTo.Interface;

@@ -1,6 +1,8 @@
 using System;
 using System.Threading;
 using DalneTo.Base;
+using DalneTo.Entity;
+using DalneTo.Interface;
 using DalneTo.Entity.RequestEntity;
 using DalneTo.Entity.RespondEntity;
 

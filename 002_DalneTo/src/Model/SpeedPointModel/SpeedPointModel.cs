@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using DalneTo.Base;
 using DalneTo.Data;
 using DalneTo.LormeDor;
-using DalneTo.Utility;
 
 namespace DalneTo.Model.SpeedPointModel
 {
