@@ -1,16 +1,23 @@
-# Build both parts and the tests, run the tests under Mono, start the program.
+# Build both parts, the stand-ins and the tests, run the tests under Mono, start the program.
 XUNIT = $(HOME)/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
-RUN = MONO_IOMAP=all $(if $(DISPLAY),,xvfb-run -a)
+RUN = MONO_IOMAP=all LD_LIBRARY_PATH=. $(if $(DISPLAY),,xvfb-run -a -s "-screen 0 1280x900x24")
+PACKAGES = mono-devel libgdiplus xvfb xauth libsqlcipher0 fonts-wqy-microhei gcc libx11-dev libxtst-dev
 
-.PHONY: deps build test start
+.PHONY: deps build stubs test start
 
 deps:
-	command -v mono >/dev/null && command -v xvfb-run >/dev/null && [ -e /usr/lib/x86_64-linux-gnu/libsqlcipher.so.0 -o -e /usr/lib/aarch64-linux-gnu/libsqlcipher.so.0 ] || \
-	  (apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel libgdiplus xvfb xauth libsqlcipher0 fonts-wqy-microhei)
+	dpkg -s $(PACKAGES) >/dev/null 2>&1 || \
+	  (apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y $(PACKAGES))
+
+stubs:
+	$(MAKE) -C stubs/chat
+	cp stubs/chat/bin/libuser32.so 001_CalnoBex/bin/Debug/net48/
+	cp stubs/chat/bin/libuser32.so tests/bin/Debug/net48/
 
 build:
 	dotnet build 001_CalnoBex/CalnoBex.csproj
 	dotnet build tests/Tests.csproj
+	$(MAKE) stubs
 
 test: deps build
 	cd tests/bin/Debug/net48 && $(RUN) mono $(XUNIT) Tests.dll

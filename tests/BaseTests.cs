@@ -14,7 +14,7 @@ namespace Tests
         [Fact]
         public void CompareDate_CountsStreakOnlyForYesterdayWithTyping()
         {
-            var record = new Record { TodayDate = DateTime.Now.AddDays(-1), TotayCount = 3, ContinuousDays = 4, TotalDays = 9 };
+            var record = new DalneTo.Data.Record { TodayDate = DateTime.Now.AddDays(-1), TotayCount = 3, ContinuousDays = 4, TotalDays = 9 };
             record.CompareDate();
             Assert.Equal(5, record.ContinuousDays);
             Assert.Equal(10, record.TotalDays);

@@ -138,7 +138,7 @@ namespace Tests
 
             GlobalModel.Instance.Record.TotalDays = 9;
             Assert.True(configModel.ConfigSave(ConfigType.Record));
-            Assert.Equal(9, configModel.ConfigLoad<Record>(ConfigType.Record).TotalDays);
+            Assert.Equal(9, configModel.ConfigLoad<DalneTo.Data.Record>(ConfigType.Record).TotalDays);
 
             File.WriteAllText(configModel.GetConfigPath(ConfigType.Theme).Replace('\\', '/'), "{ not json");
             Assert.Equal(new Theme().ProgressBack, configModel.ConfigLoad<Theme>(ConfigType.Theme).ProgressBack);

@@ -5,7 +5,7 @@
  * IV = first 8 chars of the MD5 of the service key), answers as JSON, hex-encrypted the same way
  * except for the update check and the time. It listens on 127.0.0.1 only.
  *   build:  mcs -out:stubs/online/JaldaToStandIn.exe stubs/online/JaldaToStandIn.cs
- *   run:    mono stubs/online/JaldaToStandIn.exe [--port 18080] [--sntp-port 12300] [--data DIR]
+ *   run:    mono stubs/online/JaldaToStandIn.exe [--port 18080] [--sntp-port 123] [--data DIR]
  *           [--match-delay 20] [--version-code 18] [--user name:password]...
  *   client: DALNETO_SERVICES_URL=http://127.0.0.1:18080/index.php/Home/Api/
  * Users it knows: test/123456 unless --user is given. Uploaded results are kept in memory and
@@ -378,7 +378,7 @@ namespace Stubs.Online
         public static void Main(string[] args)
         {
             int port = 18080;
-            var server = new JaldaToStandIn(0, "YOUR_SERVICE_KEY") { SntpPort = 12300 };
+            var server = new JaldaToStandIn(0, "YOUR_SERVICE_KEY") { SntpPort = 123 };
             for (var i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])

@@ -294,7 +294,7 @@ namespace DalneTo.Presenter
                                                                   name = dicName,
                                                                   status = 1
                                                               };
-                                          string[] lines = text.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                                          string[] lines = text.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
                                           if (lines.Length == 0)
                                           {
                                               View.ShowWorkMsg("该文件内没有找到匹配的内容(点击关闭)");
@@ -412,7 +412,7 @@ namespace DalneTo.Presenter
             }
 
             //删除数据表数据
-            cmdText = @"Vacuum " + name;
+            cmdText = @"Vacuum";
             using (SQLiteCommand cmd = DicDbHelper.CreateCommand(cmdText))
             {
                 result = cmd.ExecuteNonQuery();
