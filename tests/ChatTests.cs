@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DalneTo.Base;
 using DalneTo.Data;
+using DalneTo.EnvironmentModel;
 using DalneTo.Model;
 using Xunit;
 
@@ -26,36 +27,45 @@ namespace Tests
             TelsaLix.Instance = new TelsaLix(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
         }
 
-        private static void RunSta(ThreadStart action)
+        private static Control _ui;
+
+        /// <summary>
+        /// Runs on one window thread with a message loop, as the program's own calls do.
+        /// </summary>
+        private static void OnUi(MethodInvoker action)
         {
-            Exception error = null;
-            var thread = new Thread(() =>
-                                    {
-                                        // as on the window's thread: waits keep handling messages
-                                        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                                        try { action(); } catch (Exception ex) { error = ex; }
-                                    });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (error != null) throw new Exception(error.Message, error);
+            if (_ui == null)
+            {
+                var ready = new ManualResetEvent(false);
+                var thread = new Thread(() =>
+                                        {
+                                            _ui = new Control();
+                                            _ui.CreateControl();
+                                            ready.Set();
+                                            Application.Run();
+                                        }) { IsBackground = true };
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+                ready.WaitOne();
+            }
+            _ui.Invoke(action);
         }
 
         [Fact]
         public void GetTextFromClipboard_LoadsNewestNumberedSegment()
         {
-            RunSta(() =>
-                   {
-                       Clipboard.SetText(History);
-                       new DqqOperation().GetTextFromClipboard();
-                       Assert.Equal("3", TypeData.Instance.TypeInfo.Id);
-                       Assert.Equal("心的出口", TypeData.Instance.TypeInfo.Title);
-                       Assert.Equal("越明年，政通人和，百废具兴。", TypeData.Instance.TypeInfo.Text);
+            OnUi(() =>
+                 {
+                     Clipboard.SetText(History);
+                     new DqqOperation().GetTextFromClipboard();
+                     Assert.Equal("3", TypeData.Instance.TypeInfo.Id);
+                     Assert.Equal("心的出口", TypeData.Instance.TypeInfo.Title);
+                     Assert.Equal("越明年，政通人和，百废具兴。", TypeData.Instance.TypeInfo.Text);
 
-                       Clipboard.Clear();      // nothing to load: the segment stays
-                       new DqqOperation().GetTextFromClipboard();
-                       Assert.Equal("3", TypeData.Instance.TypeInfo.Id);
-                   });
+                     Clipboard.Clear();      // nothing to load: the segment stays
+                     new DqqOperation().GetTextFromClipboard();
+                     Assert.Equal("3", TypeData.Instance.TypeInfo.Id);
+                 });
         }
 
         private static Process StartChat(string group, string firstMessage)
@@ -67,8 +77,9 @@ namespace Tests
                            RedirectStandardOutput = true
                        };
             Process chat = Process.Start(info);
-            for (int i = 0; i < 50 && DalneTo.EnvironmentModel.APIOpration.FindWindow(null, group) == IntPtr.Zero; i++)
+            for (int i = 0; i < 50 && !APIOpration.IsWindowVisible(APIOpration.FindWindow(null, group)); i++)
                 Thread.Sleep(200);
+            Thread.Sleep(1000);     // let it lay out and take input
             return chat;
         }
 
@@ -87,7 +98,7 @@ namespace Tests
                     var operation = new DqqOperation();
                     TyEventArgs<CommonState> result = null;
                     operation.AsynCompleted += (s, e) => { result = e; done.Set(); };
-                    operation.GetTextFromQQ();
+                    OnUi(() => operation.GetTextFromQQ());
                     Assert.True(done.WaitOne(10000));
                     Assert.Equal(CommonState.Completed, result.Result);
                     Assert.Equal("7", TypeData.Instance.TypeInfo.Id);
@@ -111,7 +122,7 @@ namespace Tests
                 {
                     GlobalModel.Instance.GroupData.Now = group;
                     GlobalModel.Instance.Config.SendFlag = SendFlag.Enter;
-                    RunSta(() => sent = new DqqOperation().SendToQQ("速度88.88 击键6.50"));
+                    OnUi(() => sent = new DqqOperation().SendToQQ("速度88.88 击键6.50"));
                     Thread.Sleep(500);
                 }
                 finally
@@ -123,7 +134,7 @@ namespace Tests
             }
 
             GlobalModel.Instance.GroupData.Now = "没有这个群";
-            RunSta(() => Assert.Equal(0, new DqqOperation().SendToQQ("x")));
+            OnUi(() => Assert.Equal(0, new DqqOperation().SendToQQ("x")));
             Assert.Equal(SendState.NotFound, TypeData.Instance.SendState);
         }
     }

@@ -37,7 +37,6 @@ namespace Tests
                        if (_presenter != null) return;
                        string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
                        Directory.CreateDirectory(dir);
-                       Directory.SetCurrentDirectory(dir);
                        TelsaLix.Instance = new TelsaLix(dir);
                        GlobalModel.Instance.WorkingPath = dir;
                        var done = new ManualResetEvent(false);
@@ -174,7 +173,7 @@ namespace Tests
                        source.TextChange("春");
                        Type(Poem, 0);
                        Assert.Equal(3, TypeData.Instance.BackTimes);
-                       Assert.Contains("回次[不]2次", Clipboard.GetText());
+                       Assert.Contains("回次：[不]2次", Clipboard.GetText());
                        // the reports still cover the text once
                        Assert.Equal(Poem, string.Concat(DalneTo.LormeDor.TempData.Instance.TypeReport.Select(o => o.Word)));
                    });
@@ -193,7 +192,7 @@ namespace Tests
                        Type(Poem, 10);
                        var data = TypeData.Instance;
                        Assert.True(TimeModel.Instance.Times < data.TotalUseTime.TotalSeconds - 0.7);
-                       Assert.Contains("暂停1次", Clipboard.GetText());
+                       Assert.Contains("暂停：1次", Clipboard.GetText());
                    });
         }
 
@@ -208,7 +207,7 @@ namespace Tests
                        Assert.Equal(TypeState.WaitType, TypeData.Instance.TypeState);
                        Assert.Equal(0, TypeData.Instance.KickTimes);
                        Type(Poem);
-                       Assert.Contains("重打1次(6字)", Clipboard.GetText());
+                       Assert.Contains("重打：1次(6字)", Clipboard.GetText());
 
                        string hash = TypeData.Instance.TypeInfo.HashCode;
                        _view.Command(MainFormEnum.OutOrder);

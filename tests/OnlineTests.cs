@@ -42,10 +42,12 @@ namespace Tests
             _server.AddUser("other", "654321");
             _server.Start();
             ((JaldaToConfig)GlobalModel.Instance.JaldaTo.Config).ServicesUrl = _server.BaseUrl;
+            GlobalModel.Instance.Config.AutoGetMatch = false;
         }
 
         public void Dispose()
         {
+            MatchService.Instance.Reset();
             GlobalModel.Instance.CurrentLoginModel = null;
             _server.Stop();
         }

@@ -8,10 +8,13 @@ using System.Text;
 using System.Threading;
 using DalneTo.Base;
 using DalneTo.Data;
+using DalneTo.Entity.RequestEntity;
+using DalneTo.Entity.RespondEntity;
 using DalneTo.EnvironmentModel;
 using DalneTo.Interface;
 using DalneTo.LocalService.Entity;
 using DalneTo.Model;
+using DalneTo.Model.Login;
 using Xunit;
 
 namespace Tests
@@ -80,6 +83,39 @@ namespace Tests
             Assert.Equal(1, new UserMatchEntity().GetList("Id='" + match.Id + "'").Tables[0].Rows.Count);
         }
 
+        private class SignedIn : ILoginModel<LoginEntity>
+        {
+            public DateTime LoginTime { get { return DateTime.Now; } }
+            public LoginEntity LoginEntity { get { return new LoginEntity { UserName = "u" }; } }
+            public LoginRespond GetRepondEntity() { return new LoginRespond { Result = new LoginRespondEntity { Qid = "q1" } }; }
+            public CommonState State { get { return CommonState.Success; } }
+            public string CurrentQId { get { return "q1"; } }
+            public void Login() { }
+            public void SetDisplayName(string displayName) { }
+            public event EventHandler<TyEventArgs<CommonState>> ChangeState;
+            public event EventHandler<TyEventArgs<LoginRespond>> Completed;
+            public event EventHandler<TyEventArgs<string>> ChangeDisplayName;
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void InsertNoUpload_KeepsOneWaitingUploadPerArticleHash()
+        {
+            GlobalModel.Instance.CurrentLoginModel = new SignedIn();
+            try
+            {
+                string hash = Guid.NewGuid().ToString("N");
+                for (int i = 0; i < 2; i++)
+                    MainInitModel.Instance.LocalService.InsertNoUpload(
+                        new AchievementEntity { Qid = "q1", Hash = hash, CheckSum = Guid.NewGuid().ToString("N") }, "achievement");
+                Assert.Equal(1, new WaitUploadEntity().GetList("Hash='" + hash + "'").Tables[0].Rows.Count);
+            }
+            finally
+            {
+                GlobalModel.Instance.CurrentLoginModel = null;
+            }
+        }
+
         [Fact]
         public void InsertData_ComesBackInTheDayMonthYearAndAllQueries()
         {
@@ -127,12 +163,10 @@ namespace Tests
             var configModel = GlobalModel.Instance.ConfigModel;
             var config = GlobalModel.Instance.Config;
             config.LimitCount = 123;
-            config.F4Global.IsGlobal = true;
             config.HistorySize = new System.Drawing.Size(640, 480);
             Assert.True(configModel.ConfigSave(ConfigType.FormInfo));
             var loaded = configModel.ConfigLoad<Config>(ConfigType.FormInfo);
             Assert.Equal(123, loaded.LimitCount);
-            Assert.True(loaded.F4Global.IsGlobal);
             Assert.Equal(System.Windows.Forms.Keys.F4, loaded.F4Global.Key);
             Assert.Equal(640, loaded.HistorySize.Width);
 

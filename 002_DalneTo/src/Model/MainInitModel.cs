@@ -1,7 +1,7 @@
 /*
- * Runs the program's startup sequence as a TyExcute<bool> task. Do builds the local service over
- * the SQLite database path and starts the shortcut task. It then touches the time service
- * singleton, derives a machine key, fills in a default user icon path and starts the asynchronous
+ * Runs the program's startup sequence as a TyExcute<bool> task. Do starts the shortcut task,
+ * touches the time service singleton, derives a machine key and fills in a default user icon path.
+ * It then builds the local service over the SQLite database path and starts the asynchronous
  * database update. Completion is reported through RaiseAsynCompleted: true once the database
  * update finishes, or false with the caught exception if any step throws. A static Instance is
  * created when the type is first used, and Dispose releases the shortcut model before the base.
@@ -85,8 +85,6 @@ namespace DalneTo.Model
             // propagating to the caller.
             try
             {
-                //形成本地服务
-                this.LocalService = new LocalServiceModel(this.SqliteModel.DataBasePath, TyMd5Str);
                 //形成桌面快捷方式
                 this.ShortcutsModel.Asyn();
                 //开启时间服务
@@ -106,9 +104,9 @@ namespace DalneTo.Model
                     // kept.
                     GlobalModel.Instance.Config.UserIcoPath = GlobalModel.Instance.WorkingPath + "\\Config\\UserHead_" + FormInfo.MachineKey + ".png";
                 }
+                //形成本地服务（机器码已算出，CreateDatabase据此判断是否保留本地库）
+                this.LocalService = new LocalServiceModel(this.SqliteModel.DataBasePath, TyMd5Str);
 
-                //开启数据库异步更新
-                this.SqliteModel.Asyn();
                 // Success is raised only from the database update's completion, so this task
                 // counts as finished only after that update ends.
                 this.SqliteModel.AsynCompleted += (sender, args) =>
@@ -116,6 +114,8 @@ namespace DalneTo.Model
                         this.CommonState = CommonState.Completed;
                         this.RaiseAsynCompleted(new TyEventArgs<bool>(true, null));
                     };
+                //开启数据库异步更新
+                this.SqliteModel.Asyn();
 
             }
             catch (Exception ex)

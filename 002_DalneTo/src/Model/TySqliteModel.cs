@@ -28,6 +28,7 @@ namespace DalneTo.Model
         public TySqliteModel(string dataBasePath)
         {
             DataBasePath = dataBasePath;
+            Directory.CreateDirectory(dataBasePath);
             SqlLiteHelper.ConnSqlLiteDbPath = dataBasePath + "\\" + DataBaseName;
             DicList = new BLL._Dic_List();
         }
@@ -49,7 +50,6 @@ namespace DalneTo.Model
         {
             try
             {
-                Directory.CreateDirectory(DataBasePath);
                 SQLiteSchema.CreateTables();
                 var singleInfo = GetTypeArticleSingleInfo();
                 if (singleInfo.GetModelList("").Count == 0)

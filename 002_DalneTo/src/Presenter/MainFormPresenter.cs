@@ -607,32 +607,32 @@ namespace DalneTo.Presenter
                             System.Windows.Forms.KeyEventArgs e01 = e.CommandArgs[1] as System.Windows.Forms.KeyEventArgs;
                             var keys = (Keys)e.CommandArgs[0];
                             // ReSharper disable once PossibleInvalidOperationException
-                            if ((e01.KeyValue == 78) & (e01.Control))
+                            if (((int)e01.KeyCode == 78) & (e01.Control))
                             {
                                 if (GlobalModel.Instance.TyArticleModel != null)
                                     GlobalModel.Instance.TyArticleModel.Next();
                             }
                             // ReSharper disable once PossibleInvalidOperationException
-                            else if ((e01.KeyValue == 80) & (e01.Control))
+                            else if (((int)e01.KeyCode == 80) & (e01.Control))
                             {
                                 if (GlobalModel.Instance.TyArticleModel != null)
                                     GlobalModel.Instance.TyArticleModel.Pre();
                             }
                             // ReSharper disable once PossibleInvalidOperationException
-                            else if ((e01.KeyValue == 69) & (e01.Alt))
+                            else if (((int)e01.KeyCode == 69) & (e01.Alt))
                             {
                                 _dgetTextFromQQ.GetTextFromClipboard();
                             }
-                            else if ((e01.KeyValue == 76 && e01.Control))
+                            else if (((int)e01.KeyCode == 76 && e01.Control))
                             {
                                 TypeData.Instance.OutOrder();
                             }
                             // ReSharper disable once PossibleInvalidOperationException
-                            else if ((e01.KeyValue == 67 && e01.Control))
+                            else if (((int)e01.KeyCode == 67 && e01.Control))
                             {
                                 Clipboard.SetText(View.GetSelText());
                             }
-                            else if ((e01.KeyValue == 70 && e01.Control))
+                            else if (((int)e01.KeyCode == 70 && e01.Control))
                             {
                                 View.ShowCurrentCode();
                             }

@@ -269,7 +269,7 @@ namespace DalneTo.LocalService.Base
                                              State = 0,
                                              CreateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                                              ServiceName = servicename,
-                                             Hash = entityAchiv.CheckSum,
+                                             Hash = entityAchiv.Hash,
                                              UploadTime = ""
                                          };
                         upload.UpdateTime = upload.CreateTime;

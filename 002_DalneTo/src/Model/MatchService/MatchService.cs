@@ -178,6 +178,7 @@ namespace DalneTo.Model.MatchService
                     TelsaLix.Instance.WriteLog(LogType.ServiceError, ex);
                 }
             });
+            thread.IsBackground = true;
             thread.Start();
         }
 

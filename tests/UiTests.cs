@@ -1,0 +1,234 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CalnoBex.Forms;
+using CalnoBex.Forms.SettingPanels;
+using CalnoBex.LordeTix;
+using DalneTo.Base;
+using DalneTo.Data;
+using DalneTo.Model;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// One main window with its presenter, run on its own STA thread as the program runs it (under
+    /// Xvfb). Dialogs it opens by itself (login, message boxes) and the welcome form are closed as they appear.
+    /// </summary>
+    public class MainWindowFixture : IDisposable
+    {
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+
+        public MainForm Form;
+
+        /// <summary>
+        /// While set, modal forms of this type are left open for the test to handle.
+        /// </summary>
+        public Type KeepOpen;
+
+        private readonly Thread _thread;
+
+        public MainWindowFixture()
+        {
+            Directory.CreateDirectory(Dir);
+            TelsaLix.Instance = new TelsaLix(Dir + "\\Log");
+            GlobalModel.Instance.WorkingPath = Dir;
+            var shown = new ManualResetEvent(false);
+            _thread = new Thread(() =>
+            {
+                var closer = new System.Windows.Forms.Timer { Interval = 150 };
+                closer.Tick += (s, e) =>
+                {
+                    foreach (var form in Application.OpenForms.Cast<Form>().Where(o => (o.Modal || o is FirstForm) && o.GetType() != KeepOpen).ToList())
+                        form.Close();
+                };
+                closer.Start();
+                Form = new MainForm();
+                Form.Shown += (s, e) => shown.Set();
+                Application.Run(Form);
+            });
+            _thread.SetApartmentState(ApartmentState.STA);
+            _thread.Start();
+            shown.WaitOne(20000);
+            for (int i = 0; i < 200 && MainInitModel.Instance.CommonState != CommonState.Completed; i++)
+                Thread.Sleep(50);
+        }
+
+        /// <summary>
+        /// Runs a step on the window's thread.
+        /// </summary>
+        public void Run(Action<MainForm> action)
+        {
+            Exception error = null;
+            Form.Invoke(new MethodInvoker(() =>
+            {
+                try { action(Form); }
+                catch (Exception ex) { error = ex; }
+            }));
+            if (error != null) throw new Exception(error.Message + "\n" + Log(), error);
+        }
+
+        public string Log()
+        {
+            var dir = Path.Combine(Dir, "Log");
+            return Directory.Exists(dir) ? string.Join("\n", Directory.GetFiles(dir).Select(File.ReadAllText)) : "";
+        }
+
+        public void Dispose()
+        {
+            Form.Invoke(new MethodInvoker(Form.Close));
+            _thread.Join(10000);
+        }
+    }
+
+    [CollectionDefinition("MainWindow", DisableParallelization = true)]
+    public class MainWindowCollection : ICollectionFixture<MainWindowFixture>
+    {
+    }
+
+    [Collection("MainWindow")]
+    public class UiTests
+    {
+        private readonly MainWindowFixture _window;
+
+        public UiTests(MainWindowFixture window)
+        {
+            _window = window;
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static void Pump(Func<bool> until, int ms = 10000)
+        {
+            var end = DateTime.Now.AddMilliseconds(ms);
+            while (!until() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        private static void Key(MainForm form, Keys keyData)
+        {
+            typeof(Form).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(form, new object[] { new KeyEventArgs(keyData) });
+            Application.DoEvents();
+        }
+
+        private static ToolStripMenuItem Menu(MainForm form, string text)
+        {
+            return form.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().First(o => o.Text.StartsWith(text));
+        }
+
+        private static string LoadCommonWords(MainForm form)
+        {
+            Menu(form, "常用单字").DropDownItems.OfType<ToolStripMenuItem>().First(o => o.Text == "前100字").PerformClick();
+            Application.DoEvents();
+            return TypeData.Instance.TypeText;
+        }
+
+        [Fact]
+        public void CommonWords_TypedThroughInputBox_GiveResultOnClipboardAndHistoryRow()
+        {
+            _window.Run(form =>
+            {
+                GlobalModel.Instance.Config.IsSub = true;
+                int before = Convert.ToInt32(MainInitModel.Instance.SqliteModel.GetTodayTypeCount(DateTime.Now));
+                string text = LoadCommonWords(form);
+                var see = Field<SeeRichTextBox>(form, "seeText");
+                var input = Field<TextBox>(form, "tbxInput");
+                Assert.Equal(100, text.Length);
+                Assert.Equal(text, see.Text);
+
+                input.Text = text.Substring(0, 50);
+                Pump(() => false, 1000);
+                input.Text = text;
+                Pump(() => Convert.ToInt32(MainInitModel.Instance.SqliteModel.GetTodayTypeCount(DateTime.Now)) > before);
+
+                Assert.Equal(TypeState.TypeOver, TypeData.Instance.TypeState);
+                Assert.Contains("速度", Clipboard.GetText());
+                see.Select(0, 1);       // under Mono the right-typed colour shows as the text colour
+                Assert.Equal(SeeRichTextBox.RightBgColor.ToArgb(), see.SelectionColor.ToArgb());
+                Assert.Equal(before + 1, Convert.ToInt32(MainInitModel.Instance.SqliteModel.GetTodayTypeCount(DateTime.Now)));
+
+                Menu(form, "跟打历史").PerformClick();
+                var history = Application.OpenForms.OfType<TypeHistoryForm>().Single();
+                Pump(() => Field<DataGridView>(history, "dataGridScore").Rows.Count > 0, 3000);
+                Assert.Equal(before + 1, Field<DataGridView>(history, "dataGridScore").Rows.Count);
+                history.Close();
+
+                Key(form, Keys.F2);
+                var score = Application.OpenForms.OfType<ScoreForm>().Single();
+                Pump(() => false, 1000);
+                Assert.True(score.Controls[0].Controls.OfType<DataGridView>().All(o => o.Visible));
+                score.Close();
+            });
+        }
+
+        [Fact]
+        public void ShortKeys_ReachPauseOutOrderAndRetype()
+        {
+            _window.Run(form =>
+            {
+                string text = LoadCommonWords(form);
+                var input = Field<TextBox>(form, "tbxInput");
+                input.Text = text.Substring(0, 5);
+                Assert.Equal(TypeState.Typing, TypeData.Instance.TypeState);
+
+                Key(form, Keys.F1);
+                Assert.True(TimeModel.Instance.IsPause);
+
+                Key(form, Keys.Control | Keys.L);
+                Assert.NotEqual(text, TypeData.Instance.TypeText);
+                Assert.Equal(text.OrderBy(c => c), TypeData.Instance.TypeText.OrderBy(c => c));
+                Assert.Equal("", input.Text);
+
+                input.Text = TypeData.Instance.TypeText.Substring(0, 5);
+                Key(form, Keys.F3);
+                Assert.Equal(TypeState.WaitType, TypeData.Instance.TypeState);
+                Assert.Equal("", input.Text);
+                Assert.Equal(1, TypeData.Instance.TypeInfo.ReTypes);
+            });
+        }
+
+        [Fact]
+        public void SettingForm_SavesAutoGetMatchToTheConfigFile()
+        {
+            _window.KeepOpen = typeof(SettingForm);
+            try
+            {
+                _window.Run(form =>
+                {
+                    GlobalModel.Instance.Config.AutoGetMatch = true;
+                    var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                    timer.Tick += (s, e) =>
+                    {
+                        var setting = Application.OpenForms.OfType<SettingForm>().FirstOrDefault();
+                        if (setting == null) return;
+                        timer.Stop();
+                        var page = setting.Controls.OfType<SettingDefalutPage>().Single();
+                        Field<CheckBox>(page, "cbxAutoGetMatch").Checked = false;
+                        Field<MMButtonWin8>(page, "btnSaveDefault").GetType()
+                            .GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(Field<MMButtonWin8>(page, "btnSaveDefault"), new object[] { EventArgs.Empty });
+                        setting.Close();
+                    };
+                    timer.Start();
+                    Menu(form, "设置").PerformClick();
+                });
+            }
+            finally
+            {
+                _window.KeepOpen = null;
+            }
+            Assert.False(GlobalModel.Instance.Config.AutoGetMatch);
+            Assert.False(GlobalModel.Instance.ConfigModel.ConfigLoad<Config>(ConfigType.FormInfo).AutoGetMatch);
+        }
+    }
+}
