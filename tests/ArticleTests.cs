@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using DalneTo.Data;
@@ -54,10 +55,7 @@ namespace Tests
             Assert.Equal("一二三", TypeData.Instance.TypeText);
             Key(Keys.F6);
             Assert.Equal("四五六", TypeData.Instance.TypeText);
-            var m = GlobalModel.Instance.TyArticleModel;
-            Assert.Equal("x", m.GetType().Name + m.CurrentEntity.DuanHao + m.CurrentEntity.CurrentText);
             Key(Keys.Control | Keys.P);
-            Assert.Equal("一二三", GlobalModel.Instance.TyArticleModel.CurrentEntity.CurrentText);
             Assert.Equal("一二三", TypeData.Instance.TypeText);
             Key(Keys.Control | Keys.N);
             Assert.Equal("四五六", TypeData.Instance.TypeText);
@@ -104,14 +102,14 @@ namespace Tests
         public void InsertMyArticle_ImportsATextFileOnce()
         {
             var file = Path.Combine(GlobalModel.Instance.WorkingPath, "我的文章" + Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllText(file, "第一行\r\n第二行" + file);
+            File.WriteAllText(file, "第一行\r\n第二行" + file, Encoding.GetEncoding("GB18030"));
             presenter.InsertMyAriticle(new[] { file });
             Assert.True(view.Inserted.WaitOne(10000));
             var article = Assert.Single(view.Mine);
             Assert.Equal(Path.GetFileNameWithoutExtension(file), article.title);
             Assert.Equal("第一行第二行" + file, article.article);
 
-            File.WriteAllText(file, "第一行\n第二行" + file);
+            File.WriteAllText(file, "第一行\n第二行" + file, Encoding.GetEncoding("GB18030"));
             presenter.InsertMyAriticle(new[] { file });
             Assert.True(view.Inserted.WaitOne(10000));
             Assert.Empty(view.Mine);

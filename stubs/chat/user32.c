@@ -5,8 +5,8 @@
  * title, raised and focused, their rectangles read. Cursor, mouse and key events go through XTest.
  * A window handle is given in the form Mono's Form.Handle has: the first child of the top-level
  * window (Mono's client window), or the top-level window itself when it has no child. The
- * foreground window is the one with the input focus, or under the pointer while the focus follows
- * the pointer (the X default when no window manager runs). Hotkeys are only kept in a table
+ * foreground window is the one with the input focus, or under the pointer while the focus is the
+ * root window or follows the pointer (the X default when no window manager runs). Hotkeys are only kept in a table
  * (no key is grabbed, no WM_HOTKEY is sent); no keyboard hook can be installed.
  */
 #include <X11/Xlib.h>
@@ -193,7 +193,7 @@ intptr_t GetForegroundWindow(void)
 	pthread_mutex_lock(&lock);
 	if (display()) {
 		XGetInputFocus(dpy, &focus, &revert);
-		if (focus == PointerRoot) {
+		if (focus == PointerRoot || focus == DefaultRootWindow(dpy)) {
 			/* keys go to the window under the pointer */
 			Window root, child;
 			int x, y, wx, wy;

@@ -84,7 +84,8 @@ namespace DalneTo.Model.MatchService
             }
 
             TypeAchievement achievementEntity = TypeData.Instance.GetTypeAchievement();
-            if (achievementEntity != null)
+            //成绩未被记录（如错字率过高）时不上传
+            if (achievementEntity != null && achievementEntity.AchievementDic["速度"].TypeData.关连值 != null)
             {
                 this.MatchEvent.Set();
                 this.StartUploadServer();
