@@ -50,6 +50,8 @@ namespace Tests
                 Form.Shown += (s, e) => shown.Set();
                 Application.Run(Form);
             });
+            //left running to the end: closing it would dispose the presenter and MainInitModel that other tests share
+            _thread.IsBackground = true;
             _thread.SetApartmentState(ApartmentState.STA);
             _thread.Start();
             shown.WaitOne(20000);
@@ -79,8 +81,6 @@ namespace Tests
 
         public void Dispose()
         {
-            Form.Invoke(new MethodInvoker(Form.Close));
-            _thread.Join(10000);
         }
     }
 

@@ -9,7 +9,8 @@
  *           [--match-delay 20] [--version-code 18] [--user name:password]...
  *   client: DALNETO_SERVICES_URL=http://127.0.0.1:18080/index.php/Home/Api/
  * Users it knows: test/123456 unless --user is given. Uploaded results are kept in memory and
- * appended to DIR/achievements.txt, one JSON line each.
+ * appended to DIR/achievements.txt, one JSON line each; the ids of offered matches are kept in
+ * DIR/matches.txt, so results for them are taken after a restart too.
  */
 using System;
 using System.Collections;
@@ -37,6 +38,7 @@ namespace Stubs.Online
         private UdpClient _udp;
         private readonly List<Dictionary<string, object>> _users = new List<Dictionary<string, object>>();
         private readonly List<Dictionary<string, object>> _matches = new List<Dictionary<string, object>>();
+        private readonly HashSet<string> _mids = new HashSet<string>();
 
         public int Port { get; private set; }
         public int SntpPort { get; set; }
@@ -74,6 +76,11 @@ namespace Stubs.Online
         /// </summary>
         public void Start()
         {
+            var midFile = Path.Combine(DataDir, "matches.txt");
+            if (File.Exists(midFile))
+            {
+                _mids.UnionWith(File.ReadAllLines(midFile));
+            }
             var listener = _listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
             listener.Start();
@@ -240,9 +247,13 @@ namespace Stubs.Online
             {
                 var number = _matches.Count + 1;
                 var content = "第" + number + "场赛文：春和景明，波澜不惊，上下天光，一碧万顷。";
+                var mid = Guid.NewGuid().ToString("N").Substring(0, 12);
+                _mids.Add(mid);
+                Directory.CreateDirectory(DataDir);
+                File.AppendAllText(Path.Combine(DataDir, "matches.txt"), mid + "\n");
                 _matches.Add(new Dictionary<string, object>
                 {
-                    {"Mid", Guid.NewGuid().ToString("N").Substring(0, 12)}, {"SwNumber", number}, {"Title", "本地比赛" + number}, {"Content", content},
+                    {"Mid", mid}, {"SwNumber", number}, {"Title", "本地比赛" + number}, {"Content", content},
                     {"Hash", Md5(content)}, {"Priority", 1}, {"Difficulty", 1.5}, {"Method", 1},
                     {"StartTime", DateTime.Now.AddSeconds(MatchDelay)}, {"ProvideTime", DateTime.Now}
                 });
@@ -252,7 +263,7 @@ namespace Stubs.Online
 
         private Dictionary<string, object> Achievement(Dictionary<string, string> form)
         {
-            if (FindUser("Qid", Get(form, "Qid")) == null || !_matches.Any(m => (string)m["Mid"] == Get(form, "Mid")))
+            if (FindUser("Qid", Get(form, "Qid")) == null || !_mids.Contains(Get(form, "Mid")))
             {
                 return Respond(UploadError, null, "成绩无效");
             }

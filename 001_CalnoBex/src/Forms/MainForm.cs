@@ -245,16 +245,16 @@ namespace CalnoBex.Forms
             this.UIThread(() =>
             {
                 var info = TypeData.Instance.TypeInfo;
-                lblTitle.Text = info.Title + "  第" + info.Id + "段";
+                lblTitle.Text = string.IsNullOrEmpty(info.Id) ? info.Title : info.Title + "  第" + info.Id + "段";
                 lblTop.Text = (_perSpeed > 0 ? "平均" + _perSpeed.ToString("0.00") + "  " : "") +
                               (info.ReTypes == 0 ? "" : "重打" + info.ReTypes + "次");
+                splitPanel.Invalidate();
             });
         }
 
         public void SetTopPerValue()
         {
             SetTopValue();
-            this.UIThread(() => splitPanel.Invalidate());
         }
 
         public void SetCurrentTypeTime(string time)

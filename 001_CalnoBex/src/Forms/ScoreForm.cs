@@ -15,8 +15,8 @@ namespace CalnoBex.Forms
         public ScoreForm()
         {
             typeCatePanel = new TypeCatePanel { Dock = DockStyle.Fill };
-            Controls.Add(typeCatePanel);
             ClientSize = typeCatePanel.Size;
+            Controls.Add(typeCatePanel);
             KeyPreview = true;
             StartPosition = FormStartPosition.CenterParent;
             Text = "成绩 · " + FormInfo.FormTitleAndVersion;

@@ -84,10 +84,14 @@ namespace DalneTo.Model.MatchService
             }
 
             TypeAchievement achievementEntity = TypeData.Instance.GetTypeAchievement();
-            //成绩未被记录（如错字率过高）时不上传
-            if (achievementEntity != null && achievementEntity.AchievementDic["速度"].TypeData.关连值 != null)
+            if (achievementEntity != null)
             {
                 this.MatchEvent.Set();
+                //成绩未被记录（如错字率过高）时不上传
+                if (achievementEntity.AchievementDic["速度"].TypeData.关连值 == null)
+                {
+                    return;
+                }
                 this.StartUploadServer();
                 Thread thread = new Thread(() =>
                     {
