@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -11,9 +12,23 @@ using DalneTo.Base;
 using DalneTo.Data;
 using DalneTo.Model;
 using Xunit;
+using Xunit.Abstractions;
+
+[assembly: TestCollectionOrderer("Tests.MainWindowLast", "Tests")]
 
 namespace Tests
 {
+    /// <summary>
+    /// Runs the main window's collection last: its presenter stays subscribed to the shared models.
+    /// </summary>
+    public class MainWindowLast : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+        {
+            return testCollections.OrderBy(o => o.DisplayName == "MainWindow");
+        }
+    }
+
     /// <summary>
     /// One main window with its presenter, run on its own STA thread as the program runs it (under
     /// Xvfb). Dialogs it opens by itself (login, message boxes) and the welcome form are closed as they appear.
@@ -84,7 +99,7 @@ namespace Tests
         }
     }
 
-    [CollectionDefinition("MainWindow", DisableParallelization = true)]
+    [CollectionDefinition("MainWindow")]
     public class MainWindowCollection : ICollectionFixture<MainWindowFixture>
     {
     }

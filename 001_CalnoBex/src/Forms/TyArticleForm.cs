@@ -71,7 +71,7 @@ namespace CalnoBex.Forms
             var lblConfig = new Label { Text = "发文设置", Location = new Point(196, 350), AutoSize = true };
             cbxConfig = new ComboBox { Location = new Point(260, 346), Size = new Size(160, 25), DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "ConfigName" };
             rbtSingle = new RadioButton { Text = "单图文", Location = new Point(430, 348), AutoSize = true, Checked = true };
-            rbtMulti = new RadioButton { Text = "多图文", Location = new Point(500, 348), AutoSize = true };
+            rbtMulti = new RadioButton { Text = "多图文", Location = new Point(525, 348), AutoSize = true };
             var btnStart = new Button { Text = "开始发文", Location = new Point(532, 382), Size = new Size(100, 28) };
             btnStart.Click += (sender, args) => RaiseCommand(TyArticleEnum.Start, rbtMulti.Checked ? 1 : 0, cbxConfig.SelectedItem);
 
