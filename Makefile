@@ -20,7 +20,7 @@ build:
 	$(MAKE) stubs
 
 test: deps build
-	cd tests/bin/Debug/net48 && $(RUN) mono $(XUNIT) Tests.dll -noshadow
+	cd tests/bin/Debug/net48 && $(RUN) mono $(XUNIT) Tests.dll -noshadow -noappdomain
 
 start: build
 	cd 001_CalnoBex/bin/Debug/net48 && $(RUN) mono CalnoBex.exe
