@@ -70,7 +70,7 @@ namespace Tests
 
         private static Process StartChat(string group, string firstMessage)
         {
-            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/chat/bin/ChatWindow.exe"));
+            string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ChatTests).Assembly.Location), "../../../../stubs/chat/bin/ChatWindow.exe"));
             var info = new ProcessStartInfo("mono", "\"" + exe + "\" \"" + group + "\" \"" + firstMessage + "\"")
                        {
                            UseShellExecute = false,
