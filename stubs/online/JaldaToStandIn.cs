@@ -34,7 +34,7 @@ namespace Stubs.Online
 
         private readonly object _sync = new object();
         private readonly byte[] _key;
-        private HttpListener _listener;
+        private volatile HttpListener _listener;
         private UdpClient _udp;
         private readonly List<Dictionary<string, object>> _users = new List<Dictionary<string, object>>();
         private readonly List<Dictionary<string, object>> _matches = new List<Dictionary<string, object>>();
@@ -104,6 +104,7 @@ namespace Stubs.Online
                     }
                     catch (Exception)
                     {
+                        if (_listener != listener) return;
                     }
                 }
             }) { IsBackground = true }.Start();
@@ -117,6 +118,7 @@ namespace Stubs.Online
         public void Stop()
         {
             _listener.Close();
+            _listener = null;
         }
 
         private void Handle(HttpListenerContext context)

@@ -103,6 +103,7 @@ namespace CalnoBex.Forms
             tbxInput.TextChanged += (s, a) => { if (_sourceModel != null) _sourceModel.TextChange(tbxInput.Text); };
             _presenter = new MainFormPresenter(this);
             _presenter.PresenterInit();
+            seeText.ResetVisual();
             ActiveTypeArea();
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using DalneTo.Base;
 using DalneTo.Interface;
 using DalneTo.Model;
 using DalneTo.Model.DicManage;
