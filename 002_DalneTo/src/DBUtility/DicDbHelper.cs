@@ -11,10 +11,6 @@ namespace DalneTo.DBUtility
     /// </summary>
     public abstract class DicDbHelper
     {
-        //共用连接
-        private static SQLiteConnection _sqlConn;
-        private static string _sqlConnStr;
-
         /// <summary>
         /// 主数据库的连接字符串
         /// </summary>
@@ -24,41 +20,14 @@ namespace DalneTo.DBUtility
         }
 
         /// <summary>
-        /// 得到共用连接，连接字符串改变时重新建立
-        /// </summary>
-        /// <returns></returns>
-        private static SQLiteConnection GetSqliteConn()
-        {
-            if (_sqlConn == null || _sqlConnStr != ConnectionString)
-            {
-                if (_sqlConn != null)
-                {
-                    _sqlConn.Dispose();
-                }
-                _sqlConnStr = ConnectionString;
-                _sqlConn = new SQLiteConnection(_sqlConnStr);
-            }
-            if (_sqlConn.State != ConnectionState.Open)
-            {
-                _sqlConn.Open();
-            }
-            return _sqlConn;
-        }
-
-        /// <summary>
-        /// 在共用连接上创建命令
+        /// 在主数据库的共用连接上创建命令
         /// </summary>
         /// <param name="commandText"></param>
         /// <param name="commandParameters"></param>
         /// <returns></returns>
         public static SQLiteCommand CreateCommand(string commandText, params SQLiteParameter[] commandParameters)
         {
-            var cmd = new SQLiteCommand(commandText, GetSqliteConn());
-            foreach (var parm in commandParameters)
-            {
-                cmd.Parameters.Add(parm);
-            }
-            return cmd;
+            return SqlLiteHelper.CreateCommand(commandText, commandParameters);
         }
 
         /// <summary>
