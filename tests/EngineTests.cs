@@ -83,6 +83,17 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Reads the clipboard's text again while it shows '?' marks: under Mono, when a second thread pumps
+        /// X events (the chat tests' window thread), a read can miss the UTF-8 form and take the Latin-1 one.
+        /// </summary>
+        internal static string ClipboardText()
+        {
+            string text = Clipboard.GetText();
+            for (int i = 0; i < 5 && text.Contains("?"); i++) text = Clipboard.GetText();
+            return text;
+        }
+
         private static int ScoreRows()
         {
             return Convert.ToInt32(MainInitModel.Instance.SqliteModel.GetAllTypeCount());
@@ -107,7 +118,7 @@ namespace Tests
                        double seconds = TimeModel.Instance.Times;
                        Assert.Equal(TypeState.TypeOver, data.TypeState);
                        Assert.Equal(20, data.KickTimes);
-                       string line = Clipboard.GetText();
+                       string line = ClipboardText();
                        Assert.StartsWith("第7段 速度" + (20 * 60 / seconds).ToString("0.00"), line);
                        Assert.Contains("击键" + (20 / seconds).ToString("0.00"), line);
                        Assert.Contains("码长1.00", line);
@@ -127,7 +138,7 @@ namespace Tests
                        TypeData.Instance.SetTypeInfo(new TypeInfoArgs { Id = "8", Title = "春晓", Aritle = Poem });
                        Type(new string(chars));
                        double seconds = TimeModel.Instance.Times;
-                       string line = Clipboard.GetText();
+                       string line = ClipboardText();
                        // one wrong character costs five from the speed
                        Assert.Contains("速度" + ((20 - 5) * 60 / seconds).ToString("0.00"), line);
                        Assert.Contains("错字1", line);
@@ -140,7 +151,7 @@ namespace Tests
                        Type(new string(chars));
                        Assert.Equal(3, TypeData.Instance.ErrorWords.Count);
                        Thread.Sleep(300);
-                       Assert.Equal("-", Clipboard.GetText());
+                       Assert.Equal("-", ClipboardText());
                        Assert.Equal(rows, ScoreRows());
                    });
         }
@@ -173,7 +184,7 @@ namespace Tests
                        source.TextChange("春");
                        Type(Poem, 0);
                        Assert.Equal(3, TypeData.Instance.BackTimes);
-                       Assert.Contains("回次：[不]2次", Clipboard.GetText());
+                       Assert.Contains("回次：[不]2次", ClipboardText());
                        // the reports still cover the text once
                        Assert.Equal(Poem, string.Concat(DalneTo.LormeDor.TempData.Instance.TypeReport.Select(o => o.Word)));
                    });
@@ -192,7 +203,7 @@ namespace Tests
                        Type(Poem, 10);
                        var data = TypeData.Instance;
                        Assert.True(TimeModel.Instance.Times < data.TotalUseTime.TotalSeconds - 0.7);
-                       Assert.Contains("暂停：1次", Clipboard.GetText());
+                       Assert.Contains("暂停：1次", ClipboardText());
                    });
         }
 
@@ -207,7 +218,7 @@ namespace Tests
                        Assert.Equal(TypeState.WaitType, TypeData.Instance.TypeState);
                        Assert.Equal(0, TypeData.Instance.KickTimes);
                        Type(Poem);
-                       Assert.Contains("重打：1次(6字)", Clipboard.GetText());
+                       Assert.Contains("重打：1次(6字)", ClipboardText());
 
                        string hash = TypeData.Instance.TypeInfo.HashCode;
                        _view.Command(MainFormEnum.OutOrder);

@@ -10,6 +10,7 @@ using CalnoBex.Forms.SettingPanels;
 using CalnoBex.LordeTix;
 using DalneTo.Base;
 using DalneTo.Data;
+using DalneTo.EnvironmentModel;
 using DalneTo.Model;
 using Xunit;
 using Xunit.Abstractions;
@@ -167,7 +168,7 @@ namespace Tests
                 Pump(() => Convert.ToInt32(MainInitModel.Instance.SqliteModel.GetTodayTypeCount(DateTime.Now)) > before);
 
                 Assert.Equal(TypeState.TypeOver, TypeData.Instance.TypeState);
-                Assert.Contains("速度", Clipboard.GetText());
+                Assert.Contains("速度", EngineTests.ClipboardText());
                 see.Select(0, 1);       // under Mono the right-typed colour shows as the text colour
                 Assert.Equal(SeeRichTextBox.RightBgColor.ToArgb(), see.SelectionColor.ToArgb());
                 Assert.Equal(before + 1, Convert.ToInt32(MainInitModel.Instance.SqliteModel.GetTodayTypeCount(DateTime.Now)));
@@ -205,6 +206,7 @@ namespace Tests
                 Assert.Equal("", input.Text);
 
                 input.Text = TypeData.Instance.TypeText.Substring(0, 5);
+                APIOpration.SwitchToThisWindow(form.Handle, true);     // F3 retypes in the window in front, else it brings it forward
                 Key(form, Keys.F3);
                 Assert.Equal(TypeState.WaitType, TypeData.Instance.TypeState);
                 Assert.Equal("", input.Text);
