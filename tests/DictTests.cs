@@ -107,13 +107,12 @@ namespace Tests
         }
 
         [Fact]
-        public void Search_FindsByWordAndByCode()
+        public void Search_FindsByWordOnly()
         {
             Show(DicFormEnum.ShowDic, Import());
             var byWord = Show(DicFormEnum.Search, "人民");
             Assert.Equal("rm", byWord.Rows.Cast<DataRow>().Single()["code"]);
-            var byCode = Show(DicFormEnum.Search, "zg");
-            Assert.Equal(new[] { "中国", "种果" }, byCode.Rows.Cast<DataRow>().Select(r => r["word"].ToString()).OrderBy(o => o).ToArray());
+            Assert.Equal(0, Show(DicFormEnum.Search, "zg").Rows.Count);
         }
 
         [Fact]

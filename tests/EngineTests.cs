@@ -197,13 +197,31 @@ namespace Tests
                    {
                        TypeData.Instance.SetTypeInfo(new TypeInfoArgs { Id = "3", Title = "春晓", Aritle = Poem });
                        Type(Poem.Substring(0, 10));
+                       Thread.Sleep(1000);
                        _view.Press(Keys.F1);
                        Assert.Equal(TypeState.Pause, TypeData.Instance.TypeState);
-                       Thread.Sleep(800);
+                       Thread.Sleep(1200);
                        Type(Poem, 10);
                        var data = TypeData.Instance;
-                       Assert.True(TimeModel.Instance.Times < data.TotalUseTime.TotalSeconds - 0.7);
-                       Assert.Contains("暂停：1次", ClipboardText());
+                       Assert.True(TimeModel.Instance.Times < data.TotalUseTime.TotalSeconds - 1.1);
+                       Assert.Contains("暂停：1次0:01秒", ClipboardText());
+                   });
+        }
+
+        [Fact]
+        public void NewText_ShowsItsOwnAverage()
+        {
+            RunSta(() =>
+                   {
+                       const string typed = "欲穷千里目更上一层楼";
+                       TypeData.Instance.SetTypeInfo(new TypeInfoArgs { Id = "8", Title = "登楼", Aritle = typed });
+                       Assert.Equal(0, _view.PerSpeed);
+                       Type(typed);
+                       Assert.True(_view.PerSpeed > 0);
+                       TypeData.Instance.SetTypeInfo(new TypeInfoArgs { Id = "9", Title = "新文", Aritle = "白日依山尽黄河入海流" });
+                       Assert.Equal(0, _view.PerSpeed);
+                       TypeData.Instance.SetTypeInfo(new TypeInfoArgs { Id = "8", Title = "登楼", Aritle = typed });
+                       Assert.True(_view.PerSpeed > 0);
                    });
         }
 
@@ -314,7 +332,8 @@ namespace Tests
             public void ShowScoreForm() { }
             public void ShowMatchInfo(MatchActionArgs matchActionArgs) { }
             public void ShowLogin() { }
-            public void SetPerSpeedLine(double result) { }
+            public double PerSpeed;
+            public void SetPerSpeedLine(double result) { PerSpeed = result; }
             public void SetCurrentSpeed(double speed, double jj, double mc) { }
             public string GetSelText() { return ""; }
             public void ShowCurrentCode() { }

@@ -139,7 +139,7 @@ namespace Tests
 
         private static ToolStripMenuItem Menu(MainForm form, string text)
         {
-            return form.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().First(o => o.Text.StartsWith(text));
+            return Field<ContextMenuStrip>(form, "rightMenu").Items.OfType<ToolStripMenuItem>().First(o => o.Text.StartsWith(text));
         }
 
         private static string LoadCommonWords(MainForm form)

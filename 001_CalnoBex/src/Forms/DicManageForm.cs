@@ -71,7 +71,7 @@ namespace CalnoBex.Forms
                         RaiseCommand(DicFormEnum.Search, tbxSearch.Text);
                     }
                 };
-            var btnSearch = new Button { Text = "查找词/码", Location = new Point(468, 40), Size = new Size(90, 28) };
+            var btnSearch = new Button { Text = "查找", Location = new Point(468, 40), Size = new Size(90, 28) };
             btnSearch.Click += (sender, args) => RaiseCommand(DicFormEnum.Search, tbxSearch.Text);
 
             dataGridDic = new DataGridView

@@ -135,7 +135,6 @@ namespace CalnoBex.Forms
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(45)))), ((int)(((byte)(45)))), ((int)(((byte)(48)))));
             this.ClientSize = new System.Drawing.Size(600, 403);
-            this.ContextMenuStrip = this.rightMenu;
             this.Controls.Add(this.splitPanel);
             this.Controls.Add(this.sendTextControl);
             this.Controls.Add(this.typeProgress);

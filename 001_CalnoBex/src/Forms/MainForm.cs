@@ -119,7 +119,7 @@ namespace CalnoBex.Forms
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
-            bool fKey = e.KeyCode >= Keys.F1 && e.KeyCode <= Keys.F12;
+            bool fKey = !e.Alt && e.KeyCode >= Keys.F1 && e.KeyCode <= Keys.F12;
             bool ctrlKey = e.Control && (e.KeyCode == Keys.N || e.KeyCode == Keys.P || e.KeyCode == Keys.L
                                          || e.KeyCode == Keys.C || e.KeyCode == Keys.F);
             bool altKey = e.Alt && e.KeyCode == Keys.E;

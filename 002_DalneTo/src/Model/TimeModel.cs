@@ -2,7 +2,7 @@
  * Tracks typing-session time through one shared instance. StartTime and EndTime collect
  * timestamps, Times accumulates elapsed seconds, and IsPause reports pause changes to listeners.
  * Compute adds the span from the latest start to a given moment once starts and ends are balanced.
- * ComputePauseTime formats the sum of gaps between successive starts, and Init clears everything
+ * ComputePauseTime formats the sum of pauses (each end to the start after it), and Init clears everything
  * for a new session.
  */
 using System;
@@ -113,11 +113,11 @@ namespace DalneTo.Model
                 var startCount = StartTime.Count;
                 if (startCount > 1)
                 {
-                    // Sums the gap between each start and the one before it. Starts at 10:00:00,
-                    // 10:00:30 and 10:01:15 give 30 + 45 = 75 seconds.
+                    // Sums each pause: the gap from the end before a start to that start. An end at
+                    // 10:00:30 and the next start at 10:01:45 give 75 seconds.
                     for (int i = 1;i < startCount;i++)
                     {
-                        times = times + (StartTime[i] - StartTime[i - 1]).TotalSeconds;
+                        times = times + (StartTime[i] - EndTime[i - 1]).TotalSeconds;
                     }
 
                 }

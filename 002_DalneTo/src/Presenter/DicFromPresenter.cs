@@ -241,7 +241,7 @@ namespace DalneTo.Presenter
                                       string where = "";
                                       if (!string.IsNullOrWhiteSpace(word))
                                       {
-                                          where = "word='" + word.Replace("'", "''") + "' or code='" + word.Replace("'", "''") + "'";
+                                          where = "word='" + word.Replace("'", "''") + "'";
                                       }
                                       DataSet ds = DalDicItem.GetListByPage(where, "", 0, 100, tblName);
 
