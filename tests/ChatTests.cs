@@ -68,7 +68,7 @@ namespace Tests
                  });
         }
 
-        private static Process StartChat(string group, string firstMessage)
+        internal static Process StartChat(string group, string firstMessage)
         {
             string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ChatTests).Assembly.Location), "../../../../stubs/chat/bin/ChatWindow.exe"));
             var info = new ProcessStartInfo("mono", "\"" + exe + "\" \"" + group + "\" \"" + firstMessage + "\"")

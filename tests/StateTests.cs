@@ -233,6 +233,37 @@ namespace Tests
             Assert.Equal(new[] { 1 }, counts);
         }
 
+        /// <summary>
+        /// Answers one SNTP request with the given time as the server's receive time.
+        /// </summary>
+        private static void Answer(UdpClient server, DateTime sent)
+        {
+            var remote = new IPEndPoint(IPAddress.Any, 0);
+            server.Receive(ref remote);
+            var answer = new byte[48];
+            answer[0] = 0x1C;   // version 3, server
+            uint seconds = (uint)(sent - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+            for (int i = 0; i < 4; i++) answer[32 + i] = (byte)(seconds >> (24 - 8 * i));
+            server.Send(answer, answer.Length, remote);
+        }
+
+        [Fact]
+        public void TimeService_SetsTheClockFromAnAnswerAnHourOff()
+        {
+            string log = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            TelsaLix.Instance = new TelsaLix(log);
+            using (var server = new UdpClient(new IPEndPoint(IPAddress.Loopback, 123)))
+            {
+                new Thread(() =>
+                {
+                    try { while (true) Answer(server, DateTime.UtcNow.AddHours(1)); }
+                    catch (Exception) { }   // the socket is closed
+                }) { IsBackground = true }.Start();
+                DalneTo.Model.TimeService.TimeService.Instance.SetLocalTime();
+            }
+            Assert.Contains("设置本地时间成功", File.ReadAllText(Path.Combine(log, DateTime.Now.ToString("yyyy-MM-dd") + ".Log")));
+        }
+
         [Fact]
         public void SntpClient_ReadsTheServersReceiveTime_AndTimesOut()
         {
@@ -240,16 +271,7 @@ namespace Tests
             {
                 int port = ((IPEndPoint)server.Client.LocalEndPoint).Port;
                 var sent = new DateTime(2020, 5, 6, 7, 8, 9, DateTimeKind.Utc);
-                var thread = new Thread(() =>
-                {
-                    var remote = new IPEndPoint(IPAddress.Any, 0);
-                    server.Receive(ref remote);
-                    var answer = new byte[48];
-                    answer[0] = 0x1C;   // version 3, server
-                    uint seconds = (uint)(sent - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
-                    for (int i = 0; i < 4; i++) answer[32 + i] = (byte)(seconds >> (24 - 8 * i));
-                    server.Send(answer, answer.Length, remote);
-                });
+                var thread = new Thread(() => Answer(server, sent));
                 thread.Start();
                 var client = new SNTPTime.SNTPTimeClient("127.0.0.1", port.ToString());
                 client.Connect();

@@ -214,6 +214,81 @@ namespace Tests
             });
         }
 
+        /// <summary>
+        /// Presses a key on this display (XTest, through the Windows API stand-in), as the user does.
+        /// </summary>
+        private static void Press(Keys key)
+        {
+            APIOpration.keybd_event((byte)key, 0, 0, UIntPtr.Zero);
+            APIOpration.keybd_event((byte)key, 0, 2, UIntPtr.Zero);
+        }
+
+        private static void WaitFor(Func<bool> until)
+        {
+            for (int i = 0; i < 100 && !until(); i++) Thread.Sleep(100);
+        }
+
+        [Fact]
+        public void GlobalF4_LoadsTheGroupsSegmentWhileTheChatWindowIsInFront()
+        {
+            string group = "群" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            var f4 = GlobalModel.Instance.Config.F4Global;
+            using (var chat = ChatTests.StartChat(group, "醉翁亭记\n环滁皆山也。\n-----第8段"))
+            {
+                try
+                {
+                    _window.Run(form =>
+                    {
+                        GlobalModel.Instance.GroupData.Now = group;
+                        f4.IsGlobal = true;
+                        //the engine tests' presenter, which has no window, took the key first: it belongs to this window's
+                        APIOpration.UnregisterHotKey(IntPtr.Zero, f4.Id);
+                        var presenter = Field<DalneTo.Presenter.MainFormPresenter>(form, "_presenter");
+                        ((HotKeyModel)presenter.GetType().GetProperty("HotKeyModel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(presenter)).AddHotKey(f4.Key, f4.Id);
+                    });
+                    APIOpration.SwitchToThisWindow(APIOpration.FindWindow(null, group), true);
+                    Press(Keys.F4);
+                    WaitFor(() => TypeData.Instance.TypeText == "环滁皆山也。");
+                    Assert.Equal("8", TypeData.Instance.TypeInfo.Id);
+                }
+                finally
+                {
+                    _window.Run(form => f4.IsGlobal = false);
+                    chat.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void KeyBoardHook_CountsTheKeysPressedOnThisDisplay()
+        {
+            const string text = "春眠不觉晓";
+            var config = GlobalModel.Instance.Config;
+            config.KeyBoardHook = true;
+            try
+            {
+                _window.Run(form =>
+                {
+                    KeyBoardHookModel.Instance.Init(form.GetModuleName());
+                    TypeData.Instance.SetTypeInfo(new TypeInfoArgs { Id = "1", Title = "春晓", Aritle = text });
+                    APIOpration.SwitchToThisWindow(form.Handle, true);
+                    form.ActiveTypeArea();
+                });
+                Press(Keys.F1);     // not typing yet: it only shows the hook its first key
+                WaitFor(() => KeyBoardHookModel.hKeyboardHook == 1);
+                for (int i = 0; i < 4; i++) Press(Keys.Left);
+                WaitFor(() => TypeData.Instance.KickTimes == 4);
+                _window.Run(form => Field<TextBox>(form, "tbxInput").Text = text);
+                Assert.Equal(TypeState.TypeOver, TypeData.Instance.TypeState);
+                Assert.Equal(4, TypeData.Instance.KickTimes);
+                Assert.True(TypeData.Instance.GetTypeAchievement().AchievementDic["退格"].TemporaryHide);
+            }
+            finally
+            {
+                config.KeyBoardHook = false;
+            }
+        }
+
         [Fact]
         public void SettingForm_SavesAutoGetMatchToTheConfigFile()
         {

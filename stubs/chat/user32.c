@@ -13,9 +13,13 @@
 #include <X11/Xatom.h>
 #include <X11/Xutil.h>
 #include <X11/keysym.h>
+#include <X11/XKBlib.h>
 #include <X11/extensions/XTest.h>
+#include <X11/extensions/record.h>
+#include <poll.h>
 #include <pthread.h>
 #include <stdint.h>
+#include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 
@@ -302,32 +306,39 @@ void mouse_event(unsigned int flags, int dx, int dy, unsigned int data, uintptr_
 	pthread_mutex_unlock(&lock);
 }
 
+/* virtual-key codes and their keysyms, beside the ranges of letters, digits, F-keys and arrows */
+static const struct { unsigned char vk; KeySym sym; } named[] = {
+	{ 0x08, XK_BackSpace }, { 0x09, XK_Tab }, { 0x0D, XK_Return }, { 0xA0, XK_Shift_L }, { 0x10, XK_Shift_L },
+	{ 0xA1, XK_Shift_R }, { 0xA2, XK_Control_L }, { 0x11, XK_Control_L }, { 0xA3, XK_Control_R },
+	{ 0xA4, XK_Alt_L }, { 0x12, XK_Alt_L }, { 0xA5, XK_Alt_R }, { 0x14, XK_Caps_Lock }, { 0x1B, XK_Escape },
+	{ 0x20, XK_space }, { 0x21, XK_Prior }, { 0x22, XK_Next }, { 0x23, XK_End }, { 0x24, XK_Home },
+	{ 0x2D, XK_Insert }, { 0x2E, XK_Delete }, { 0xBA, XK_semicolon }, { 0xBB, XK_equal }, { 0xBC, XK_comma },
+	{ 0xBD, XK_minus }, { 0xBE, XK_period }, { 0xBF, XK_slash }, { 0xC0, XK_grave }, { 0xDB, XK_bracketleft },
+	{ 0xDC, XK_backslash }, { 0xDD, XK_bracketright }, { 0xDE, XK_apostrophe },
+};
+
 static KeySym keysym_of(unsigned char vk)
 {
 	if (vk >= 'A' && vk <= 'Z') return XK_a + (vk - 'A');
 	if (vk >= '0' && vk <= '9') return XK_0 + (vk - '0');
-	if (vk >= 0x70 && vk <= 0x7B) return XK_F1 + (vk - 0x70);
+	if (vk >= 0x70 && vk <= 0x87) return XK_F1 + (vk - 0x70);
 	if (vk >= 0x25 && vk <= 0x28) return XK_Left + (vk - 0x25);
-	switch (vk) {
-	case 0x08: return XK_BackSpace;
-	case 0x09: return XK_Tab;
-	case 0x0D: return XK_Return;
-	case 0x10: case 0xA0: return XK_Shift_L;
-	case 0xA1: return XK_Shift_R;
-	case 0x11: case 0xA2: return XK_Control_L;
-	case 0xA3: return XK_Control_R;
-	case 0x12: case 0xA4: return XK_Alt_L;
-	case 0xA5: return XK_Alt_R;
-	case 0x1B: return XK_Escape;
-	case 0x20: return XK_space;
-	case 0x21: return XK_Prior;
-	case 0x22: return XK_Next;
-	case 0x23: return XK_End;
-	case 0x24: return XK_Home;
-	case 0x2D: return XK_Insert;
-	case 0x2E: return XK_Delete;
-	}
+	for (unsigned int i = 0; i < sizeof named / sizeof named[0]; i++)
+		if (named[i].vk == vk) return named[i].sym;
 	return NoSymbol;
+}
+
+/* the virtual-key code of a key (its unshifted keysym); 0 when it has none */
+static unsigned char vk_of(KeySym sym)
+{
+	if (sym >= XK_a && sym <= XK_z) return 'A' + (sym - XK_a);
+	if (sym >= XK_0 && sym <= XK_9) return '0' + (sym - XK_0);
+	if (sym >= XK_F1 && sym <= XK_F24) return 0x70 + (sym - XK_F1);
+	if (sym >= XK_Left && sym <= XK_Down) return 0x25 + (sym - XK_Left);
+	if (sym >= XK_KP_0 && sym <= XK_KP_9) return 0x60 + (sym - XK_KP_0);
+	for (unsigned int i = 0; i < sizeof named / sizeof named[0]; i++)
+		if (named[i].sym == sym) return named[i].vk;
+	return 0;
 }
 
 void keybd_event(unsigned char vk, unsigned char scan, unsigned int flags, uintptr_t extra)
@@ -344,24 +355,102 @@ void keybd_event(unsigned char vk, unsigned char scan, unsigned int flags, uintp
 	pthread_mutex_unlock(&lock);
 }
 
-/* hotkeys: a table of (window, id); a second registration of the same pair fails */
+/*
+ * Hotkeys: each registration is a passive grab of its key on the root window, made on a display
+ * connection of their own (also with the CapsLock and NumLock masks), whose thread sends the
+ * registering window WM_HOTKEY when the key goes down: an X ClientMessage of Mono's posted-message
+ * type (_SWF_PostMessageAtom: hwnd, message, wParam = id, lParam = vk << 16 | modifiers). A key
+ * that another client has grabbed, or a second registration of the same pair or key, fails.
+ */
 #define MAX_HOTKEYS 64
-static struct { intptr_t hWnd; int id, mods, vk; } hotkeys[MAX_HOTKEYS];
+#define WM_HOTKEY 786
+static struct { intptr_t hWnd; int id, mods, vk; KeyCode code; unsigned int xmods; } hotkeys[MAX_HOTKEYS];
 static int hotkeyCount;
+static Display *hotkeyDpy;
+static int grabFailed;
+static XErrorHandler otherHandler;
+static const unsigned int lockMasks[] = { 0, LockMask, Mod2Mask, LockMask | Mod2Mask };
+
+static int grab_error(Display *d, XErrorEvent *e)
+{
+	if (d == hotkeyDpy) { grabFailed = 1; return 0; }
+	return otherHandler ? otherHandler(d, e) : 0;
+}
+
+static void grab(KeyCode code, unsigned int xmods, int on)
+{
+	Window root = DefaultRootWindow(hotkeyDpy);
+	for (int i = 0; i < 4; i++)
+		if (on) XGrabKey(hotkeyDpy, code, xmods | lockMasks[i], root, False, GrabModeAsync, GrabModeAsync);
+		else XUngrabKey(hotkeyDpy, code, xmods | lockMasks[i], root);
+}
+
+static void *hotkey_loop(void *unused)
+{
+	Atom post = XInternAtom(hotkeyDpy, "_SWF_PostMessageAtom", False);
+	for (;;) {
+		struct pollfd p = { ConnectionNumber(hotkeyDpy), POLLIN, 0 };
+		poll(&p, 1, 200);
+		pthread_mutex_lock(&lock);
+		while (XPending(hotkeyDpy)) {
+			XEvent ev;
+			XNextEvent(hotkeyDpy, &ev);
+			if (ev.type != KeyPress) continue;
+			for (int i = 0; i < hotkeyCount; i++) {
+				if (hotkeys[i].code != ev.xkey.keycode || hotkeys[i].xmods != (ev.xkey.state & ~(LockMask | Mod2Mask))) continue;
+				XEvent m;
+				memset(&m, 0, sizeof m);
+				m.xclient.type = ClientMessage;
+				m.xclient.window = (Window)hotkeys[i].hWnd;
+				m.xclient.message_type = post;
+				m.xclient.format = 32;
+				m.xclient.data.l[0] = hotkeys[i].hWnd;
+				m.xclient.data.l[1] = WM_HOTKEY;
+				m.xclient.data.l[2] = hotkeys[i].id;
+				m.xclient.data.l[3] = ((long)hotkeys[i].vk << 16) | hotkeys[i].mods;
+				XSendEvent(hotkeyDpy, (Window)hotkeys[i].hWnd, False, NoEventMask, &m);
+				XFlush(hotkeyDpy);
+			}
+		}
+		pthread_mutex_unlock(&lock);
+	}
+	return NULL;
+}
 
 int RegisterHotKey(intptr_t hWnd, int id, int modifiers, int vk)
 {
 	int ok = 0;
+	pthread_t thread;
 	pthread_mutex_lock(&lock);
+	if (!hotkeyDpy) {
+		XInitThreads();
+		if (!(hotkeyDpy = XOpenDisplay(NULL))) goto done;
+		pthread_create(&thread, NULL, hotkey_loop, NULL);
+		pthread_detach(thread);
+	}
 	for (int i = 0; i < hotkeyCount; i++)
 		if ((hotkeys[i].hWnd == hWnd && hotkeys[i].id == id) || (hotkeys[i].mods == modifiers && hotkeys[i].vk == vk))
 			goto done;
-	if (hotkeyCount < MAX_HOTKEYS) {
-		hotkeys[hotkeyCount].hWnd = hWnd; hotkeys[hotkeyCount].id = id;
-		hotkeys[hotkeyCount].mods = modifiers; hotkeys[hotkeyCount].vk = vk;
-		hotkeyCount++;
-		ok = 1;
+	KeySym sym = keysym_of((unsigned char)vk);
+	KeyCode code = sym == NoSymbol ? 0 : XKeysymToKeycode(hotkeyDpy, sym);
+	unsigned int xmods = ((modifiers & 1) ? Mod1Mask : 0) | ((modifiers & 2) ? ControlMask : 0)
+			     | ((modifiers & 4) ? ShiftMask : 0) | ((modifiers & 8) ? Mod4Mask : 0);
+	if (!code || hotkeyCount >= MAX_HOTKEYS) goto done;
+	grabFailed = 0;
+	otherHandler = XSetErrorHandler(grab_error);
+	grab(code, xmods, 1);
+	XSync(hotkeyDpy, False);
+	XSetErrorHandler(otherHandler);
+	if (grabFailed) {
+		grab(code, xmods, 0);
+		XSync(hotkeyDpy, False);
+		goto done;
 	}
+	hotkeys[hotkeyCount].hWnd = hWnd; hotkeys[hotkeyCount].id = id;
+	hotkeys[hotkeyCount].mods = modifiers; hotkeys[hotkeyCount].vk = vk;
+	hotkeys[hotkeyCount].code = code; hotkeys[hotkeyCount].xmods = xmods;
+	hotkeyCount++;
+	ok = 1;
 done:
 	pthread_mutex_unlock(&lock);
 	return ok;
@@ -373,6 +462,8 @@ int UnregisterHotKey(intptr_t hWnd, int id)
 	pthread_mutex_lock(&lock);
 	for (int i = 0; i < hotkeyCount; i++)
 		if (hotkeys[i].hWnd == hWnd && hotkeys[i].id == id) {
+			grab(hotkeys[i].code, hotkeys[i].xmods, 0);
+			XSync(hotkeyDpy, False);
 			hotkeys[i] = hotkeys[--hotkeyCount];
 			ok = 1;
 			break;
@@ -381,13 +472,81 @@ int UnregisterHotKey(intptr_t hWnd, int id)
 	return ok;
 }
 
-/* keyboard hooks: none can be installed here, so the caller sees a failed SetWindowsHookEx */
-intptr_t SetWindowsHookEx(int idHook, void *proc, intptr_t hMod, unsigned int threadId)
+/*
+ * The low-level keyboard hook (WH_KEYBOARD_LL, one at a time): the RECORD extension reports every
+ * key that goes down on this display, and the hook procedure gets it, one key after the other, with
+ * wParam WM_KEYDOWN and a KBDLLHOOKSTRUCT whose first field is the virtual-key code.
+ */
+typedef intptr_t (*HookProc)(int nCode, intptr_t wParam, intptr_t lParam);
+typedef struct { uint32_t vkCode, scanCode, flags, time; uintptr_t dwExtraInfo; } KBDLLHOOKSTRUCT;
+static HookProc hookProc;
+static Display *recordControl;
+static XRecordContext recordContext;
+
+/* calls the hook procedure; on a thread that ends with the call, so the runtime does not keep it */
+static void *call_hook(void *k)
 {
-	return 0;
+	hookProc(0, 0x100, (intptr_t)k);
+	return NULL;
+}
+
+static void record_key(XPointer unused, XRecordInterceptData *d)
+{
+	pthread_t thread;
+	if (d->category == XRecordFromServer && (d->data[0] & 0x7F) == KeyPress) {
+		KBDLLHOOKSTRUCT k = { vk_of(XkbKeycodeToKeysym(recordControl, d->data[1], 0, 0)), d->data[1], 0, (uint32_t)d->server_time, 0 };
+		if (!pthread_create(&thread, NULL, call_hook, &k)) pthread_join(thread, NULL);
+	}
+	XRecordFreeData(d);
+}
+
+static void *record_loop(void *data)
+{
+	XRecordEnableContext((Display *)data, recordContext, record_key, NULL);
+	return NULL;
+}
+
+intptr_t SetWindowsHookEx(int idHook, HookProc proc, intptr_t hMod, unsigned int threadId)
+{
+	intptr_t hook = 0;
+	pthread_t thread;
+	Display *data;
+	pthread_mutex_lock(&lock);
+	if (idHook == 13 && !hookProc && display() && (recordControl = XOpenDisplay(NULL)) && (data = XOpenDisplay(NULL))) {
+		XRecordClientSpec clients = XRecordAllClients;
+		XRecordRange *range = XRecordAllocRange();
+		range->device_events.first = KeyPress;
+		range->device_events.last = KeyPress;
+		recordContext = XRecordCreateContext(recordControl, 0, &clients, 1, &range, 1);
+		XFree(range);
+		XSync(recordControl, False);
+		if (recordContext) {
+			hookProc = proc;
+			pthread_create(&thread, NULL, record_loop, data);
+			pthread_detach(thread);
+			hook = (intptr_t)recordContext;
+		}
+	}
+	pthread_mutex_unlock(&lock);
+	return hook;
 }
 
 intptr_t CallNextHookEx(intptr_t hhk, int nCode, intptr_t wParam, intptr_t lParam)
 {
 	return 0;
+}
+
+/* kernel32.dll: a module handle that is not null; the clock is left alone */
+intptr_t GetModuleHandle(const char *name)
+{
+	return 1;
+}
+
+typedef struct { uint16_t wYear, wMonth, wDayOfWeek, wDay, wHour, wMinute, wSecond, wMilliseconds; } SYSTEMTIME;
+
+int SetLocalTime(const SYSTEMTIME *t)
+{
+	printf("SetLocalTime %04d-%02d-%02d %02d:%02d:%02d.%03d\n", t->wYear, t->wMonth, t->wDay, t->wHour, t->wMinute, t->wSecond, t->wMilliseconds);
+	fflush(stdout);
+	return 1;
 }

@@ -65,12 +65,14 @@ namespace DalneTo.Model
         }
 
         /// <summary>
-        /// 键盘钩子取到的键，只计本窗体有焦点时的
+        /// 键盘钩子取到的键，只计本窗体有焦点时的；钩子可能在别的线程上，交给界面线程计数
         /// </summary>
         internal void HookKey(Keys key)
         {
-            if (Form == null || Form.ContainsFocus)
+            if (Form == null)
                 AddKey(key);
+            else
+                Form.UIThread(() => { if (Form.ContainsFocus) AddKey(key); });
         }
 
         private void AddKey(Keys key)
