@@ -1,7 +1,7 @@
 # Build both parts, the stand-ins and the tests, run the tests under Mono, start the program.
 XUNIT = $(HOME)/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 RUN = MONO_IOMAP=all LD_LIBRARY_PATH=. DALNETO_TIME_SERVER=127.0.0.1 DALNETO_SERVICES_URL=http://127.0.0.1:18080/index.php/Home/Api/ $(if $(DISPLAY),,xvfb-run -a -s "-screen 0 1280x900x24")
-PACKAGES = mono-devel libgdiplus xvfb xauth libsqlcipher0 fonts-wqy-microhei gcc libx11-dev libxtst-dev
+PACKAGES = mono-devel libgdiplus xvfb xauth libsqlcipher0 fonts-wqy-microhei gcc libx11-dev libxtst-dev openbox
 
 .PHONY: deps build stubs test start
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -278,6 +279,17 @@ namespace Tests
                 WaitFor(() => KeyBoardHookModel.hKeyboardHook == 1);
                 for (int i = 0; i < 4; i++) Press(Keys.Left);
                 WaitFor(() => TypeData.Instance.KickTimes == 4);
+                string group = "群" + Guid.NewGuid().ToString("N").Substring(0, 6);
+                using (var chat = ChatTests.StartChat(group, "开始"))
+                {
+                    APIOpration.SwitchToThisWindow(APIOpration.FindWindow(null, group), true);
+                    Press(Keys.A);      // typed and sent in the chat window in front: not counted
+                    Press(Keys.Enter);
+                    Thread.Sleep(1000);
+                    chat.Kill();
+                    Assert.Contains("\na", chat.StandardOutput.ReadToEnd().Replace("\r", ""));
+                }
+                _window.Run(form => APIOpration.SwitchToThisWindow(form.Handle, true));
                 _window.Run(form => Field<TextBox>(form, "tbxInput").Text = text);
                 Assert.Equal(TypeState.TypeOver, TypeData.Instance.TypeState);
                 Assert.Equal(4, TypeData.Instance.KickTimes);
@@ -286,6 +298,49 @@ namespace Tests
             finally
             {
                 config.KeyBoardHook = false;
+            }
+        }
+
+        [Fact]
+        public void UnderAWindowManager_F5ListsTheChatGroupAndF3Retypes()
+        {
+            string group = "群" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (var manager = Process.Start(new ProcessStartInfo("openbox") { UseShellExecute = false }))
+            {
+                try
+                {
+                    WaitFor(() => APIOpration.FindWindow(null, "Openbox") != IntPtr.Zero);
+                    Thread.Sleep(1000);     // it takes the main window into a frame of its own
+                    using (var chat = ChatTests.StartChat(group, "开始"))
+                    {
+                        try
+                        {
+                            _window.Run(form =>
+                            {
+                                GlobalModel.Instance.GroupData.Now = null;
+                                Key(form, Keys.F5);
+                                Assert.Contains(GlobalModel.Instance.GroupData.GroupList, o => o.Name == group);
+
+                                string text = LoadCommonWords(form);
+                                var input = Field<TextBox>(form, "tbxInput");
+                                input.Text = text.Substring(0, 5);
+                                APIOpration.SwitchToThisWindow(form.Handle, true);
+                                Pump(() => APIOpration.GetForegroundWindow() == form.Handle);
+                                Key(form, Keys.F3);
+                                Assert.Equal(TypeState.WaitType, TypeData.Instance.TypeState);
+                                Assert.Equal("", input.Text);
+                            });
+                        }
+                        finally
+                        {
+                            chat.Kill();
+                        }
+                    }
+                }
+                finally
+                {
+                    manager.Kill();
+                }
             }
         }
 

@@ -1,13 +1,19 @@
 /*
  * Stand-in for the Windows API (user32.dll) on Linux: a small native library that Mono loads for
  * DllImport("user32.dll") through the <dllmap> in DalneTo.dll.config. It is not the Windows API.
- * Windows are this X11 display's top-level windows (the children of the root window): found by
- * title, raised and focused, their rectangles read. Cursor, mouse and key events go through XTest.
- * A window handle is given in the form Mono's Form.Handle has: the first child of the top-level
- * window (Mono's client window), or the top-level window itself when it has no child. The
- * foreground window is the one with the input focus, or under the pointer while the focus is the
- * root window or follows the pointer (the X default when no window manager runs). Hotkeys are only kept in a table
- * (no key is grabbed, no WM_HOTKEY is sent); no keyboard hook can be installed.
+ * Windows are this X11 display's top-level windows: the client windows that a window manager marks
+ * with WM_STATE (below its frames when it reparents), or, where no manager marks one, the children
+ * of the root window. They are found by title, activated (through the manager's _NET_ACTIVE_WINDOW
+ * when one runs, else raised and focused directly), their rectangles read. Cursor, mouse and key
+ * events go through XTest. A window handle is given in the form Mono's Form.Handle has: the first
+ * child of the top-level window (Mono's client window), or the top-level window itself when it has
+ * no child. The foreground window is the one with the input focus, or under the pointer while the
+ * focus is the root window or follows the pointer (the X default when no window manager runs).
+ * Hotkeys are key grabs on the root window that reach the registering window as WM_HOTKEY; the
+ * low-level keyboard hook sees every key pressed on the display through the RECORD extension. Its
+ * limit: RECORD reports a key at about the time Mono handles it, not before, so the last key of a
+ * round can be missed and the last key of a shortcut (the E of Alt+E) can be counted on the text
+ * that the shortcut has just loaded. It also holds kernel32's GetModuleHandle and SetLocalTime.
  */
 #include <X11/Xlib.h>
 #include <X11/Xatom.h>
@@ -39,14 +45,44 @@ static Display *display(void)
 	return dpy;
 }
 
-/* the child of the root window that holds w */
+/* whether a window manager marks w as one of its clients (the WM_STATE property) */
+static int managed(Window w)
+{
+	Atom type = None;
+	int format;
+	unsigned long count, after;
+	unsigned char *data = NULL;
+	XGetWindowProperty(dpy, w, XInternAtom(dpy, "WM_STATE", False), 0, 0, False, AnyPropertyType,
+			   &type, &format, &count, &after, &data);
+	if (data) XFree(data);
+	return type != None;
+}
+
+/* the client window that a child of the root window holds (itself when no manager marks one) */
+static Window client_of(Window w)
+{
+	Window root, parent, *children, found = 0;
+	unsigned int n;
+	if (managed(w)) return w;
+	if (XQueryTree(dpy, w, &root, &parent, &children, &n) && children) {
+		for (unsigned int i = 0; i < n && !found; i++) {
+			Window c = client_of(children[i]);
+			if (managed(c)) found = c;
+		}
+		XFree(children);
+	}
+	return found ? found : w;
+}
+
+/* the top-level window that holds w: the client window a manager marks, else the child of the root */
 static Window top_level(Window w)
 {
 	Window root, parent, *children;
 	unsigned int n;
 	while (w && XQueryTree(dpy, w, &root, &parent, &children, &n)) {
 		if (children) XFree(children);
-		if (parent == root) return w;
+		if (managed(w)) return w;
+		if (parent == root) return client_of(w);
 		w = parent;
 	}
 	return 0;
@@ -70,6 +106,7 @@ static Window *top_levels(unsigned int *n)
 {
 	Window root, parent, *children = NULL;
 	if (!XQueryTree(dpy, DefaultRootWindow(dpy), &root, &parent, &children, n)) { *n = 0; return NULL; }
+	for (unsigned int i = 0; i < *n; i++) children[i] = client_of(children[i]);
 	for (unsigned int i = 0; i < *n / 2; i++) {
 		Window t = children[i]; children[i] = children[*n - 1 - i]; children[*n - 1 - i] = t;
 	}
@@ -219,7 +256,21 @@ void SwitchToThisWindow(intptr_t hWnd, int altTab)
 	pthread_mutex_lock(&lock);
 	if (display()) {
 		Window top = top_level((Window)hWnd);
-		if (top) {
+		XWindowAttributes root;
+		XGetWindowAttributes(dpy, DefaultRootWindow(dpy), &root);
+		if (top && (root.all_event_masks & SubstructureRedirectMask)) {
+			/* a window manager runs: ask it to activate the window (EWMH), as a pager does */
+			XEvent m;
+			memset(&m, 0, sizeof m);
+			m.xclient.type = ClientMessage;
+			m.xclient.window = top;
+			m.xclient.message_type = XInternAtom(dpy, "_NET_ACTIVE_WINDOW", False);
+			m.xclient.format = 32;
+			m.xclient.data.l[0] = 2;
+			m.xclient.data.l[1] = CurrentTime;
+			XSendEvent(dpy, DefaultRootWindow(dpy), False, SubstructureRedirectMask | SubstructureNotifyMask, &m);
+			XSync(dpy, False);
+		} else if (top) {
 			XMapRaised(dpy, top);
 			XSync(dpy, False);
 			XSetInputFocus(dpy, top, RevertToParent, CurrentTime);

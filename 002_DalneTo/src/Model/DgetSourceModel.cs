@@ -65,14 +65,14 @@ namespace DalneTo.Model
         }
 
         /// <summary>
-        /// 键盘钩子取到的键，只计本窗体有焦点时的；钩子可能在别的线程上，交给界面线程计数
+        /// 键盘钩子取到的键，只计本窗体在前台时的；钩子可能在别的线程上，交给界面线程计数
         /// </summary>
         internal void HookKey(Keys key)
         {
             if (Form == null)
                 AddKey(key);
             else
-                Form.UIThread(() => { if (Form.ContainsFocus) AddKey(key); });
+                Form.UIThread(() => { if (APIOpration.GetForegroundWindow() == Form.Handle) AddKey(key); });
         }
 
         private void AddKey(Keys key)
