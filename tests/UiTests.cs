@@ -289,8 +289,11 @@ namespace Tests
                     chat.Kill();
                     Assert.Contains("\na", chat.StandardOutput.ReadToEnd().Replace("\r", ""));
                 }
-                _window.Run(form => APIOpration.SwitchToThisWindow(form.Handle, true));
-                _window.Run(form => Field<TextBox>(form, "tbxInput").Text = text);
+                _window.Run(form =>
+                {
+                    APIOpration.SwitchToThisWindow(form.Handle, true);
+                    Field<TextBox>(form, "tbxInput").Text = text;
+                });
                 Assert.Equal(TypeState.TypeOver, TypeData.Instance.TypeState);
                 Assert.Equal(4, TypeData.Instance.KickTimes);
                 Assert.True(TypeData.Instance.GetTypeAchievement().AchievementDic["退格"].TemporaryHide);

@@ -58,19 +58,30 @@ static int managed(Window w)
 	return type != None;
 }
 
-/* the client window that a child of the root window holds (itself when no manager marks one) */
-static Window client_of(Window w)
+/* whether a window manager runs: a client redirects the root window's children */
+static int manager_runs(void)
+{
+	XWindowAttributes root;
+	return XGetWindowAttributes(dpy, DefaultRootWindow(dpy), &root) && (root.all_event_masks & SubstructureRedirectMask);
+}
+
+/* the window at or below w that a manager marks as its client; 0 when none is */
+static Window marked_below(Window w)
 {
 	Window root, parent, *children, found = 0;
 	unsigned int n;
 	if (managed(w)) return w;
 	if (XQueryTree(dpy, w, &root, &parent, &children, &n) && children) {
-		for (unsigned int i = 0; i < n && !found; i++) {
-			Window c = client_of(children[i]);
-			if (managed(c)) found = c;
-		}
+		for (unsigned int i = 0; i < n && !found; i++) found = marked_below(children[i]);
 		XFree(children);
 	}
+	return found;
+}
+
+/* the client window that a child of the root window holds: itself where no manager runs or marks one */
+static Window client_of(Window w)
+{
+	Window found = manager_runs() ? marked_below(w) : 0;
 	return found ? found : w;
 }
 
@@ -256,10 +267,8 @@ void SwitchToThisWindow(intptr_t hWnd, int altTab)
 	pthread_mutex_lock(&lock);
 	if (display()) {
 		Window top = top_level((Window)hWnd);
-		XWindowAttributes root;
-		XGetWindowAttributes(dpy, DefaultRootWindow(dpy), &root);
-		if (top && (root.all_event_masks & SubstructureRedirectMask)) {
-			/* a window manager runs: ask it to activate the window (EWMH), as a pager does */
+		if (top && manager_runs()) {
+			/* ask the window manager to activate the window (EWMH), as a pager does */
 			XEvent m;
 			memset(&m, 0, sizeof m);
 			m.xclient.type = ClientMessage;
