@@ -32,7 +32,7 @@ namespace Tests
         /// <summary>
         /// Runs on one window thread with a message loop, as the program's own calls do.
         /// </summary>
-        private static void OnUi(MethodInvoker action)
+        internal static void OnUi(MethodInvoker action)
         {
             if (_ui == null)
             {

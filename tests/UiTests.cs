@@ -32,7 +32,7 @@ namespace Tests
     }
 
     /// <summary>
-    /// One main window with its presenter, run on its own STA thread as the program runs it (under
+    /// One main window with its presenter, run on the tests' one window thread as the program runs it (under
     /// Xvfb). Dialogs it opens by itself (login, message boxes) and the welcome form are closed as they appear.
     /// </summary>
     public class MainWindowFixture : IDisposable
@@ -46,15 +46,14 @@ namespace Tests
         /// </summary>
         public Type KeepOpen;
 
-        private readonly Thread _thread;
-
         public MainWindowFixture()
         {
             Directory.CreateDirectory(Dir);
             TelsaLix.Instance = new TelsaLix(Dir + "\\Log");
             GlobalModel.Instance.WorkingPath = Dir;
             var shown = new ManualResetEvent(false);
-            _thread = new Thread(() =>
+            //on the chat tests' window thread: a second thread with a message loop races Mono's X11 driver on shared window state
+            ChatTests.OnUi(() =>
             {
                 var closer = new System.Windows.Forms.Timer { Interval = 150 };
                 closer.Tick += (s, e) =>
@@ -65,12 +64,8 @@ namespace Tests
                 closer.Start();
                 Form = new MainForm();
                 Form.Shown += (s, e) => shown.Set();
-                Application.Run(Form);
+                Form.Show();
             });
-            //left running to the end: closing it would dispose the presenter and MainInitModel that other tests share
-            _thread.IsBackground = true;
-            _thread.SetApartmentState(ApartmentState.STA);
-            _thread.Start();
             shown.WaitOne(20000);
             for (int i = 0; i < 200 && MainInitModel.Instance.CommonState != CommonState.Completed; i++)
                 Thread.Sleep(50);
