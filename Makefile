@@ -19,8 +19,11 @@ build:
 	dotnet build tests/Tests.csproj
 	$(MAKE) stubs
 
+# A runner cut off before its summary writes no results file, whatever its exit code.
 test: deps build
-	cd tests/bin/Debug/net48 && $(RUN) mono $(XUNIT) Tests.dll -noshadow -noappdomain
+	rm -f tests/bin/Debug/net48/results.xml
+	cd tests/bin/Debug/net48 && $(RUN) mono $(XUNIT) Tests.dll -noshadow -noappdomain -xml results.xml
+	test -s tests/bin/Debug/net48/results.xml
 
 start: build
 	cd 001_CalnoBex/bin/Debug/net48 && $(RUN) mono CalnoBex.exe

@@ -210,6 +210,40 @@ namespace Tests
             });
         }
 
+        [Fact]
+        public void TypeProgress_RedrawsTheFillAndThePaceMarkerOnTheWindowThread()
+        {
+            int limit = GlobalModel.Instance.Config.MaxLineShowLimit;
+            GlobalModel.Instance.Config.MaxLineShowLimit = 100;     // the marker shows on the 100 common words
+            try
+            {
+                _window.Run(form =>
+                {
+                    var progress = Field<TypeProgress>(form, "typeProgress");
+                    var input = Field<TextBox>(form, "tbxInput");
+                    var threads = new List<int>();
+                    progress.Invalidated += (s, e) => { lock (threads) threads.Add(Thread.CurrentThread.ManagedThreadId); };
+                    string text = LoadCommonWords(form);
+                    input.Text = text.Substring(0, 30);
+                    Pump(() => false, 1500);
+                    input.Text = text;      // its speed becomes the text's average, the marker's pace
+                    Pump(() => Field<double>(progress, "_maxTime") > 0);
+
+                    LoadCommonWords(form);
+                    input.Text = text.Substring(0, 10);
+                    Pump(() => Field<int>(progress, "_maxWidth") > 100);
+                    Pump(() => false, 300);
+
+                    Assert.True(Field<int>(progress, "_maxWidth") > 100);
+                    lock (threads) Assert.Equal(new[] { Thread.CurrentThread.ManagedThreadId }, threads.Distinct());
+                });
+            }
+            finally
+            {
+                GlobalModel.Instance.Config.MaxLineShowLimit = limit;
+            }
+        }
+
         /// <summary>
         /// Presses a key on this display (XTest, through the Windows API stand-in), as the user does.
         /// </summary>

@@ -127,7 +127,7 @@ namespace CalnoBex.LordeTix
             set
             {
                 _maxWidth = value;
-                this.Invalidate();
+                Redraw();
             }
         }
 
@@ -170,6 +170,21 @@ namespace CalnoBex.LordeTix
 
         private int millSeconds;
         private Thread thread;
+
+        /// <summary>
+        /// Redraws on the UI thread, as the animation and marker threads ask; Mono's Windows Forms
+        /// can't invalidate from another thread. A redraw asked for once the handle is gone is dropped.
+        /// </summary>
+        private void Redraw()
+        {
+            try
+            {
+                this.UIBeginThread(Invalidate);
+            }
+            catch (InvalidOperationException)
+            {
+            }
+        }
 
         public void SetDgetSourceModel(DgetSourceModel dgetSourceModel)
         {
@@ -228,7 +243,7 @@ namespace CalnoBex.LordeTix
             if (millSecond == 0 || value == 0 || changeValue <= 1)
             {
                 DifferenceWidth = value;
-                this.Invalidate();
+                Redraw();
                 return;
             }
             if (progress <= value)
@@ -238,7 +253,7 @@ namespace CalnoBex.LordeTix
                 for (var i = DifferenceWidth; i <= value; i++)
                 {
                     DifferenceWidth = i;
-                    this.Invalidate();
+                    Redraw();
                     Thread.Sleep(millSecond);
                 }
             }
@@ -247,7 +262,7 @@ namespace CalnoBex.LordeTix
                 for (var i = DifferenceWidth; i >= value; i--)
                 {
                     DifferenceWidth = i;
-                    this.Invalidate();
+                    Redraw();
                     Thread.Sleep(millSecond);
                 }
             }
