@@ -202,6 +202,7 @@ namespace CalnoBex.LordeTix
 
             Point P = new Point(Panel1.Width - bmp.Width - 5, Panel1.Height / 2 - bmp.Height / 2);
             g.DrawImage(bmp, P);
+            bmp.Dispose();
         }
         private Bitmap GetBtnImage(BtnImageLayout layout)
         {
@@ -220,6 +221,7 @@ namespace CalnoBex.LordeTix
                     sourceY = 0;
                 }
                 g.DrawImage(BtnImage, new Rectangle(0, 0, b.Width, b.Height), new Rectangle(0, sourceY, b.Width, b.Height), GraphicsUnit.Pixel);
+                g.Dispose();
             }
             return b;
         }
@@ -234,10 +236,10 @@ namespace CalnoBex.LordeTix
             {
                 case EButtonStyle.Normal:
                 case EButtonStyle.Hover:
-                    g.DrawString(BtnTitle, Font, new SolidBrush(ForeColor), P);
+                    using (SolidBrush brush = new SolidBrush(ForeColor)) g.DrawString(BtnTitle, Font, brush, P);
                     break;
                 case EButtonStyle.Down:
-                    g.DrawString(BtnTitle, Font, new SolidBrush(ForeColor), P.X, P.Y + 1);
+                    using (SolidBrush brush = new SolidBrush(ForeColor)) g.DrawString(BtnTitle, Font, brush, P.X, P.Y + 1);
                     break;
             }
         }

@@ -10,6 +10,7 @@ namespace CalnoBex.LordeTix
 
             this.Control = control;
             this.Rect = rect;
+            _sizef = TextRenderer.MeasureText(this.Text, _textFont);
         }
 
         public int MinWidth = 60;
@@ -116,7 +117,9 @@ namespace CalnoBex.LordeTix
         {
             if (NextConrol != null)
             {
-                NextConrol.Rect.Offset(left, 0);
+                Rectangle rect = NextConrol.Rect;
+                rect.Offset(left, 0);
+                NextConrol.Rect = rect;
                 NextConrol.SetNextControl(left + this.Rect.Width + space, space);
             }
         }
