@@ -160,7 +160,7 @@ namespace CalnoBex.LordeTix
                 int ysqWidth = SplitterWidth;
                 int moveWidth = SplitterDistance;
                 RecordRect = new Rectangle((int)(this.Width - zk.Width), moveWidth, (int)zk.Width + 2, ysqWidth - 2);
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(150, 9, 171, 120)), RecordRect.X, RecordRect.Y + 1, RecordRect.Width - 1, RecordRect.Height - 1);
+                using (SolidBrush recordBrush = new SolidBrush(Color.FromArgb(150, 9, 171, 120))) e.Graphics.FillRectangle(recordBrush, RecordRect.X, RecordRect.Y + 1, RecordRect.Width - 1, RecordRect.Height - 1);
                 e.Graphics.DrawRectangle(BorderPen, RecordRect.X, RecordRect.Y + 1, RecordRect.Width - 1, RecordRect.Height - 1);
                 e.Graphics.DrawString(number, textFont, Brushes.White, RecordRect, _sf);
 
@@ -259,11 +259,13 @@ namespace CalnoBex.LordeTix
         }
 
         bool _isShown;
+        Rectangle _shownRect;
         private void ShowTips(string tips, Rectangle rectangle, int yOffset, System.Windows.Forms.Cursor cursor)
         {
-            if (!_isShown)
+            if (!_isShown || _shownRect != rectangle)
             {
                 _isShown = true;
+                _shownRect = rectangle;
                 this.Cursor = cursor;
                 TtoolTip.Show(tips, this, rectangle.X, rectangle.Y - yOffset);
             }

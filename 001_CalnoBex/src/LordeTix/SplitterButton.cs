@@ -81,6 +81,7 @@ namespace CalnoBex.LordeTix
                 g.DrawString(Text, TextFont, Brushes.Gray, BtnRect, _sf);
                 g.DrawRectangle(BorderPen, BtnRect);
             }
+            sb.Dispose();
         }
 
 
