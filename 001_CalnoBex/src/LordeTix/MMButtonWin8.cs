@@ -30,6 +30,7 @@ namespace CalnoBex.LordeTix
                 // Replacing the brush here means the next paint uses the new colour; until then
                 // BackBrush builds the brush lazily.
                 _buttonBackColor = value;
+                _backBrush?.Dispose();
                 _backBrush = new SolidBrush(value);
                 this.Invalidate();
             }
@@ -46,6 +47,7 @@ namespace CalnoBex.LordeTix
                 _borderColor = value;
                 // The pen is rebuilt with the current PenWidth, so changing the colour keeps the
                 // width.
+                _borderPen?.Dispose();
                 _borderPen = new Pen(this.BorderColor, PenWidth);
                 this.Invalidate();
             }
@@ -113,6 +115,7 @@ namespace CalnoBex.LordeTix
                 _hasSelectedFunc = value;
                 if (value)
                 {
+                    this.Click -= MMButtonWin8_Click;
                     this.Click += MMButtonWin8_Click;
                 }
                 else
@@ -245,6 +248,7 @@ namespace CalnoBex.LordeTix
             {
                 _penWidth = value;
                 // The border pen is rebuilt with the new width and the current BorderColor.
+                _borderPen?.Dispose();
                 _borderPen = new Pen(this.BorderColor, value);
                 this.Invalidate();
             }
@@ -292,6 +296,7 @@ namespace CalnoBex.LordeTix
                     case Style.Moving:
                         // Hovering replaces any earlier fill, including the transparent one, with
                         // ButtonBackColor at alpha 200.
+                        if (brush != _backBrush) brush.Dispose();
                         brush = new SolidBrush(Color.FromArgb(200, this.ButtonBackColor));
                         break;
                     case Style.Down:
@@ -323,10 +328,14 @@ namespace CalnoBex.LordeTix
             // Enabled are.
             if (!Selected)
             {
+                fontBrush.Dispose();
                 fontBrush = _unSelectBrush;
             }
             e.Graphics.DrawString(TextShow, this.Font, fontBrush,
                 new PointF((this.Width / 2) - (fontLen.Width / 2), yAxis));
+            if (fontBrush != _unSelectBrush) fontBrush.Dispose();
+            if (brush != _backBrush) brush.Dispose();
+            if (borderPen != _borderPen) borderPen.Dispose();
         }
 
         protected override void Dispose(bool disposing)
