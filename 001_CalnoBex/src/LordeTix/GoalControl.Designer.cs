@@ -133,7 +133,7 @@ namespace CalnoBex.LordeTix
         private Color _foreColor = Color.GhostWhite;
         public override Color ForeColor {
             get { return this._foreColor; }
-            set { this._foreColor = value; this.Invalidate(); }
+            set { this._foreColor = value; if (this.TextBrushes != null) this.TextBrushes.Color = value; this.Invalidate(); }
         }
 
         /// <summary>

@@ -284,6 +284,13 @@ namespace CalnoBex.LordeTix
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                SelectionForeBrush.Dispose();
+                SelectionBackBrush.Dispose();
+                NoSelectionBackBrush.Dispose();
+                NoSelectionForeBrush.Dispose();
+            }
             base.Dispose(disposing);
         }
         #endregion

@@ -42,8 +42,8 @@ namespace CalnoBex.LordeTix
         {
             base.OnPaint(e);
             e.Graphics.FillRectangle(_linear, new Rectangle(0, 0, Width, 24));
-            e.Graphics.DrawRectangle(new Pen(Color.FromArgb(200, 200, 200)), 0, 0, Width - 1, Height - 1);
-            e.Graphics.DrawLine(new Pen(Color.FromArgb(200, 200, 200)), 0, 24, Width, 24);
+            using (Pen pen = new Pen(Color.FromArgb(200, 200, 200))) e.Graphics.DrawRectangle(pen, 0, 0, Width - 1, Height - 1);
+            using (Pen pen = new Pen(Color.FromArgb(200, 200, 200))) e.Graphics.DrawLine(pen, 0, 24, Width, 24);
             // The title is centred on the strip's midline at y 12: a measured height of 20 puts
             // the text at y 2.
             var size = e.Graphics.MeasureString(Title, _font);
@@ -51,6 +51,7 @@ namespace CalnoBex.LordeTix
             // An empty title draws nothing.
             if (Title.Length > 0)
                 e.Graphics.DrawString(Title, _font, b, 6, 12 - size.Height / 2);
+            b.Dispose();
         }
     }
 }
