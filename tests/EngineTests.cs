@@ -209,6 +209,27 @@ namespace Tests
         }
 
         [Fact]
+        public void Compute_WithNoStartRecorded_AddsNothing()
+        {
+            TimeModel.Instance.Init();
+            double times = TimeModel.Instance.Times;
+            Assert.False(TimeModel.Instance.Compute(DateTime.Now));
+            Assert.Equal(times, TimeModel.Instance.Times);
+        }
+
+        [Fact]
+        public void SpeedPoints_WithoutMarkers_SplitIntoFiveEqualSegments()
+        {
+            var model = new DalneTo.Model.SpeedPointModel.SpeedPointModel();
+            var done = new ManualResetEvent(false);
+            model.AsynCompleted += (s, e) => done.Set();
+            model.SetSource(Enumerable.Range(0, 10).Select(i => new DalneTo.LormeDor.TypeReportData
+                            { Start = i * 2, Word = Poem.Substring(i * 2, 2), Kicks = 2, UseTime = TimeSpan.FromSeconds(1) }).ToList(), Poem);
+            Assert.True(done.WaitOne(5000));
+            Assert.Equal(new[] { 4, 4, 4, 4, 4 }, model.CurrentResult.Select(o => o.Text.Length).ToArray());
+        }
+
+        [Fact]
         public void NewText_ShowsItsOwnAverage()
         {
             RunSta(() =>

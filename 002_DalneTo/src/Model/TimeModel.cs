@@ -142,8 +142,8 @@ namespace DalneTo.Model
         {
             // With equal counts, the start at index EndTime.Count - 1 is the latest start. A start
             // at 10:00:00 and a now of 10:00:40 add 40 seconds to Times. When the counts differ,
-            // Times is left unchanged and false is returned.
-            if (Instance.StartTime.Count == Instance.EndTime.Count)
+            // or no start has been recorded, Times is left unchanged and false is returned.
+            if (Instance.StartTime.Count == Instance.EndTime.Count && Instance.EndTime.Count > 0)
             {
                 //完成一次：StartTime.Count = EndTime.Count
                 Instance.Times = Instance.Times + (now - Instance.StartTime[Instance.EndTime.Count-1]).TotalSeconds;

@@ -66,7 +66,10 @@ namespace DalneTo.Model.SpeedPointModel
                     var userIcoPath = GlobalModel.Instance.Config.UserIcoPath;
                     if (!String.IsNullOrWhiteSpace(userIcoPath) && File.Exists(userIcoPath))
                     {
-                        g.DrawImage(new Bitmap(userIcoPath), ico);
+                        using (var userIco = new Bitmap(userIcoPath))
+                        {
+                            g.DrawImage(userIco, ico);
+                        }
                     }
                     else
                     {
@@ -152,10 +155,12 @@ namespace DalneTo.Model.SpeedPointModel
         }
         private void DrawOne(int y, int width, Graphics g)
         {
-            var backBmp = new System.Drawing.Drawing2D.LinearGradientBrush(new Point(0, y), new Point(0, y + 50), Color.White, Color.FromArgb(248, 247, 245));
-            var penBmp = new Pen(Color.FromArgb(229, 229, 228));
-            g.FillRectangle(backBmp, 0, y, width, 50);
-            g.DrawLine(penBmp, 0, y + 50 - 1, width, y + 50 - 1);
+            using (var backBmp = new System.Drawing.Drawing2D.LinearGradientBrush(new Point(0, y), new Point(0, y + 50), Color.White, Color.FromArgb(248, 247, 245)))
+            using (var penBmp = new Pen(Color.FromArgb(229, 229, 228)))
+            {
+                g.FillRectangle(backBmp, 0, y, width, 50);
+                g.DrawLine(penBmp, 0, y + 50 - 1, width, y + 50 - 1);
+            }
         }
         private void DrawText(string text, Font font, SolidBrush sb, Func<SizeF, Point> pos, Graphics g)
         {
@@ -209,12 +214,12 @@ namespace DalneTo.Model.SpeedPointModel
             if (!reallySpeed)
             {
                 ChangeFlag(true);
-                var count = Source.Count / FindFlag.Count;
+                var count = Math.Max(Source.Count / FindFlag.Count, 1);
                 var begin = 0;
                 foreach (var item in FindFlag)
                 {
-                    var end = begin + count;
-                    if (end >= Source.Count)
+                    var end = begin + count - 1;
+                    if (end >= Source.Count || item == FindFlag[FindFlag.Count - 1])
                     {
                         end = Source.Count - 1;
                     }
