@@ -59,6 +59,14 @@ namespace Tests
             Assert.True(done.WaitOne(5000));
             Assert.Equal("boom", got.Exception.Message);
             Assert.Equal(CommonState.Error, bad.ModelState);
+
+            done.Reset();
+            var thrown = new ExcuteAsynModel<int>(() => { throw new InvalidOperationException("thrown"); });
+            thrown.ExcuteAsynCompleted += (s, e) => { got = e; done.Set(); };
+            thrown.Asyn();
+            Assert.True(done.WaitOne(5000));
+            Assert.Equal("thrown", got.Exception.Message);
+            Assert.Equal(CommonState.Error, thrown.ModelState);
         }
 
         [Fact]

@@ -64,7 +64,16 @@ namespace DalneTo.Model
         {
             if (ar.IsCompleted)
             {
-                CommonResult<TResult> result = _action.EndInvoke(ar);
+                CommonResult<TResult> result;
+                try
+                {
+                    result = _action.EndInvoke(ar);
+                }
+                catch (Exception exp)
+                {
+                    // A function that throws is reported like one that returns its exception.
+                    result = new CommonResult<TResult>(default(TResult), new CalsaTix(exp, exp.Message));
+                }
                 if (result.Exception != null)
                 {
                     // Error is set before the completion event, so handlers already see the final
