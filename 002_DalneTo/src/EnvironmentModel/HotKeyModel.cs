@@ -3,7 +3,7 @@
  * registration in step with its entry's IsGlobal flag. The constructor gathers the three entries
  * from the configuration and subscribes to their change event. Asyn then registers only the
  * entries currently marked global. Each later toggle unregisters that id and registers it again
- * only if the flag is now on. Dispose unregisters every id.
+ * only if the flag is now on. Dispose unsubscribes from the entries and unregisters every id.
  */
 using System;
 using System.Collections.Generic;
@@ -86,6 +86,7 @@ namespace DalneTo.EnvironmentModel
         {
             foreach (HotKeyReflection reflection in HotkeysList)
             {
+                reflection.ChangeIsGlobal -= Global_ChangeIsGlobal;
                 // The result of UnregisterHotKey is ignored here, so ids that were not registered
                 // fail without any log entry.
                 APIOpration.UnregisterHotKey(Handle, reflection.Id);

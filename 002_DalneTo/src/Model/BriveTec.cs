@@ -218,7 +218,10 @@ namespace DalneTo.Model
     {
       String filepath = Path.Combine(Path.GetTempPath(), fileName + ".png");
 
-      SaveBmp(bmp, filepath);
+      if (!SaveBmp(bmp, filepath))
+      {
+        return "";
+      }
       return filepath;
     }
     public static string GetNewId()
@@ -321,7 +324,10 @@ namespace DalneTo.Model
         RKey = RKey.CreateSubKey(@"software\Microsoft\Internet Explorer");
         if (RKey != null)
         {
-          return (string)RKey.GetValue("Version");
+          using (RKey)
+          {
+            return (string)RKey.GetValue("Version");
+          }
         }
       }
       return "";

@@ -158,12 +158,13 @@ namespace DalneTo.Model
                                         // only contains desc does not match here.
                                         if (Marshal.PtrToStringBSTR(descPtr).Equals(desc))
                                         {
+                                            Marshal.FreeBSTR(descPtr);
                                             return profiles.ActivateLanguageProfile(ref pProfile[0].clsid, pProfile[0].langid, ref pProfile[0].guidProfile) == TSF_NativeAPI.S_OK;
                                         }
                                     }
                                 }
                                 // Frees the description of each profile that was not activated
-                                // before moving on to the next one.
+                                // before moving on to the next one; a match frees it before it returns.
                                 Marshal.FreeBSTR(descPtr);
                             }
                         }

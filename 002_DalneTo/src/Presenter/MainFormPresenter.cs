@@ -31,8 +31,8 @@ namespace DalneTo.Presenter
             get { return _tyArticleModel; }
             set
             {
-                _tyArticleModel = value;
                 BindTyArticleModelEvent(value, _tyArticleModel);
+                _tyArticleModel = value;
             }
         }
 
