@@ -10,6 +10,8 @@ namespace CalnoBex.Forms.ScoreFormPanel
             {
                 components.Dispose();
             }
+            // The speed point model is shared: a closed panel stops listening to it.
+            if (disposing) SpeedPointModel = null;
             base.Dispose(disposing);
         }
 
