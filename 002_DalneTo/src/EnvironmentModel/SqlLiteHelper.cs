@@ -64,7 +64,8 @@ namespace DalneTo.EnvironmentModel
         // 实现方法
         public static SQLiteCommand CreateCommand(string commandText, string connStr, params SQLiteParameter[] commandParameters)
         {
-            // Uses its own connection built from connStr instead of the shared one.
+            // Uses its own connection built from connStr instead of the shared one; it is closed
+            // when the returned command is disposed.
             var sqlConn = new SQLiteConnection(connStr);
             if (sqlConn.State != ConnectionState.Open)
             {
@@ -78,8 +79,11 @@ namespace DalneTo.EnvironmentModel
                     cmd.Parameters.Add(commandParameter);
                 }
             }
-            sqlConn.Close();
-            sqlConn.Dispose();
+            cmd.Disposed += (sender, e) =>
+            {
+                sqlConn.Close();
+                sqlConn.Dispose();
+            };
             return cmd;
         }
 
@@ -100,22 +104,25 @@ namespace DalneTo.EnvironmentModel
                 };
                 cmd.Parameters.AddRange(parameters);
                 rtnValue = new DataTable();
-                DaOrder = new SQLiteDataAdapter(cmd);
-                DaOrder.Fill(rtnValue);
+                using (cmd)
+                using (DaOrder = new SQLiteDataAdapter(cmd))
+                {
+                    DaOrder.Fill(rtnValue);
+                }
                 //修正列名称
-                rtnValue.Columns["Id"].ColumnName = "索引";
-                rtnValue.Columns["typeDate"].ColumnName = "跟打日期";
-                rtnValue.Columns["speed"].ColumnName = "速度";
-                rtnValue.Columns["jj"].ColumnName = "击键";
-                rtnValue.Columns["mc"].ColumnName = "码长";
-                rtnValue.Columns["hg"].ColumnName = "回改";
-                rtnValue.Columns["cz"].ColumnName = "错字";
-                rtnValue.Columns["typeWords"].ColumnName = "打词";
-                rtnValue.Columns["typeCount"].ColumnName = "字数";
-                rtnValue.Columns["hashCode"].ColumnName = "文章标识";
-                rtnValue.Columns["js"].ColumnName = "键数";
-                rtnValue.Columns["duanCount"].ColumnName = "段号";
-                rtnValue.Columns["title"].ColumnName = "标题";
+                RenameColumn(rtnValue, "Id", "索引");
+                RenameColumn(rtnValue, "typeDate", "跟打日期");
+                RenameColumn(rtnValue, "speed", "速度");
+                RenameColumn(rtnValue, "jj", "击键");
+                RenameColumn(rtnValue, "mc", "码长");
+                RenameColumn(rtnValue, "hg", "回改");
+                RenameColumn(rtnValue, "cz", "错字");
+                RenameColumn(rtnValue, "typeWords", "打词");
+                RenameColumn(rtnValue, "typeCount", "字数");
+                RenameColumn(rtnValue, "hashCode", "文章标识");
+                RenameColumn(rtnValue, "js", "键数");
+                RenameColumn(rtnValue, "duanCount", "段号");
+                RenameColumn(rtnValue, "title", "标题");
             }
             catch (Exception ex)
             {
@@ -124,11 +131,19 @@ namespace DalneTo.EnvironmentModel
             return rtnValue;
         }
 
+        private static void RenameColumn(DataTable table, string name, string header)
+        {
+            if (table.Columns.Contains(name))
+            {
+                table.Columns[name].ColumnName = header;
+            }
+        }
+
         //获取数据表集合DataTable，返回第一个值
         public static object GetSingle(out string sError, string sSQL)
         {
-            // Because of that catch, a one-column scalar query still returns its value here even
-            // though sError holds an error message.
+            // A scalar query has none of the renamed columns, so its value comes back with an
+            // empty sError.
             DataTable dt = GetDataTable(out sError, sSQL);
             if (dt != null && dt.Rows.Count > 0)
             {
@@ -150,9 +165,11 @@ namespace DalneTo.EnvironmentModel
                 {
                     // Errors are stored in sError and marked with -1 rows affected, so the method
                     // never throws to its caller.
-                    SQLiteCommand sqlCmd = new SQLiteCommand(GetSqliteConn());
-                    sqlCmd.CommandText = sSQL;
-                    iRowsAffected = sqlCmd.ExecuteNonQuery();
+                    using (SQLiteCommand sqlCmd = new SQLiteCommand(GetSqliteConn()))
+                    {
+                        sqlCmd.CommandText = sSQL;
+                        iRowsAffected = sqlCmd.ExecuteNonQuery();
+                    }
                 }
                 catch (Exception e)
                 {
@@ -168,9 +185,11 @@ namespace DalneTo.EnvironmentModel
                     // The whole sSQL, including several statements in one string, is committed
                     // together, or rolled back when any part fails.
                     sqlTran = GetSqliteConn().BeginTransaction();
-                    SQLiteCommand sqlCmd = new SQLiteCommand(GetSqliteConn());
-                    sqlCmd.CommandText = sSQL;
-                    iRowsAffected = sqlCmd.ExecuteNonQuery();
+                    using (SQLiteCommand sqlCmd = new SQLiteCommand(GetSqliteConn()))
+                    {
+                        sqlCmd.CommandText = sSQL;
+                        iRowsAffected = sqlCmd.ExecuteNonQuery();
+                    }
                     sqlTran.Commit();
                 }
                 catch (Exception e)
