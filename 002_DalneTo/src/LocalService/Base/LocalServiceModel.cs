@@ -165,6 +165,7 @@ namespace DalneTo.LocalService.Base
                             upload.SavePassword = savePwd ? 1 : 0;
                             upload.LoginTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                             upload.Update();
+                            return upload;
                         }  
                     }                    
                 }

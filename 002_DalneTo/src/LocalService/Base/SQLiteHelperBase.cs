@@ -367,10 +367,11 @@ namespace DalneTo.LocalService.Base
             try
             {
                 conn.Open();
-                return cmd.ExecuteReader();
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (SQLiteException ex)
             {
+                conn.Close();
                 throw new Exception(ex.Message);
 
             }
@@ -512,12 +513,13 @@ namespace DalneTo.LocalService.Base
             try
             {
                 PrepareCommand(cmd, conn, null, SQLString, cmdParms);
-                SQLiteDataReader myReader = cmd.ExecuteReader();
+                SQLiteDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 cmd.Parameters.Clear();
                 return myReader;
             }
             catch (SQLiteException ex)
             {
+                conn.Close();
                 throw new Exception(ex.Message);
             }
         }
