@@ -21,7 +21,7 @@ namespace DalneTo.Presenter
         /// <summary>
         /// 用户资料
         /// </summary>
-        protected UserInfoRespondEntity CurrentUserInfoEntity { get; set; }
+        protected UserInfoRespondEntity CurrentUserInfoEntity { get; set; } = new UserInfoRespondEntity();
 
         /// <summary>
         /// 这个窗口是否能关闭
@@ -177,6 +177,17 @@ namespace DalneTo.Presenter
                 {
                     m.SetDisplayName(CurrentModifyEntity.DisplayName);
                     View.SetUserEntity(m.GetRepondEntity().Result);
+                }
+                if (CurrentModifyEntity != null)
+                {
+                    CurrentUserInfoEntity = new UserInfoRespondEntity
+                    {
+                        DisplayName = CurrentModifyEntity.DisplayName,
+                        Name = CurrentModifyEntity.Name,
+                        Phone = CurrentModifyEntity.Phone,
+                        Address = CurrentModifyEntity.Address,
+                        Email = CurrentModifyEntity.Email
+                    };
                 }
                 View.ShowMessage("保存成功");
             }
