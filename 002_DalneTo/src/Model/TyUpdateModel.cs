@@ -165,6 +165,7 @@ namespace DalneTo.Model
     public void ReAsyn()
     {
       this.NewLocalEntity = null;
+      this.ShouldUpdate = false;
       this.Asyn();
     }
   }

@@ -56,6 +56,7 @@ namespace DalneTo.Model.UpgradeBusiness
                 }
                 if (args.Result.UpdateType != ProductNum)
                 {
+                    ExistUpdate = false;
                     return;
                 }
                 if (args.Result.VersionCode > VersionCode)
