@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Data.SQLite;
 using System.Text;
 using System.Threading;
 using DalneTo.Base;
@@ -14,7 +15,11 @@ using DalneTo.EnvironmentModel;
 using DalneTo.Interface;
 using DalneTo.LocalService.Entity;
 using DalneTo.Model;
+using DalneTo.Model.JaldaTo;
 using DalneTo.Model.Login;
+using DalneTo.Presenter;
+using DalneTo.View;
+using Stubs.Online;
 using Xunit;
 
 namespace Tests
@@ -231,6 +236,128 @@ namespace Tests
             Assert.Equal(new[] { 1, 2, 3, 1 }, loaded);
             Assert.Equal(new[] { 2, 3, 1 }, indexes);
             Assert.Equal(new[] { 1 }, counts);
+        }
+
+        [Fact]
+        public void ResultsHelper_RunsACommandOnItsOwnConnection_AndAScalarQueryWithoutError()
+        {
+            using (var cmd = SqlLiteHelper.CreateCommand("select count(*) from _Score_Table", SqlLiteHelper.ConnString))
+                Assert.True(Convert.ToInt64(cmd.ExecuteScalar()) >= 0);
+            string error;
+            Assert.NotNull(SqlLiteHelper.GetSingle(out error, "select count(*) from _Score_Table"));
+            Assert.Equal("", error);
+        }
+
+        [Fact]
+        public void LocalServiceReaders_CloseTheConnectionTheyOpen()
+        {
+            var service = MainInitModel.Instance.LocalService.LocalService;
+            int thread = Thread.CurrentThread.ManagedThreadId;
+            var opened = new List<SQLiteConnection>();
+            SQLiteConnectionEventHandler count = (s, e) =>
+            {
+                if (Thread.CurrentThread.ManagedThreadId == thread && e.EventType == SQLiteConnectionEventType.Opened)
+                    opened.Add((SQLiteConnection)s);
+            };
+            SQLiteConnection.Changed += count;
+            try
+            {
+                using (var reader = service.ExecuteReader("select count(*) from tblUserMatch"))
+                    Assert.True(reader.Read());
+                using (var reader = service.ExecuteReader("select count(*) from tblUserMatch where Mode=@Mode", new SQLiteParameter("@Mode", 1)))
+                    Assert.True(reader.Read());
+                Assert.ThrowsAny<Exception>(() => service.ExecuteReader("select x from tblNone where Mode=@Mode", new SQLiteParameter("@Mode", 1)));
+                Assert.Equal(3, opened.Count);
+                Assert.All(opened, c => Assert.Equal(System.Data.ConnectionState.Closed, c.State));
+            }
+            finally
+            {
+                SQLiteConnection.Changed -= count;
+            }
+        }
+
+        [Fact]
+        public void InsertLoginHistory_ReturnsTheRowForANewAndARepeatedLogin()
+        {
+            GlobalModel.Instance.CurrentLoginModel = new SignedIn();
+            try
+            {
+                var respond = new SignedIn().GetRepondEntity();
+                MainInitModel.Instance.LocalService.InsertLoginHistory(respond, true);
+                var again = MainInitModel.Instance.LocalService.InsertLoginHistory(respond, false);
+                Assert.Equal("u", again.UserName);
+                Assert.Equal(0, again.SavePassword);
+            }
+            finally
+            {
+                GlobalModel.Instance.CurrentLoginModel = null;
+            }
+        }
+
+        private class InfoView : IUserInfoView
+        {
+            public UserInfoRespondEntity Info;
+            public volatile string Message;
+            public event EventHandler<UIEventArgs<UserInfoEnum>> UICommand;
+
+            public void Modify(ModifyUserInfoEntity entity)
+            {
+                UICommand(this, new UIEventArgs<UserInfoEnum> { CommandType = UserInfoEnum.Modify, CommandArgs = new object[] { entity } });
+            }
+
+            public void ShowMessage(string msg) { Message = msg; }
+            public void SetState(CommonState state) { }
+            public void SetUserEntity(LoginRespondEntity loginRespondEntity) { }
+            public void CloseForm() { }
+            public void SetUserInfo(UserInfoRespondEntity userInfo) { Info = userInfo; }
+            public void SetStateText(string msg) { }
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(100);
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public void UserInfo_ANameSavedAndThenSetBackIsSavedAgain()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var server = new JaldaToStandIn(((IPEndPoint)probe.LocalEndpoint).Port, "YOUR_SERVICE_KEY") { DataDir = Dir };
+            probe.Stop();
+            server.AddUser("test", "123456");
+            server.Start();
+            var config = (JaldaToConfig)GlobalModel.Instance.JaldaTo.Config;
+            string url = config.ServicesUrl;
+            config.ServicesUrl = server.BaseUrl;
+            try
+            {
+                var login = new LoginModel(new LoginEntity { UserName = "test", Md5Password = LoginEntity.EncryptPwd("123456") });
+                GlobalModel.Instance.CurrentLoginModel = login;
+                login.Login();
+                WaitFor(() => login.State == CommonState.Success);
+                var view = new InfoView();
+                new UserInfoPresenter(view).PresenterInit();
+                WaitFor(() => view.Info != null);
+                foreach (var name in new[] { "新昵称", "test" })
+                {
+                    view.Message = null;
+                    view.Modify(new ModifyUserInfoEntity { DisplayName = name, Name = "", Phone = "", Address = "", Email = "" });
+                    WaitFor(() => view.Message != null);
+                    Assert.Equal("保存成功", view.Message);
+                }
+                var again = new InfoView();
+                new UserInfoPresenter(again).PresenterInit();
+                WaitFor(() => again.Info != null);
+                Assert.Equal("test", again.Info.DisplayName);
+            }
+            finally
+            {
+                GlobalModel.Instance.CurrentLoginModel = null;
+                config.ServicesUrl = url;
+                server.Stop();
+            }
         }
 
         /// <summary>
