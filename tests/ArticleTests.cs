@@ -79,9 +79,15 @@ namespace Tests
                     ArticleStyle = 0, ArticleStyleStart = 2, ArticleStyleEnd = 9,
                     TypeStyle = 1, PerCountStyle = 0, PerCount = 3, StartDuanhao = 3
                 }, "一二三四五六七八九十");
-            for (var i = 0; i < 4; i++)
-                model.Next();
-            Assert.Equal(new[] { "3:二三四", "4:五六七", "5:八九", "5:八九" }, seen);
+            model.Next();
+            model.Next();
+            model.Pre();
+            model.Next();
+            model.Next();   // a new segment after going back leaves the stored ones as they were
+            model.Pre();
+            model.Next();
+            model.Next();   // the end of the text: stays on the last segment
+            Assert.Equal(new[] { "3:二三四", "4:五六七", "3:二三四", "4:五六七", "5:八九", "4:五六七", "5:八九", "5:八九" }, seen);
         }
 
         [Fact]

@@ -334,7 +334,7 @@ namespace DalneTo.Model.SendArticleBusiness
                 var rand = new Random((int)DateTime.Now.Ticks + j);
                 while (true)
                 {
-                    var getRandom = rand.Next(0, length - 1);
+                    var getRandom = rand.Next(0, length);
                     if (flag > 10)
                     {
                         ranArray.Add(getRandom);
