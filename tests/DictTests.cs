@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -115,18 +116,25 @@ namespace Tests
             Assert.Equal(0, Show(DicFormEnum.Search, "zg").Rows.Count);
         }
 
-        [Fact]
-        public void DefaultDictionary_CodesTextLongestWordFirst()
+        /// <summary>
+        /// 以新导入的码表为默认词库，等它载入缓存
+        /// </summary>
+        DicManage Load()
         {
-            var dic = Import();
             GlobalModel.Instance.Config.CodeTips = true;
-            GlobalModel.Instance.Config.DefaultDicId = dic.id.ToString();
+            GlobalModel.Instance.Config.DefaultDicId = Import().id.ToString();
             var manage = new DicManage();
             for (int i = 0; i < 100 && manage.LoadState != CommonState.Completed; i++)
             {
                 Thread.Sleep(50);
             }
+            return manage;
+        }
 
+        [Fact]
+        public void DefaultDictionary_CodesTextLongestWordFirst()
+        {
+            var manage = Load();
             List<WordClass> words = null;
             var done = new ManualResetEvent(false);
             manage.CalcCompleted += (s, e) => { words = e.Result; done.Set(); };
@@ -135,6 +143,46 @@ namespace Tests
             Assert.Equal(new[] { "0:中国人民:zgrm", "4:很好:hh", "7:中国:zg" },
                          words.OrderBy(o => o.Start).Select(o => o.Start + ":" + o.Word + ":" + o.Code).ToArray());
             Assert.Equal("rm", manage.SearchText("人民").Code);
+        }
+
+        [Fact]
+        public void TextChangedWhileCalculating_ResultKeptForItsOwnText()
+        {
+            var manage = Load();
+            List<WordClass> words = null;
+            var done = new AutoResetEvent(false);
+            manage.CalcCompleted += (s, e) => { words = e.Result; done.Set(); };
+            // 计算「中国人民」的中途，文本已换成「很好」
+            manage.Text = "很好";
+            typeof(DicManage).GetMethod("Calculation", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manage, new object[] { "中国人民" });
+            manage.SetText("很好");
+            Assert.True(done.WaitOne(5000));
+            Assert.Equal("很好:hh", words.Select(o => o.Word + ":" + o.Code).Single());
+        }
+
+        [Fact]
+        public void NoDefaultDictionary_CalculatesAndSearchesNothing()
+        {
+            GlobalModel.Instance.Config.CodeTips = true;
+            GlobalModel.Instance.Config.DefaultDicId = "";
+            var manage = new DicManage();
+            var done = new ManualResetEvent(false);
+            manage.CalcCompleted += (s, e) => done.Set();
+            manage.SetText("中国人民");
+            Assert.True(done.WaitOne(5000));
+            Assert.Null(manage.SearchText("人民"));
+        }
+
+        [Fact]
+        public void Search_FailingQueryIsShownAndNextSearchRuns()
+        {
+            view.Raise(DicFormEnum.ShowDic, new _Dic_List { name = "缺表", dbName = "tbl_missing" });
+            for (int i = 0; i < 100 && presenter.SearchDicState == CommonState.Doing; i++)
+            {
+                Thread.Sleep(20);
+            }
+            Assert.Contains("tbl_missing", view.Message);
+            Assert.Equal(5, Show(DicFormEnum.ShowDic, Import()).Rows.Count);
         }
 
         [Fact]

@@ -232,10 +232,11 @@ namespace DalneTo.Model.DicManage
                         this.LoadState = CommonState.Completed;
                         OnLoadCompleted(new TyEventArgs<bool>(flag));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-
-                        return;
+                        telsaLix.WriteLog(LogType.Error, ex);
+                        this.LoadState = CommonState.Error;
+                        OnLoadCompleted(new TyEventArgs<bool>(false, ex));
                     }
                 }
             });
@@ -257,13 +258,13 @@ namespace DalneTo.Model.DicManage
             List<WordClass> result = null;
 
             //先查找历史记录，看看是否需要计算
-            if (History.ContainsKey(hashCode))
+            lock (SyncRoot)
             {
-                result = History[hashCode];
-            }
-            else
-            {
-                lock (SyncRoot)
+                if (History.ContainsKey(hashCode))
+                {
+                    result = History[hashCode];
+                }
+                else
                 {
                     result = Calculation(Text);
                 }
@@ -322,7 +323,7 @@ namespace DalneTo.Model.DicManage
         private void AddHistory(string text, List<WordClass> result)
         {
             //添加历史记录
-            var hashCode = ToolModel.Instance.GetArticleHash(Text);
+            var hashCode = ToolModel.Instance.GetArticleHash(text);
             if (!History.ContainsKey(hashCode))
             {
                 if (History.Count > 10)
@@ -407,7 +408,7 @@ namespace DalneTo.Model.DicManage
             {
                 //先尝试第一级
                 var first = this.History.Last(o => o.Key.Length > 0);
-                if (!first.Equals(null))
+                if (first.Value != null)
                 {
                     var wordClass = first.Value.Find((o) => { return o.Word.Equals(text); });
                     if (wordClass != null)
