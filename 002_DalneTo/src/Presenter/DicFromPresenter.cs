@@ -235,21 +235,32 @@ namespace DalneTo.Presenter
             {
                 return;
             }
+            SearchDicState = CommonState.Doing;
             Thread t = new Thread(() =>
                                   {
-                                      SearchDicState = CommonState.Doing;
-                                      string where = "";
-                                      if (!string.IsNullOrWhiteSpace(word))
+                                      try
                                       {
-                                          where = "word='" + word.Replace("'", "''") + "'";
-                                      }
-                                      DataSet ds = DalDicItem.GetListByPage(where, "", 0, 100, tblName);
+                                          string where = "";
+                                          if (!string.IsNullOrWhiteSpace(word))
+                                          {
+                                              where = "word='" + word.Replace("'", "''") + "'";
+                                          }
+                                          DataSet ds = DalDicItem.GetListByPage(where, "", 0, 100, tblName);
 
-                                      if (ds != null && ds.Tables.Count > 0)
-                                      {
-                                          View.SetDicItems(ds.Tables[0]);
+                                          if (ds != null && ds.Tables.Count > 0)
+                                          {
+                                              View.SetDicItems(ds.Tables[0]);
+                                          }
                                       }
-                                      SearchDicState = CommonState.Completed;
+                                      catch (Exception ex)
+                                      {
+                                          View.ShowMessage(ex.Message);
+                                          TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                                      }
+                                      finally
+                                      {
+                                          SearchDicState = CommonState.Completed;
+                                      }
                                   });
             t.Start();
 
@@ -379,10 +390,10 @@ namespace DalneTo.Presenter
         {
             try
             {
-                string cmdText = @"create index word_index on " + name +
+                string cmdText = @"create index " + name + "_word_index on " + name +
                                  "(word)";
                 //检查索引是否已经创建
-                var oo = DicDbHelper.GetSingle("select * from sqlite_master where type='index' and name='word_index'");
+                var oo = DicDbHelper.GetSingle("select * from sqlite_master where type='index' and name=@name", new SQLiteParameter("@name", name + "_word_index"));
                 if (oo == null)
                 {
                     using (SQLiteCommand cmd = DicDbHelper.CreateCommand(cmdText))
