@@ -53,9 +53,9 @@ namespace DalneTo.Model
             }
             catch (Exception e)
             {
+                Exception = e;
                 CommonState = CommonState.Error;
                 RaiseAsynCompleted(new TyEventArgs<bool>(false));
-                Exception = e;
             }
         }
 

@@ -155,7 +155,8 @@ namespace DalneTo.Model
             {
                 // Any exception while stopping the thread or clearing subscribers is swallowed, so
                 // this part of Dispose does not throw.
-                Thread.Abort();
+                if (Thread != null)
+                    Thread.Abort();
                 InsertCompleted = null;
             }
             catch (Exception)
