@@ -52,6 +52,7 @@ namespace CalnoBex.Forms {
                     }
                     else {
                         SetStateInfo("没有找到更新，请少侠稍安勿燥...");
+                        lblState.Visible = true;
                         btnUpgrade.Visible = false;
                         btnUpgrade.TextShow = "暂无更新";
                         btnUpgrade.Enabled = false;
