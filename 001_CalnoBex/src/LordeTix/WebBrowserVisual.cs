@@ -131,11 +131,11 @@ namespace CalnoBex.LordeTix
 
         public void Show()
         {
+            Open = true;
             if (!inited)
             {
                 Init();
             }
-            Open = true;
             R.ScrollBars = RichTextBoxScrollBars.None;
             Browser.Visible = true;
             HideTips();
