@@ -210,7 +210,15 @@ namespace CalnoBex.LordeTix
                 return;
             }
             int first = PageFirst;
+            var oldButtons = new Control[panelEx1.Controls.Count];
+            panelEx1.Controls.CopyTo(oldButtons, 0);
             panelEx1.Controls.Clear();
+            // The old buttons and their fonts are released, not only detached.
+            foreach (Control old in oldButtons)
+            {
+                old.Font.Dispose();
+                old.Dispose();
+            }
             int count = pageCount - first + 1;
             // The panel has already been cleared, so a negative count leaves it empty.
             if (count < 0)
