@@ -19,7 +19,8 @@ namespace CalnoBex.Forms
         {
             Totay,      //显示今天
             Month,      //显示本月
-            Year        //显示本年
+            Year,       //显示本年
+            All         //显示所有
         }
         private NowState NState;
         private int _pageCount;
@@ -44,8 +45,8 @@ namespace CalnoBex.Forms
             {
                 if (_currentPageModel != value)
                 {
-                    _currentPageModel = value;
                     CurrentPageModelEventBind(_currentPageModel, value);
+                    _currentPageModel = value;
                     if (value != null)
                     {
                         this.UIThread(() =>
@@ -347,27 +348,31 @@ namespace CalnoBex.Forms
                 CurrentPageModel.LoadCurrent();
             }
         }
+        private DateTime NowYear = DateTime.Now;
         private void btnSeeYear_Click(object sender, EventArgs e)
         {
+            NowYear = DateTime.Now;
             this.UIBeginThread(() =>
             {
-                SeeYear(DateTime.Now);
+                SeeYear(NowYear);
             });
         }
 
         private void btnPreYear_Click(object sender, EventArgs e)
         {
+            NowYear = NowYear.AddYears(-1);
             this.UIBeginThread(() =>
             {
-                SeeYear(DateTime.Now.AddYears(-1));
+                SeeYear(NowYear);
             });
         }
 
         private void btnNextYear_Click(object sender, EventArgs e)
         {
+            NowYear = NowYear.AddYears(1);
             this.UIBeginThread(() =>
             {
-                SeeYear(DateTime.Now.AddYears(1));
+                SeeYear(NowYear);
             });
         }
 
@@ -442,12 +447,15 @@ namespace CalnoBex.Forms
                 case NowState.Year:
                     btnSeeYear_Click(null, null);
                     break;
+                case NowState.All:
+                    btnSeeAll_Click(null, null);
+                    break;
             }
         }
 
         private void btnSeeAll_Click(object sender, EventArgs e)
         {
-            NState = NowState.Year;
+            NState = NowState.All;
             SetAllPageModel();
             CurrentPageModel = AllPageModel;
             if (CurrentPageModel != null)
