@@ -23,6 +23,8 @@ namespace CalnoBex.LordeTix
     {
         private readonly SolidBrush TypeBrush;
         private readonly Pen BorderPen2 = new Pen(Color.FromArgb(56, 56, 67));
+        private readonly SolidBrush SpeedClearBrush = new SolidBrush(Color.FromArgb(0));
+        private readonly SolidBrush SpeedBrush = new SolidBrush(Color.FromArgb(100, Color.White));
         /// <summary>
         /// Next bitmap column for the speed trace; it moves 2 pixels per sample and wraps back to
         /// 1.
@@ -65,8 +67,12 @@ namespace CalnoBex.LordeTix
                                         {
                                             // Scales the existing trace to the new size instead of
                                             // clearing it; Bitmap needs positive dimensions, hence
-                                            // the Width check.
-                                            ProgressBitmap = new Bitmap(ProgressBitmap, this.Width, this.Height);
+                                            // the Width check. The old bitmap and its Graphics
+                                            // are released.
+                                            var oldBitmap = ProgressBitmap;
+                                            ProgressGraphics.Dispose();
+                                            ProgressBitmap = new Bitmap(oldBitmap, this.Width, this.Height);
+                                            oldBitmap.Dispose();
                                             ProgressGraphics = Graphics.FromImage(ProgressBitmap);
                                             this.Invalidate();
                                         }
@@ -79,8 +85,8 @@ namespace CalnoBex.LordeTix
             // = 8 pixels, drawn upward from the bottom edge.
             var speedHeight = (int) (per*(this.Height - 4)/200);
             var y = this.Height - speedHeight;
-            ProgressGraphics.FillRectangle(new SolidBrush(Color.FromArgb(0)), new Rectangle(speed_x, y, 1, speedHeight));
-            ProgressGraphics.FillRectangle(new SolidBrush(Color.FromArgb(100, Color.White)),
+            ProgressGraphics.FillRectangle(SpeedClearBrush, new Rectangle(speed_x, y, 1, speedHeight));
+            ProgressGraphics.FillRectangle(SpeedBrush,
                                            new Rectangle(speed_x, y, 1, speedHeight));
             // The 2-pixel step leaves a gap column between samples.
             speed_x += 2;
@@ -162,9 +168,8 @@ namespace CalnoBex.LordeTix
             set
             {
                 _lineColor = value;
-                // Each assignment makes a new brush, and OnPaint assigns on every paint until
-                // HasEnd.
-                MaxLineBrush = new SolidBrush(value);
+                // OnPaint assigns on every paint until HasEnd, so the one brush takes the colour.
+                MaxLineBrush.Color = value;
             }
         }
 
@@ -288,10 +293,11 @@ namespace CalnoBex.LordeTix
 
         private void Instance_Init(object sender, EventArgs e)
         {
-            // Resets the marker to 0 and clears the speed trace.
+            // Resets the marker to 0 and clears the speed trace, on the UI thread that paints it (a
+            // match text arrives on a timer thread).
             AbortThread();
             MaxWidth = 0;
-            ResetSpeedBitmap();
+            this.UIThread(ResetSpeedBitmap);
         }
 
         private void AbortThread()
@@ -349,6 +355,7 @@ namespace CalnoBex.LordeTix
             base.OnPaint(e);
             var g = e.Graphics;
             g.FillRectangle(TypeBrush, 1, 1, (int) DifferenceWidth, this.Height);
+            g.DrawImage(ProgressBitmap, 0, 0);
 
             if (HasEnd == false)
             {
