@@ -65,6 +65,7 @@ namespace CalnoBex.LordeTix
         public void Stop()
         {
             Ttimer.Stop();
+            _count = 0;
             IsFlash = false;
             OnFlashCompleted(new TyEventArgs<bool>(IsFlash));
 
