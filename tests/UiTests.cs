@@ -244,6 +244,90 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void TypeProgress_ShowsTheSpeedTrace()
+        {
+            _window.Run(form =>
+            {
+                var progress = Field<TypeProgress>(form, "typeProgress");
+                Func<System.Drawing.Color> bottomLeft = () =>
+                {
+                    using (var bitmap = new System.Drawing.Bitmap(progress.Width, progress.Height))
+                    {
+                        using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                            typeof(TypeProgress).GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic)
+                                .Invoke(progress, new object[] { new PaintEventArgs(g, progress.ClientRectangle) });
+                        return bitmap.GetPixel(1, progress.Height - 3);
+                    }
+                };
+                Action<string, object[]> call = (name, args) => typeof(TypeProgress)
+                    .GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(progress, args);
+                call("Instance_Init", new object[] { null, EventArgs.Empty });
+                var before = bottomLeft();
+                call("Instance_NowSpeedChange", new object[] { 200.0 });
+                Assert.NotEqual(before.ToArgb(), bottomLeft().ToArgb());
+            });
+        }
+
+        [Fact]
+        public void TurnPage_DisposesTheButtonsItReplaces()
+        {
+            _window.Run(form =>
+            {
+                using (var turnPage = new MMTurnPage { PageCount = 5 })
+                {
+                    var old = Field<PanelEx>(turnPage, "panelEx1").Controls.Cast<Control>().ToList();
+                    turnPage.PageFirst = 2;
+                    Assert.All(old, o => Assert.True(o.IsDisposed));
+                }
+            });
+        }
+
+        [Fact]
+        public void TypeHistory_PreviousYearStepsBackEachClick()
+        {
+            _window.Run(form =>
+            {
+                var history = new TypeHistoryForm();
+                history.Show();
+                var preYear = typeof(TypeHistoryForm).GetMethod("btnPreYear_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+                preYear.Invoke(history, new object[] { null, EventArgs.Empty });
+                preYear.Invoke(history, new object[] { null, EventArgs.Empty });
+                Assert.Equal((DateTime.Now.Year - 2).ToString(), Field<Label>(history, "lblTime").Text);
+                history.Close();
+            });
+        }
+
+        [Fact]
+        public void UpdateForm_ShowsTheNoUpdateMessage()
+        {
+            _window.Run(form =>
+            {
+                var update = new UpdateForm();
+                update.Show();
+                update.SetEntity(null);
+                var state = Field<Label>(update, "lblState");
+                Assert.True(state.Visible);
+                Assert.StartsWith("没有找到更新", state.Text);
+                update.Close();
+            });
+        }
+
+        [Fact]
+        public void WebBrowserVisual_ShownAfterCloseInitialises()
+        {
+            _window.Run(form =>
+            {
+                using (var box = new RichTextBox())
+                {
+                    var visual = new WebBrowserVisual(box);
+                    visual.Close();
+                    visual.Show();
+                    Assert.True(Field<bool>(visual, "inited"));
+                }
+            });
+        }
+
         /// <summary>
         /// Presses a key on this display (XTest, through the Windows API stand-in), as the user does.
         /// </summary>
