@@ -180,6 +180,9 @@ namespace Tests
                 Pump(() => false, 1000);
                 Assert.True(score.Controls[0].Controls.OfType<DataGridView>().All(o => o.Visible));
                 score.Close();
+                Key(form, Keys.F2);     // a closed score panel no longer hears the shared speed points
+                Pump(() => false, 1000);
+                Application.OpenForms.OfType<ScoreForm>().Single().Close();
             });
         }
 
