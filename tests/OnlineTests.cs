@@ -91,6 +91,34 @@ namespace Tests
         }
 
         [Fact]
+        public void SignIn_StartedAgainFromStateHandler_RunsAgain()
+        {
+            var model = new LoginModel(new LoginEntity { UserName = "test", Md5Password = LoginEntity.EncryptPwd("wrong") });
+            int errors = 0;
+            Exception failure = null;
+            var done = new CountdownEvent(2);
+            model.ChangeState += (s, e) => { if (e.Result == CommonState.Error && ++errors == 1) model.Login(); };
+            model.Completed += (s, e) => { failure = failure ?? e.Exception; done.Signal(); };
+            model.Login();
+            Assert.True(done.Wait(10000));
+            Assert.Null(failure);
+        }
+
+        [Fact]
+        public void MatchIgnoredLater_IsIgnoredAfterRestart()
+        {
+            SignIn("test", "123456");
+            var match = new MatchRespondEntity { Mid = Guid.NewGuid().ToString("N"), Method = CompetitionMode.Once };
+            MainInitModel.Instance.LocalService.UserMatchModel.Insert(match);
+            var restarted = new UserMatchModel(MainInitModel.Instance.LocalService);
+            restarted.Init();
+            match.Matched = true;
+            restarted.Insert(match);
+            Assert.True(restarted.CheckIgnore(GlobalModel.Instance.CurrentQId, match.Mid));
+            restarted.Dispose();
+        }
+
+        [Fact]
         public void UserInfo_ShownSavedAndRefused_ThroughPresenter()
         {
             var notSignedIn = new FakeUserInfoView();
@@ -140,22 +168,39 @@ namespace Tests
             WaitFor(() => TypeData.Instance.TypeInfo.Text == action.Entity.Content, 5);
             Assert.Equal(CompetitionMode.Once, service.CurrentMatch.Method);
 
-            var typing = new Thread(() =>
+            Action type = () =>
             {
-                var source = DgetSourceModel.SourceModel;
-                string text = action.Entity.Content;
-                for (int i = 0; i < text.Length; i += 2)
+                var typing = new Thread(() =>
                 {
-                    Thread.Sleep(20);
-                    source.KeyDown(Keys.A);
-                    source.KeyDown(Keys.J);
-                    source.TextChange(text.Substring(0, Math.Min(text.Length, i + 2)));
-                }
-            });
-            typing.SetApartmentState(ApartmentState.STA);
-            typing.Start();
-            typing.Join();
+                    var source = DgetSourceModel.SourceModel;
+                    string text = action.Entity.Content;
+                    for (int i = 0; i < text.Length; i += 2)
+                    {
+                        Thread.Sleep(20);
+                        source.KeyDown(Keys.A);
+                        source.KeyDown(Keys.J);
+                        source.TextChange(text.Substring(0, Math.Min(text.Length, i + 2)));
+                    }
+                });
+                typing.SetApartmentState(ApartmentState.STA);
+                typing.Start();
+                typing.Join();
+            };
+            type();
             WaitFor(() => _server.Achievements.Any(a => a["Mid"] == action.Entity.Mid), 15);
+
+            // an upload that throws (no service address) ends its worker; the next result still goes up
+            var config = (JaldaToConfig)GlobalModel.Instance.JaldaTo.Config;
+            string url = config.ServicesUrl;
+            config.ServicesUrl = null;
+            TypeData.Instance.InitAll();
+            type();
+            WaitFor(() => ((MatchService)service).UploadState != CommonState.Doing, 10);
+            config.ServicesUrl = url;
+            int uploaded = _server.Achievements.Count;
+            TypeData.Instance.InitAll();
+            type();
+            WaitFor(() => _server.Achievements.Count > uploaded, 15);
 
             _server.Stop();
             var entity = new AchievementEntity

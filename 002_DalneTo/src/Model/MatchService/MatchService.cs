@@ -93,13 +93,14 @@ namespace DalneTo.Model.MatchService
                     return;
                 }
                 this.StartUploadServer();
+                string mid = this.CurrentMatch.Mid;
                 Thread thread = new Thread(() =>
                     {
                         var dic = achievementEntity.AchievementDic;
                         AchievementEntity entity = new AchievementEntity()
                         {
                             Qid = GlobalModel.Instance.CurrentLoginModel.GetRepondEntity().Result.Qid,
-                            Mid = this.CurrentMatch.Mid,
+                            Mid = mid,
                             Speed = (double)dic["速度"].TypeData.关连值,
                             KickSpeed = (double)dic["击键"].TypeData.关连值,
                             AvgKickTimes = (double)dic["码长"].TypeData.关连值,
@@ -173,6 +174,10 @@ namespace DalneTo.Model.MatchService
                                     TelsaLix.Instance.WriteLog(LogType.ServiceError, null, result.Result.ToJson());
                                 }
                             }
+                            if (this.WaitUpload.Count > 0)
+                            {
+                                this.UploadEvent.Set();
+                            }
                         }
                         Thread.Sleep(1000);
                     }
@@ -180,6 +185,7 @@ namespace DalneTo.Model.MatchService
                 }
                 catch (Exception ex)
                 {
+                    UploadState = CommonState.Error;
                     TelsaLix.Instance.WriteLog(LogType.ServiceError, ex);
                 }
             });
