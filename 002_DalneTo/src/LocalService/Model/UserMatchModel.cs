@@ -125,6 +125,10 @@ namespace DalneTo.LocalService.Model
                                 {
                                     this.UserMatchEntities[index].Ignore = ignore;
                                 }
+                                else
+                                {
+                                    this.UserMatchEntities.Add(new UserMatchEntity() { Id = id, UserId = userId, MId = match.Mid, Ignore = ignore, Mode = (int)match.Method });
+                                }
                             }
                         }
                     }
@@ -139,7 +143,10 @@ namespace DalneTo.LocalService.Model
                             Mode = (int)match.Method
                         };
                         userMatch.Add();
-                        UserMatchEntities.Add(userMatch);
+                        lock (ListSync)
+                        {
+                            UserMatchEntities.Add(userMatch);
+                        }
                     }
                 }
             }
@@ -175,6 +182,7 @@ namespace DalneTo.LocalService.Model
             try
             {
                 GlobalModel.Instance.ChangeLoginModel -= Instance_ChangeLoginModel;
+                LoginModel = null;
             }
             catch (Exception)
             {
@@ -198,6 +206,7 @@ namespace DalneTo.LocalService.Model
                         lock (ListSync)
                         {
                             var rows = ds.Tables[0].Rows;
+                            UserMatchEntities.Clear();
                             foreach (DataRow row in rows)
                             {
                                 UserMatchEntities.Add(new UserMatchEntity()
