@@ -68,7 +68,7 @@ namespace DalneTo.Model.Login
                 return;
             }
             this.State = CommonState.Doing;
-            if (this._thread == null || !this._thread.IsAlive)
+            if (this._thread == null || this._thread.ThreadState != ThreadState.Unstarted)
             {
                 this._thread = new Thread(InnerLogin);
                 _thread.IsBackground = true;
