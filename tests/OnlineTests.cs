@@ -144,6 +144,14 @@ namespace Tests
             Assert.Equal("张三", again.Info.Name);
             Assert.Equal("a@b.cn", again.Info.Email);
 
+            view.Message = null;    // the name set back to the one it had before is sent too
+            view.Modify(new ModifyUserInfoEntity { DisplayName = "test", Name = "张三", Phone = "", Address = "", Email = "a@b.cn" });
+            WaitFor(() => view.Message != null, 10);
+            var reverted = new FakeUserInfoView();
+            new UserInfoPresenter(reverted).PresenterInit();
+            WaitFor(() => reverted.Info != null, 10);
+            Assert.Equal("test", reverted.Info.DisplayName);
+
             view.Message = null;
             view.Modify(new ModifyUserInfoEntity { DisplayName = "新昵称", Name = "张三", Email = "not-an-email" });
             WaitFor(() => view.Message != null, 10);

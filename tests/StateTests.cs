@@ -15,11 +15,7 @@ using DalneTo.EnvironmentModel;
 using DalneTo.Interface;
 using DalneTo.LocalService.Entity;
 using DalneTo.Model;
-using DalneTo.Model.JaldaTo;
 using DalneTo.Model.Login;
-using DalneTo.Presenter;
-using DalneTo.View;
-using Stubs.Online;
 using Xunit;
 
 namespace Tests
@@ -291,72 +287,6 @@ namespace Tests
             finally
             {
                 GlobalModel.Instance.CurrentLoginModel = null;
-            }
-        }
-
-        private class InfoView : IUserInfoView
-        {
-            public UserInfoRespondEntity Info;
-            public volatile string Message;
-            public event EventHandler<UIEventArgs<UserInfoEnum>> UICommand;
-
-            public void Modify(ModifyUserInfoEntity entity)
-            {
-                UICommand(this, new UIEventArgs<UserInfoEnum> { CommandType = UserInfoEnum.Modify, CommandArgs = new object[] { entity } });
-            }
-
-            public void ShowMessage(string msg) { Message = msg; }
-            public void SetState(CommonState state) { }
-            public void SetUserEntity(LoginRespondEntity loginRespondEntity) { }
-            public void CloseForm() { }
-            public void SetUserInfo(UserInfoRespondEntity userInfo) { Info = userInfo; }
-            public void SetStateText(string msg) { }
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(100);
-            Assert.True(condition());
-        }
-
-        [Fact]
-        public void UserInfo_ANameSavedAndThenSetBackIsSavedAgain()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var server = new JaldaToStandIn(((IPEndPoint)probe.LocalEndpoint).Port, "YOUR_SERVICE_KEY") { DataDir = Dir };
-            probe.Stop();
-            server.AddUser("test", "123456");
-            server.Start();
-            var config = (JaldaToConfig)GlobalModel.Instance.JaldaTo.Config;
-            string url = config.ServicesUrl;
-            config.ServicesUrl = server.BaseUrl;
-            try
-            {
-                var login = new LoginModel(new LoginEntity { UserName = "test", Md5Password = LoginEntity.EncryptPwd("123456") });
-                GlobalModel.Instance.CurrentLoginModel = login;
-                login.Login();
-                WaitFor(() => login.State == CommonState.Success);
-                var view = new InfoView();
-                new UserInfoPresenter(view).PresenterInit();
-                WaitFor(() => view.Info != null);
-                foreach (var name in new[] { "新昵称", "test" })
-                {
-                    view.Message = null;
-                    view.Modify(new ModifyUserInfoEntity { DisplayName = name, Name = "", Phone = "", Address = "", Email = "" });
-                    WaitFor(() => view.Message != null);
-                    Assert.Equal("保存成功", view.Message);
-                }
-                var again = new InfoView();
-                new UserInfoPresenter(again).PresenterInit();
-                WaitFor(() => again.Info != null);
-                Assert.Equal("test", again.Info.DisplayName);
-            }
-            finally
-            {
-                GlobalModel.Instance.CurrentLoginModel = null;
-                config.ServicesUrl = url;
-                server.Stop();
             }
         }
 
