@@ -55,7 +55,7 @@ namespace Tests
             config.UserSignWrite = "";
         }
 
-        private static void RunSta(ThreadStart action)
+        internal static void RunSta(ThreadStart action)
         {
             Exception error = null;
             var thread = new Thread(() =>
@@ -71,7 +71,7 @@ namespace Tests
         /// <summary>
         /// Types the text in chunks of two characters, two keys a chunk, a little time apart.
         /// </summary>
-        private static void Type(string typed, int from = 0)
+        internal static void Type(string typed, int from = 0)
         {
             var source = DgetSourceModel.SourceModel;
             for (int i = from; i < typed.Length; i += 2)

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using System.Windows.Forms;
 using DalneTo.Base;
 using DalneTo.Data;
 using DalneTo.Entity.RequestEntity;
@@ -176,24 +175,7 @@ namespace Tests
             WaitFor(() => TypeData.Instance.TypeInfo.Text == action.Entity.Content, 5);
             Assert.Equal(CompetitionMode.Once, service.CurrentMatch.Method);
 
-            Action type = () =>
-            {
-                var typing = new Thread(() =>
-                {
-                    var source = DgetSourceModel.SourceModel;
-                    string text = action.Entity.Content;
-                    for (int i = 0; i < text.Length; i += 2)
-                    {
-                        Thread.Sleep(20);
-                        source.KeyDown(Keys.A);
-                        source.KeyDown(Keys.J);
-                        source.TextChange(text.Substring(0, Math.Min(text.Length, i + 2)));
-                    }
-                });
-                typing.SetApartmentState(ApartmentState.STA);
-                typing.Start();
-                typing.Join();
-            };
+            Action type = () => EngineTests.RunSta(() => EngineTests.Type(action.Entity.Content));
             type();
             WaitFor(() => _server.Achievements.Any(a => a["Mid"] == action.Entity.Mid), 15);
 
