@@ -12,7 +12,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Threading;
 using System.Windows.Forms;
-using CalnoBex.DalneTos;
+using DalneTo.Interface;
 using DalneTo.Base;
 using DalneTo.Data;
 using DalneTo.Model;

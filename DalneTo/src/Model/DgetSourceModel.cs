@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using CalnoBex.DalneTos;
 using DalneTo.Data;
 using DalneTo.EnvironmentModel;
 using DalneTo.Interface;

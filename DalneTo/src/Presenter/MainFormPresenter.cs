@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using CalnoBex.DalneTos;
 using DalneTo.Base;
 using DalneTo.Data;
 using DalneTo.Entity.RequestEntity;

@@ -49,7 +49,7 @@ namespace DalneTo.Model.MatchService
             }
         }
 
-        void SourceModel_TypeStart(CalnoBex.DalneTos.TyInfo jalveDex, DateTime dateTime, bool tickOut)
+        void SourceModel_TypeStart(TyInfo tyInfo, DateTime dateTime, bool tickOut)
         {
             if (this.CurrentMatch == null)
             {
@@ -68,7 +68,7 @@ namespace DalneTo.Model.MatchService
         private static readonly object SyncRoot = new object();
         private static readonly object UploadSync = new object();
 
-        void DgetSourceModel_TypeEnd(CalnoBex.DalneTos.TyInfo jalvedex, DateTime datetime, bool tickout)
+        void DgetSourceModel_TypeEnd(TyInfo tyInfo, DateTime datetime, bool tickout)
         {
             if (this.CurrentMatch == null)
             {

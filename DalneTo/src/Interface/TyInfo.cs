@@ -4,7 +4,7 @@
  */
 using DalneTo.Data;
 
-namespace CalnoBex.DalneTos
+namespace DalneTo.Interface
 {
     public class TyInfo
     {

@@ -4,7 +4,7 @@
  */
 using System;
 
-namespace CalnoBex.DalneTos
+namespace DalneTo.Interface
 {
     public delegate void EventTypeHandler(TyInfo tyInfo, DateTime dateTime,bool tickOut);
 
