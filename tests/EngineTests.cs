@@ -122,7 +122,7 @@ namespace Tests
                        Assert.StartsWith("第7段 速度" + (20 * 60 / seconds).ToString("0.00"), line);
                        Assert.Contains("击键" + (20 / seconds).ToString("0.00"), line);
                        Assert.Contains("码长1.00", line);
-                       Assert.Equal(line, DalneTo.LormeDor.TempData.Instance.LastSend);
+                       Assert.Equal(line, DalneTo.Data.TempData.Instance.LastSend);
                        WaitRows(rows + 1);
                        Assert.Equal(rows + 1, ScoreRows());
                    });
@@ -186,7 +186,7 @@ namespace Tests
                        Assert.Equal(3, TypeData.Instance.BackTimes);
                        Assert.Contains("回次：[不]2次", ClipboardText());
                        // the reports still cover the text once
-                       Assert.Equal(Poem, string.Concat(DalneTo.LormeDor.TempData.Instance.TypeReport.Select(o => o.Word)));
+                       Assert.Equal(Poem, string.Concat(DalneTo.Data.TempData.Instance.TypeReport.Select(o => o.Word)));
                    });
         }
 
@@ -223,7 +223,7 @@ namespace Tests
             var model = new DalneTo.Model.SpeedPointModel.SpeedPointModel();
             var done = new ManualResetEvent(false);
             model.AsynCompleted += (s, e) => done.Set();
-            model.SetSource(Enumerable.Range(0, 10).Select(i => new DalneTo.LormeDor.TypeReportData
+            model.SetSource(Enumerable.Range(0, 10).Select(i => new DalneTo.Data.TypeReportData
                             { Start = i * 2, Word = Poem.Substring(i * 2, 2), Kicks = 2, UseTime = TimeSpan.FromSeconds(1) }).ToList(), Poem);
             Assert.True(done.WaitOne(5000));
             Assert.Equal(new[] { 4, 4, 4, 4, 4 }, model.CurrentResult.Select(o => o.Text.Length).ToArray());

@@ -156,8 +156,8 @@ namespace CalnoBex.LordeTix
             this.InitializeComponent();
             this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
 
-            this.BorderPen = DalneTo.LormeDor.DrawModel.BorderPen(DalneTo.LormeDor.DrawModel.BaseColor);
-            this.TextBrushes = DalneTo.LormeDor.DrawModel.TextBrushes(this.ForeColor);
+            this.BorderPen = DalneTo.Data.DrawModel.BorderPen(DalneTo.Data.DrawModel.BaseColor);
+            this.TextBrushes = DalneTo.Data.DrawModel.TextBrushes(this.ForeColor);
 
             if (this.SpeedFillSb == null) this.SpeedFillSb = new SolidBrush(this.SpeedBackColor);
             if (this.JjFillSb == null) this.JjFillSb = new SolidBrush(this.JjBackColor);

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using DalneTo.LormeDor;
 using DalneTo.Model;
 using Newtonsoft.Json;
 

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DalneTo.Base;
 using DalneTo.Interface;
-using DalneTo.LormeDor;
 using DalneTo.Model;
 
 namespace DalneTo.Data

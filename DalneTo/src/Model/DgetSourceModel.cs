@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using DalneTo.Data;
 using DalneTo.EnvironmentModel;
 using DalneTo.Interface;
-using DalneTo.LormeDor;
 
 namespace DalneTo.Model
 {

@@ -12,7 +12,6 @@ using DalneTo.Model;
 using DalneTo.Model.Login;
 using DalneTo.Model.MatchService;
 using DalneTo.Properties;
-using DalneTo.LormeDor;
 using DalneTo.View;
 using Clipboard = System.Windows.Forms.Clipboard;
 using Keys = System.Windows.Forms.Keys;

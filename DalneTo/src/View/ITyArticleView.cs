@@ -5,7 +5,7 @@
  */
 using DalneTo.Model;
 using System.Collections.Generic;
-using DalneTo.LormeDor;
+using DalneTo.Data;
 
 namespace DalneTo.View
 {

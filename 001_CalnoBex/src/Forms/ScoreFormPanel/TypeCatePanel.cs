@@ -72,7 +72,7 @@ namespace CalnoBex.Forms.ScoreFormPanel
             if (GlobalModel.Instance != null)
             {
                 SpeedPointModel = TypeData.Instance.SpeedPointModel;
-                SpeedPointModel.SetSource(DalneTo.LormeDor.TempData.Instance.TypeReport, TypeData.Instance.TypeText);
+                SpeedPointModel.SetSource(DalneTo.Data.TempData.Instance.TypeReport, TypeData.Instance.TypeText);
                 dataGridScore.RowEnter += (o, args) =>
                 {
                     string text = dataGridScore.Rows[args.RowIndex].Cells["Text"].Value as string;

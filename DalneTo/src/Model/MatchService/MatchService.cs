@@ -118,7 +118,7 @@ namespace DalneTo.Model.MatchService
                             UseTimes = DalneTo.Data.TypeData.Instance.TotalUseTime.TotalSeconds,
                             Hash = DalneTo.Data.TypeData.Instance.TypeInfo.HashCode,
                             CharActeristic = FormInfo.LittleVersion,
-                            Variance = LormeDor.TempData.Instance.Variance,
+                            Variance = TempData.Instance.Variance,
                             CheckSum = ToolModel.Instance.GetMd5Code(achievementEntity.ToString())
                         };
                         lock (UploadSync)

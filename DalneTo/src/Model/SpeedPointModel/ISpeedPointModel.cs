@@ -3,7 +3,7 @@
  * together with the source text.
  */
 using System.Collections.Generic;
-using DalneTo.LormeDor;
+using DalneTo.Data;
 
 namespace DalneTo.Model.SpeedPointModel
 {

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using DalneTo.Base;
 using DalneTo.Data;
-using DalneTo.LormeDor;
 
 namespace DalneTo.Model.SpeedPointModel
 {

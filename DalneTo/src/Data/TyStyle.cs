@@ -1,21 +1,8 @@
 /*
- * Two enums in two namespaces. ConfigType names kinds of form configuration, and TyStyle lists
- * colour themes. Neither sets explicit values, so each member's integer comes from its declaration
- * order. Inserting a member mid-list shifts every later value, which matters wherever these
- * numbers are saved.
+ * TyStyle lists colour themes. It sets no explicit values, so each member's integer comes from its
+ * declaration order.
  */
-namespace DalneTo.Model
-{
-    /// <summary>
-    /// 窗体配置类型
-    /// </summary>
-    public enum ConfigType
-    {
-        FormInfo, Theme, Record
-    }
-}
-
-namespace DalneTo.LormeDor
+namespace DalneTo.Data
 {
     public enum TyStyle
     {

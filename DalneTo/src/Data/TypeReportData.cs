@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-namespace DalneTo.LormeDor
+namespace DalneTo.Data
 {
     public class TypeReportData
     {

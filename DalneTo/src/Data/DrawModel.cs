@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace DalneTo.LormeDor
+namespace DalneTo.Data
 {
     /// <summary>
     /// 自绘控件共用的颜色、画笔和画刷

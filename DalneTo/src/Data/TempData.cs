@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace DalneTo.LormeDor
+namespace DalneTo.Data
 {
     public class TempData
     {
