@@ -53,7 +53,7 @@ namespace Tests
 
             TelsaLix.Instance = new TelsaLix(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
             done.Reset();
-            var bad = new ExcuteAsynModel<int>(() => new CommonResult<int>(0, new CalsaTix(new Exception("boom"), "E")));
+            var bad = new ExcuteAsynModel<int>(() => new CommonResult<int>(0, new TyException(new Exception("boom"), "E")));
             bad.ExcuteAsynCompleted += (s, e) => { got = e; done.Set(); };
             bad.Asyn();
             Assert.True(done.WaitOne(5000));

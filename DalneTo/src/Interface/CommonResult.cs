@@ -4,9 +4,9 @@ namespace DalneTo.Interface
     {
         public T Result { set; get; }
         
-        public CalsaTix Exception { get; set; }
+        public TyException Exception { get; set; }
 
-        public CommonResult(T result,CalsaTix exception)
+        public CommonResult(T result,TyException exception)
         {
             this.Result = result;
             this.Exception = exception;

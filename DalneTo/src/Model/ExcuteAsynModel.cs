@@ -72,7 +72,7 @@ namespace DalneTo.Model
                 catch (Exception exp)
                 {
                     // A function that throws is reported like one that returns its exception.
-                    result = new CommonResult<TResult>(default(TResult), new CalsaTix(exp, exp.Message));
+                    result = new CommonResult<TResult>(default(TResult), new TyException(exp, exp.Message));
                 }
                 if (result.Exception != null)
                 {

@@ -25,7 +25,7 @@ namespace DalneTo.Model.JaldaTo
 
         public virtual CommonResult<TyUpdateEntity> GetCurrentUpdate()
         {
-            CalsaTix exception = null;
+            TyException exception = null;
             TyUpdateEntity entity = null;
             var data = PostWebRequest(Config.GetUpgradeUrl(), null, Encoding.UTF8);
             exception = data.Exception;
@@ -37,7 +37,7 @@ namespace DalneTo.Model.JaldaTo
                 }
                 catch (Exception ex)
                 {
-                    exception = new CalsaTix(ex, "更新实体转换失败");
+                    exception = new TyException(ex, "更新实体转换失败");
                 }
             }
             return new CommonResult<TyUpdateEntity>(entity, exception);
@@ -45,7 +45,7 @@ namespace DalneTo.Model.JaldaTo
 
         public virtual CommonResult<CurrentTimeEntity> GetCurrentTime()
         {
-            CalsaTix exception = null;
+            TyException exception = null;
             CurrentTimeEntity entity = null;
             var data = PostWebRequest(Config.GetCurrentTimeUrl(), null, Encoding.UTF8);
             exception = data.Exception;
@@ -57,7 +57,7 @@ namespace DalneTo.Model.JaldaTo
                 }
                 catch (Exception ex)
                 {
-                    exception = new CalsaTix(ex, "服务器时间转换失败");
+                    exception = new TyException(ex, "服务器时间转换失败");
                 }
             }
             return new CommonResult<CurrentTimeEntity>(entity, exception);
@@ -116,7 +116,7 @@ namespace DalneTo.Model.JaldaTo
         protected virtual CommonResult<string> PostWebRequest(string postUrl, IDictionary<string, string> paramData, Encoding dataEncode)
         {
             var respond = string.Empty;
-            CalsaTix exception = null;
+            TyException exception = null;
             try
             {
                 HttpWebRequest req;
@@ -169,7 +169,7 @@ namespace DalneTo.Model.JaldaTo
             }
             catch (Exception ex)
             {
-                exception = new CalsaTix(ex, ex.Message);
+                exception = new TyException(ex, ex.Message);
             }
             return new CommonResult<string>(respond, exception);
         }
@@ -179,7 +179,7 @@ namespace DalneTo.Model.JaldaTo
         {
             T respond = default(T);
             var data = PostWebRequest(url, msg, Encoding.UTF8);
-            CalsaTix exception = data.Exception;
+            TyException exception = data.Exception;
             CommonResult<T> result;
             if (exception == null)
             {
@@ -199,17 +199,17 @@ namespace DalneTo.Model.JaldaTo
                         }
                         catch (Exception ex)
                         {
-                            exception = new CalsaTix(ex, "服务返回数据转换失败！");
+                            exception = new TyException(ex, "服务返回数据转换失败！");
                         }
                     }
                     else
                     {
-                        exception = new CalsaTix(new Exception("服务返回无数据"), "服务返回无数据");
+                        exception = new TyException(new Exception("服务返回无数据"), "服务返回无数据");
                     }
                 }
                 catch (Exception ex)
                 {
-                    exception = new CalsaTix(ex, errorMsg);
+                    exception = new TyException(ex, errorMsg);
                 }
             }
             else

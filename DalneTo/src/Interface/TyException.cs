@@ -2,12 +2,12 @@ using System;
 
 namespace DalneTo.Interface
 {
-    public class CalsaTix
+    public class TyException
     {
         public Exception Exception { get; set; }
         public string ExceptionCode { set; get; }
 
-        public CalsaTix(Exception exception, string exceptionStr)
+        public TyException(Exception exception, string exceptionStr)
         {
             Exception = exception;
             ExceptionCode = exceptionStr;
