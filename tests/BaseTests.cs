@@ -51,7 +51,7 @@ namespace Tests
             Assert.Equal(7, got.Result);
             Assert.Equal(CommonState.Completed, ok.ModelState);
 
-            TelsaLix.Instance = new TelsaLix(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+            LogModel.Instance = new LogModel(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
             done.Reset();
             var bad = new ExcuteAsynModel<int>(() => new CommonResult<int>(0, new TyException(new Exception("boom"), "E")));
             bad.ExcuteAsynCompleted += (s, e) => { got = e; done.Set(); };
@@ -83,10 +83,10 @@ namespace Tests
         }
 
         [Fact]
-        public void TelsaLix_WritesTheDaysLogFile()
+        public void LogModel_WritesTheDaysLogFile()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            new TelsaLix(dir).WriteLog(LogType.Error, new Exception("磁盘已满"), "额外");
+            new LogModel(dir).WriteLog(LogType.Error, new Exception("磁盘已满"), "额外");
             string text = File.ReadAllText(Path.Combine(dir, DateTime.Now.ToString("yyyy-MM-dd") + ".Log"));
             Assert.Contains("磁盘已满", text);
             Assert.Contains("额外", text);

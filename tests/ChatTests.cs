@@ -24,7 +24,7 @@ namespace Tests
 
         public ChatTests()
         {
-            TelsaLix.Instance = new TelsaLix(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+            LogModel.Instance = new LogModel(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
         }
 
         private static Control _ui;

@@ -56,7 +56,7 @@ namespace Tests
             {
                 dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(dir);
-                TelsaLix.Instance = new TelsaLix(dir);
+                LogModel.Instance = new LogModel(dir);
                 GlobalModel.Instance.WorkingPath = dir;
                 var created = new ManualResetEvent(false);
                 MainInitModel.Instance.SqliteModel.AsynCompleted += (s, e) => created.Set();

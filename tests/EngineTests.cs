@@ -37,7 +37,7 @@ namespace Tests
                        if (_presenter != null) return;
                        string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
                        Directory.CreateDirectory(dir);
-                       TelsaLix.Instance = new TelsaLix(dir);
+                       LogModel.Instance = new LogModel(dir);
                        GlobalModel.Instance.WorkingPath = dir;
                        var done = new ManualResetEvent(false);
                        MainInitModel.Instance.AsynCompleted += (s, e) => done.Set();

@@ -32,7 +32,7 @@ namespace Tests
             if (!Directory.Exists(Dir))
             {
                 Directory.CreateDirectory(Dir);
-                TelsaLix.Instance = new TelsaLix(Dir);
+                LogModel.Instance = new LogModel(Dir);
                 GlobalModel.Instance.WorkingPath = Dir;
                 GlobalModel.Instance.Config.TimeServer = "127.0.0.1";
                 Assert.True(Start());
@@ -308,7 +308,7 @@ namespace Tests
         public void TimeService_SetsTheClockFromAnAnswerAnHourOff()
         {
             string log = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            TelsaLix.Instance = new TelsaLix(log);
+            LogModel.Instance = new LogModel(log);
             using (var server = new UdpClient(new IPEndPoint(IPAddress.Loopback, 123)))
             {
                 new Thread(() =>

@@ -49,7 +49,7 @@ namespace Tests
         public MainWindowFixture()
         {
             Directory.CreateDirectory(Dir);
-            TelsaLix.Instance = new TelsaLix(Dir + "\\Log");
+            LogModel.Instance = new LogModel(Dir + "\\Log");
             GlobalModel.Instance.WorkingPath = Dir;
             var shown = new ManualResetEvent(false);
             //on the chat tests' window thread: a second thread with a message loop races Mono's X11 driver on shared window state

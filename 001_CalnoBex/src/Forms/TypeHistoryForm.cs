@@ -225,7 +225,7 @@ namespace CalnoBex.Forms
             }
             catch (Exception ex)
             {
-                TelsaLix.Instance.WriteLog(DalneTo.Model.LogType.Error, ex);
+                LogModel.Instance.WriteLog(DalneTo.Model.LogType.Error, ex);
             }
         }
         private void btnSeeMo_Click(object sender, EventArgs e)
@@ -290,7 +290,7 @@ namespace CalnoBex.Forms
             catch (Exception ex)
             {
                 tbxText.Text = "";
-                TelsaLix.Instance.WriteLog(DalneTo.Model.LogType.Error, ex);
+                LogModel.Instance.WriteLog(DalneTo.Model.LogType.Error, ex);
             }
         }
 
@@ -429,7 +429,7 @@ namespace CalnoBex.Forms
             }
             catch (Exception ex)
             {
-                TelsaLix.Instance.WriteLog(DalneTo.Model.LogType.Error, ex);
+                LogModel.Instance.WriteLog(DalneTo.Model.LogType.Error, ex);
                 MessageBox.Show(ex.Message, FormInfo.FormTitleAndVersion);
             }
         }

@@ -48,7 +48,7 @@ namespace CalnoBex.Forms {
                         if (document != null)
                             document.Write(entity.UpdateContent);
                         else
-                            TelsaLix.Instance.WriteLog(LogType.Error, new Exception("webBrowser1 Document Null"));
+                            LogModel.Instance.WriteLog(LogType.Error, new Exception("webBrowser1 Document Null"));
                     }
                     else {
                         SetStateInfo("没有找到更新，请少侠稍安勿燥...");

@@ -394,7 +394,7 @@ namespace CalnoBex.LordeTix
             }
             catch (Exception ex)
             {
-                DalneTo.Model.TelsaLix.Instance.WriteLog(DalneTo.Model.LogType.Error, ex);
+                DalneTo.Model.LogModel.Instance.WriteLog(DalneTo.Model.LogType.Error, ex);
             }
         }
 

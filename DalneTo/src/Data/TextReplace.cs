@@ -71,7 +71,7 @@ namespace DalneTo.Data
             catch (Exception e)
             {
 
-                TelsaLix.Instance.WriteLog(LogType.Error, e,"替换时产生了错误");
+                LogModel.Instance.WriteLog(LogType.Error, e,"替换时产生了错误");
             }
             return str;
         }

@@ -84,7 +84,7 @@ namespace DalneTo.Data
             }
             catch (Exception e)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, e, "查询文段成绩出错");
+                LogModel.Instance.WriteLog(LogType.Error, e, "查询文段成绩出错");
             }
             var handler = ChangePerSpeedLine;
             if (handler != null) handler(this, new TyEventArgs<double>(per));

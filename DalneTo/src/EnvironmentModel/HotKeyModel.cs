@@ -70,7 +70,7 @@ namespace DalneTo.EnvironmentModel
             //注册热键
             if (!APIOpration.RegisterHotKey(Handle, id, APIOpration.KeyModifiers.None, key))
             {
-                TelsaLix.Instance.WriteNormalText("快捷键" + key + "注册全局失败！");
+                LogModel.Instance.WriteNormalText("快捷键" + key + "注册全局失败！");
             }
         }
 
@@ -79,7 +79,7 @@ namespace DalneTo.EnvironmentModel
             //注销热键
             if (!APIOpration.UnregisterHotKey(Handle, id))
             {
-                TelsaLix.Instance.WriteNormalText("快捷键id" + id + "取消全局失败！");
+                LogModel.Instance.WriteNormalText("快捷键id" + id + "取消全局失败！");
             }
         }
         public override void Dispose()

@@ -66,7 +66,7 @@ namespace DalneTo.EnvironmentModel
                         return false;
                     }
                     Exception = new Exception("快捷方式已存在，但是指向的不是本程序！");
-                    TelsaLix.Instance.WriteLog(LogType.Info, Exception);
+                    LogModel.Instance.WriteLog(LogType.Info, Exception);
                     return true;
                 }
                 Exception = null;

@@ -42,7 +42,7 @@ namespace DalneTo.Model
       }
       catch (Exception ex)
       {
-        TelsaLix.Instance.WriteLog(LogType.Error, ex, "LoadJsonError");
+        LogModel.Instance.WriteLog(LogType.Error, ex, "LoadJsonError");
       }
       return result;
     }
@@ -61,7 +61,7 @@ namespace DalneTo.Model
       }
       catch (Exception ex)
       {
-        TelsaLix.Instance.WriteLog(LogType.Error, ex, "LoadJsonError");
+        LogModel.Instance.WriteLog(LogType.Error, ex, "LoadJsonError");
       }
       return result;
     }
@@ -106,7 +106,7 @@ namespace DalneTo.Model
       }
       catch (Exception ex)
       {
-        TelsaLix.Instance.WriteLog(LogType.Error, ex, "SaveJsonError");
+        LogModel.Instance.WriteLog(LogType.Error, ex, "SaveJsonError");
         return false;
       }
     }
@@ -148,7 +148,7 @@ namespace DalneTo.Model
       }
       catch (Exception ex)
       {
-        TelsaLix.Instance.WriteLog(LogType.Error, ex);
+        LogModel.Instance.WriteLog(LogType.Error, ex);
         return false;
       }
 
@@ -258,7 +258,7 @@ namespace DalneTo.Model
       }
       catch (Exception ex)
       {
-        TelsaLix.Instance.WriteLog(LogType.Error, ex, "LoadFileError");
+        LogModel.Instance.WriteLog(LogType.Error, ex, "LoadFileError");
       }
       return result;
     }

@@ -71,7 +71,7 @@ namespace DalneTo.Model
             catch (Exception ex)
             {
                 Exception = ex;
-                TelsaLix.Instance.WriteLog(LogType.ClipboardError, ex);
+                LogModel.Instance.WriteLog(LogType.ClipboardError, ex);
                 CommonState = CommonState.Error;
                 RaiseAsynCompleted(new TyEventArgs<CommonState>(CommonState.Error, ex));
             }

@@ -81,7 +81,7 @@ namespace DalneTo.Model
                     ModelState = CommonState.Error;
 
                     //记录日志
-                    TelsaLix.Instance.WriteLog(LogType.Error, result.Exception.Exception);
+                    LogModel.Instance.WriteLog(LogType.Error, result.Exception.Exception);
 
                     OnExcuteAsynCompleted(new TyEventArgs<TResult>(result.Result, result.Exception.Exception));
                 }
@@ -108,7 +108,7 @@ namespace DalneTo.Model
             }
             catch (Exception exp)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, exp);
+                LogModel.Instance.WriteLog(LogType.Error, exp);
             }
         }
 

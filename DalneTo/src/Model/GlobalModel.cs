@@ -35,9 +35,9 @@ namespace DalneTo.Model
         public GlobalModel()
         {
             WorkingPath = Application.StartupPath;
-            if (TelsaLix.Instance == null)
+            if (LogModel.Instance == null)
             {
-                TelsaLix.Instance = new TelsaLix(WorkingPath + "\\Log");
+                LogModel.Instance = new LogModel(WorkingPath + "\\Log");
             }
             ConfigModel = new ConfigModel(this);
             Config = ConfigModel.ConfigLoad<Config>(ConfigType.FormInfo);

@@ -29,7 +29,7 @@ namespace DalneTo.Model
             }
             catch (Exception e)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, e, "获取输入法失败");
+                LogModel.Instance.WriteLog(LogType.Error, e, "获取输入法失败");
                 return "";
             }
         }

@@ -129,7 +129,7 @@ namespace DalneTo.Model
             }
             catch (Exception exception)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, exception, "计算暂停时间出现错误！！");
+                LogModel.Instance.WriteLog(LogType.Error, exception, "计算暂停时间出现错误！！");
             }
             return "";
         }

@@ -77,7 +77,7 @@ namespace DalneTo.Model
             {
                 Exception = ex;
                 CommonState = CommonState.Error;
-                TelsaLix.Instance.WriteLog(LogType.Error, ex, "数据库初始化失败");
+                LogModel.Instance.WriteLog(LogType.Error, ex, "数据库初始化失败");
                 RaiseAsynCompleted(new TyEventArgs<bool>(false, ex));
             }
         }
@@ -121,7 +121,7 @@ namespace DalneTo.Model
             catch (Exception ex)
             {
                 exception = ex;
-                TelsaLix.Instance.WriteLog(LogType.Error, ex, "成绩保存失败");
+                LogModel.Instance.WriteLog(LogType.Error, ex, "成绩保存失败");
             }
             var handler = InsertDataCompleted;
             if (handler != null) handler(this, new TyEventArgs<bool>(result, exception));
@@ -175,7 +175,7 @@ namespace DalneTo.Model
             var table = SqlLiteHelper.GetDataTable(out error, "select * from _Score_Table" + where + " order by id desc limit @pageSize offset @offset", list.ToArray());
             if (!string.IsNullOrEmpty(error))
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, null, error);
+                LogModel.Instance.WriteLog(LogType.Error, null, error);
             }
             return table;
         }

@@ -75,7 +75,7 @@ namespace DalneTo.Model
         UpdateEntity result = BriveTec.LoadJsonStr<UpdateEntity>(str, EncryptStr);
         if (result != null)
         {
-          TelsaLix.Instance.WriteLog(LogType.Info, new Exception("找到更新实体数据，服务器日期：" + result.UpdateTime));
+          LogModel.Instance.WriteLog(LogType.Info, new Exception("找到更新实体数据，服务器日期：" + result.UpdateTime));
           NewLocalEntity = result;
           this.CompareVersion(LocalEntity, NewLocalEntity);
           if (ShouldUpdate)
@@ -85,9 +85,9 @@ namespace DalneTo.Model
         }
         else
         {
-          TelsaLix.Instance.WriteFlag();
-          TelsaLix.Instance.WriteNormalText("网络数据获取异常：\n数据内容为：" + str);
-          TelsaLix.Instance.WriteFlag();
+          LogModel.Instance.WriteFlag();
+          LogModel.Instance.WriteNormalText("网络数据获取异常：\n数据内容为：" + str);
+          LogModel.Instance.WriteFlag();
         }
       }
     }

@@ -216,7 +216,7 @@ namespace DalneTo.Presenter
             catch (Exception ex)
             {
                 View.ShowMessage(ex.Message);
-                TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                LogModel.Instance.WriteLog(LogType.Error, ex);
             }
         }
         protected override void OnDispose()
@@ -255,7 +255,7 @@ namespace DalneTo.Presenter
                                       catch (Exception ex)
                                       {
                                           View.ShowMessage(ex.Message);
-                                          TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                                          LogModel.Instance.WriteLog(LogType.Error, ex);
                                       }
                                       finally
                                       {
@@ -358,7 +358,7 @@ namespace DalneTo.Presenter
                                       {
                                           View.SetStatus(CommonState.Error);
                                           ImportDicState = CommonState.Error;
-                                          TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                                          LogModel.Instance.WriteLog(LogType.Error, ex);
                                       }
                                       finally
                                       {
@@ -404,7 +404,7 @@ namespace DalneTo.Presenter
             }
             catch (Exception ex)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                LogModel.Instance.WriteLog(LogType.Error, ex);
             }
         }
 

@@ -104,7 +104,7 @@ namespace DalneTo.Presenter
             catch (Exception ex)
             {
                 View.ShowMessage(ex.Message);
-                TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                LogModel.Instance.WriteLog(LogType.Error, ex);
             }
         }
 

@@ -461,9 +461,9 @@ namespace DalneTo.Presenter
                         {
                             copyRight += "，但是未获取到键盘数据！";
                         }
-                        TelsaLix.Instance.WriteFlag();
-                        TelsaLix.Instance.WriteNormalText(copyRight);
-                        TelsaLix.Instance.WriteFlag();
+                        LogModel.Instance.WriteFlag();
+                        LogModel.Instance.WriteNormalText(copyRight);
+                        LogModel.Instance.WriteFlag();
                     }
 
                     #endregion
@@ -509,7 +509,7 @@ namespace DalneTo.Presenter
                 }
                 catch (Exception baseException)
                 {
-                    TelsaLix.Instance.WriteLog(LogType.Error, baseException);
+                    LogModel.Instance.WriteLog(LogType.Error, baseException);
                 }
             }
         }
@@ -719,7 +719,7 @@ namespace DalneTo.Presenter
             }
             catch (Exception baseException)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, baseException);
+                LogModel.Instance.WriteLog(LogType.Error, baseException);
             }
         }
 

@@ -59,7 +59,7 @@ namespace DalneTo.Presenter
             catch (Exception ex)
             {
                 View.ShowMessage("启动更新失败：" + ex.Message);
-                TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                LogModel.Instance.WriteLog(LogType.Error, ex);
             }
         }
 

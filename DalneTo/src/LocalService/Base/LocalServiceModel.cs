@@ -117,7 +117,7 @@ namespace DalneTo.LocalService.Base
                 }
                 catch (Exception ex)
                 {
-                    TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                    LogModel.Instance.WriteLog(LogType.Error, ex);
                 }
             }
         }
@@ -172,7 +172,7 @@ namespace DalneTo.LocalService.Base
             }
             catch(Exception ex)
             {
-                TelsaLix.Instance.WriteLog(LogType.ServiceError,ex);
+                LogModel.Instance.WriteLog(LogType.ServiceError,ex);
             }
             return null;
         }
@@ -194,7 +194,7 @@ namespace DalneTo.LocalService.Base
             }
             catch(Exception ex)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                LogModel.Instance.WriteLog(LogType.Error, ex);
                 return false;
             }
         }
@@ -227,7 +227,7 @@ namespace DalneTo.LocalService.Base
                     }
                     catch (Exception ex)
                     {
-                        TelsaLix.Instance.WriteLog(LogType.Error,ex);
+                        LogModel.Instance.WriteLog(LogType.Error,ex);
                     }
             }
             return ls;
@@ -280,7 +280,7 @@ namespace DalneTo.LocalService.Base
             }
             catch(Exception ex)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error,ex);
+                LogModel.Instance.WriteLog(LogType.Error,ex);
             }
         }
 

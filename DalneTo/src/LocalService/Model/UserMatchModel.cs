@@ -152,7 +152,7 @@ namespace DalneTo.LocalService.Model
             }
             catch (Exception ex)
             {
-                TelsaLix.Instance.WriteLog(LogType.ServiceError, ex);
+                LogModel.Instance.WriteLog(LogType.ServiceError, ex);
             }
         }
 
@@ -223,7 +223,7 @@ namespace DalneTo.LocalService.Model
                 }
                 catch (Exception ex)
                 {
-                    TelsaLix.Instance.WriteLog(LogType.ServiceError, ex);
+                    LogModel.Instance.WriteLog(LogType.ServiceError, ex);
                 }
             });
 

@@ -91,7 +91,7 @@ namespace DalneTo.LocalService.Model
                                         {
                                             MainInitModel.Instance.LocalService.LocalService.ExecuteSql(String.Format("update tblWaitUpload set State={0},UploadTime='{1}' where Id='{2}' And QId='{3}'",
                                                 1, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), EscapeSql(id), EscapeSql(qid)));
-                                            TelsaLix.Instance.WriteLog(LogType.Info,null,"历史数据["+id+"]上传成功！");
+                                            LogModel.Instance.WriteLog(LogType.Info,null,"历史数据["+id+"]上传成功！");
                                         }
                                     }
                                 }
@@ -104,7 +104,7 @@ namespace DalneTo.LocalService.Model
                 }
                 catch (Exception ex)
                 {
-                    TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                    LogModel.Instance.WriteLog(LogType.Error, ex);
                 }
                 Thread.Sleep(timeout);
             }

@@ -25,7 +25,7 @@ namespace DalneTo.Model.DicManage
         /// <summary>
         /// 日志模型
         /// </summary>
-        TelsaLix telsaLix;
+        LogModel logModel;
 
         /// <summary>
         /// 词典DAL
@@ -75,7 +75,7 @@ namespace DalneTo.Model.DicManage
                                     Color.FromArgb(58, 155, 55),
                                     Color.FromArgb(163, 54, 43),
                                     Color.FromArgb(0, 76, 102)};
-            telsaLix = TelsaLix.Instance;
+            logModel = LogModel.Instance;
             History = new Dictionary<string, List<WordClass>>();
             WordCached = new Hashtable();
 
@@ -226,7 +226,7 @@ namespace DalneTo.Model.DicManage
                                 PutToCached(temp);
                             }
                             flag = true;
-                            telsaLix.WriteLog(LogType.Info, null, "缓存用时：" + (DateTime.Now - dtStart).TotalSeconds);
+                            logModel.WriteLog(LogType.Info, null, "缓存用时：" + (DateTime.Now - dtStart).TotalSeconds);
                         }
 
                         this.LoadState = CommonState.Completed;
@@ -234,7 +234,7 @@ namespace DalneTo.Model.DicManage
                     }
                     catch (Exception ex)
                     {
-                        telsaLix.WriteLog(LogType.Error, ex);
+                        logModel.WriteLog(LogType.Error, ex);
                         this.LoadState = CommonState.Error;
                         OnLoadCompleted(new TyEventArgs<bool>(false, ex));
                     }
@@ -301,7 +301,7 @@ namespace DalneTo.Model.DicManage
                 }
                 if (GlobalModel.Instance.Config.DebugMode)
                 {
-                    telsaLix.WriteLog(LogType.Info, null, "查找词库用时：" + (DateTime.Now - dtStart).TotalSeconds);
+                    logModel.WriteLog(LogType.Info, null, "查找词库用时：" + (DateTime.Now - dtStart).TotalSeconds);
                 }
 
                 //添加历史记录
@@ -310,7 +310,7 @@ namespace DalneTo.Model.DicManage
             catch (Exception ex)
             {
 
-                telsaLix.WriteLog(LogType.Error, ex);
+                logModel.WriteLog(LogType.Error, ex);
             }
             return result;
         }

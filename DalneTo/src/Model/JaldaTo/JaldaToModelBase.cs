@@ -161,7 +161,7 @@ namespace DalneTo.Model.JaldaTo
                         rsp.Close();
                         if (error)
                         {
-                            TelsaLix.Instance.WriteLog(LogType.ServiceError, null, respond);
+                            LogModel.Instance.WriteLog(LogType.ServiceError, null, respond);
                             throw new Exception("服务器内部错误") { Source = respond };
                         }
                     }

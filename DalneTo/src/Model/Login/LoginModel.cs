@@ -89,11 +89,11 @@ namespace DalneTo.Model.Login
                 {
                     if (result.Exception != null)
                     {
-                        TelsaLix.Instance.WriteLog(LogType.ServiceError, result.Exception.Exception, "错误状态码", result.Exception.ExceptionCode);
+                        LogModel.Instance.WriteLog(LogType.ServiceError, result.Exception.Exception, "错误状态码", result.Exception.ExceptionCode);
                     }
                     else
                     {
-                        TelsaLix.Instance.WriteLog(LogType.ServiceError, null, this.LoginEntity.UserName + "  登录失败", result.Result.Code);
+                        LogModel.Instance.WriteLog(LogType.ServiceError, null, this.LoginEntity.UserName + "  登录失败", result.Result.Code);
                     }
                     this.State = CommonState.Error;
                 }
@@ -108,7 +108,7 @@ namespace DalneTo.Model.Login
             catch (Exception ex)
             {
                 this.State = CommonState.Error;
-                TelsaLix.Instance.WriteLog(LogType.ServiceError, ex);
+                LogModel.Instance.WriteLog(LogType.ServiceError, ex);
                 OnCompleted(new TyEventArgs<LoginRespond>(null, new Exception("登录失败！", ex)));
             }
         }
@@ -150,7 +150,7 @@ namespace DalneTo.Model.Login
             }
             catch (Exception ex)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                LogModel.Instance.WriteLog(LogType.Error, ex);
             }
         }
 

@@ -57,7 +57,7 @@ namespace DalneTo.Model.Login
             }
             catch (Exception ex)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                LogModel.Instance.WriteLog(LogType.Error, ex);
                 this.OnModifyCompleted(new TyEventArgs<ModifyUserInfoRespond>(null, new Exception("设置用户信息失败")));
             }
         }

@@ -160,18 +160,18 @@ namespace DalneTo.Model.MatchService
                             CommonResult<AchievementRespond> result = GlobalModel.Instance.JaldaTo.UploadAchievement(entity);
                             if (result.Exception == null && result.Result != null && result.Result.Code == EnumRespondType.Success)
                             {
-                                TelsaLix.Instance.WriteLog(LogType.Info, null, "文章：" + entity.Hash + "的成绩：" + entity.Speed + " 上传成功！");
+                                LogModel.Instance.WriteLog(LogType.Info, null, "文章：" + entity.Hash + "的成绩：" + entity.Speed + " 上传成功！");
                             }
                             else
                             {
                                 this.InsertNoUpload(entity);
                                 if (result.Exception != null)
                                 {
-                                    TelsaLix.Instance.WriteLog(LogType.ServiceError, result.Exception.Exception);
+                                    LogModel.Instance.WriteLog(LogType.ServiceError, result.Exception.Exception);
                                 }
                                 else if (result.Result != null)
                                 {
-                                    TelsaLix.Instance.WriteLog(LogType.ServiceError, null, result.Result.ToJson());
+                                    LogModel.Instance.WriteLog(LogType.ServiceError, null, result.Result.ToJson());
                                 }
                             }
                             if (this.WaitUpload.Count > 0)
@@ -186,7 +186,7 @@ namespace DalneTo.Model.MatchService
                 catch (Exception ex)
                 {
                     UploadState = CommonState.Error;
-                    TelsaLix.Instance.WriteLog(LogType.ServiceError, ex);
+                    LogModel.Instance.WriteLog(LogType.ServiceError, ex);
                 }
             });
             thread.IsBackground = true;
@@ -226,7 +226,7 @@ namespace DalneTo.Model.MatchService
                 }
                 catch (Exception ex)
                 {
-                    TelsaLix.Instance.WriteLog(LogType.Info, ex);
+                    LogModel.Instance.WriteLog(LogType.Info, ex);
                 }
             }
             try
@@ -237,7 +237,7 @@ namespace DalneTo.Model.MatchService
             }
             catch (Exception ex)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, ex, "重新启动寻找下一个赛文服务失败！");
+                LogModel.Instance.WriteLog(LogType.Error, ex, "重新启动寻找下一个赛文服务失败！");
             }
         }
 
@@ -429,7 +429,7 @@ namespace DalneTo.Model.MatchService
             }
             catch (Exception ex)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                LogModel.Instance.WriteLog(LogType.Error, ex);
             }
         }
 

@@ -51,7 +51,7 @@ namespace DalneTo.Model.SendArticleBusiness
             }
             catch (Exception ex)
             {
-                TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                LogModel.Instance.WriteLog(LogType.Error, ex);
             }
         }
     }

@@ -41,14 +41,14 @@ namespace DalneTo.Model.TimeService
                     }
                     catch (Exception ex)
                     {
-                        TelsaLix.Instance.WriteLog(LogType.Error, ex);
+                        LogModel.Instance.WriteLog(LogType.Error, ex);
                     }
                 });
                 thread.Start();
             }
             catch (Exception e)
             {
-                TelsaLix.Instance.WriteLog(LogType.TimeServiceError, e, "获取阿里云时间服务器失败");
+                LogModel.Instance.WriteLog(LogType.TimeServiceError, e, "获取阿里云时间服务器失败");
             }
         }
 
@@ -80,13 +80,13 @@ namespace DalneTo.Model.TimeService
                         };
                         if (SNTPTime.SNTPTimeClient.SetLocalTime(ref localTime))
                         {
-                            TelsaLix.Instance.WriteLog(LogType.Info, null, "设置本地时间成功！");
+                            LogModel.Instance.WriteLog(LogType.Info, null, "设置本地时间成功！");
                         }
                     }
                 }
                 catch (Exception e)
                 {
-                    TelsaLix.Instance.WriteLog(LogType.TimeServiceError, e, "设置本地时间时失败！");
+                    LogModel.Instance.WriteLog(LogType.TimeServiceError, e, "设置本地时间时失败！");
                 }
             }
             return null;

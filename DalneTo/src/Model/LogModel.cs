@@ -18,12 +18,12 @@ namespace DalneTo.Model
     /// <summary>
     /// 日志相关
     /// </summary>
-    public class TelsaLix
+    public class LogModel
     {
         /// <summary>
         /// 实例对象
         /// </summary>
-        public static TelsaLix Instance { get; set; }
+        public static LogModel Instance { get; set; }
 
         /// <summary>
         /// 日志保存路径
@@ -33,7 +33,7 @@ namespace DalneTo.Model
         /// 构造方法
         /// </summary>
         /// <param name="path"></param>
-        public TelsaLix(string path)
+        public LogModel(string path)
         {
             SavePath = path;
             // The Mutex is unnamed, so it orders writes only among threads that share this
