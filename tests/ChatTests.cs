@@ -57,13 +57,13 @@ namespace Tests
             OnUi(() =>
                  {
                      Clipboard.SetText(History);
-                     new DqqOperation().GetTextFromClipboard();
+                     new QQOperation().GetTextFromClipboard();
                      Assert.Equal("3", TypeData.Instance.TypeInfo.Id);
                      Assert.Equal("心的出口", TypeData.Instance.TypeInfo.Title);
                      Assert.Equal("越明年，政通人和，百废具兴。", TypeData.Instance.TypeInfo.Text);
 
                      Clipboard.Clear();      // nothing to load: the segment stays
-                     new DqqOperation().GetTextFromClipboard();
+                     new QQOperation().GetTextFromClipboard();
                      Assert.Equal("3", TypeData.Instance.TypeInfo.Id);
                  });
         }
@@ -95,7 +95,7 @@ namespace Tests
                     Assert.Contains(GlobalModel.Instance.GroupData.GroupList, o => o.Name == group);
                     GlobalModel.Instance.GroupData.Now = group;
                     var done = new ManualResetEvent(false);
-                    var operation = new DqqOperation();
+                    var operation = new QQOperation();
                     TyEventArgs<CommonState> result = null;
                     operation.AsynCompleted += (s, e) => { result = e; done.Set(); };
                     OnUi(() => operation.GetTextFromQQ());
@@ -122,7 +122,7 @@ namespace Tests
                 {
                     GlobalModel.Instance.GroupData.Now = group;
                     GlobalModel.Instance.Config.SendFlag = SendFlag.Enter;
-                    OnUi(() => sent = new DqqOperation().SendToQQ("速度88.88 击键6.50"));
+                    OnUi(() => sent = new QQOperation().SendToQQ("速度88.88 击键6.50"));
                     Thread.Sleep(500);
                 }
                 finally
@@ -134,7 +134,7 @@ namespace Tests
             }
 
             GlobalModel.Instance.GroupData.Now = "没有这个群";
-            OnUi(() => Assert.Equal(0, new DqqOperation().SendToQQ("x")));
+            OnUi(() => Assert.Equal(0, new QQOperation().SendToQQ("x")));
             Assert.Equal(SendState.NotFound, TypeData.Instance.SendState);
         }
     }

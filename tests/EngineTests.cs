@@ -21,7 +21,7 @@ namespace Tests
 {
     /// <summary>
     /// The typing engine on the presenter's own path: a text set through TypeData, typed through
-    /// the DgetSourceModel the presenter made, the result computed, stored and put on the clipboard.
+    /// the TypeSourceModel the presenter made, the result computed, stored and put on the clipboard.
     /// </summary>
     public class EngineTests
     {
@@ -73,7 +73,7 @@ namespace Tests
         /// </summary>
         internal static void Type(string typed, int from = 0)
         {
-            var source = DgetSourceModel.SourceModel;
+            var source = TypeSourceModel.SourceModel;
             for (int i = from; i < typed.Length; i += 2)
             {
                 Thread.Sleep(20);
@@ -177,7 +177,7 @@ namespace Tests
             RunSta(() =>
                    {
                        TypeData.Instance.SetTypeInfo(new TypeInfoArgs { Id = "2", Title = "春晓", Aritle = Poem });
-                       var source = DgetSourceModel.SourceModel;
+                       var source = TypeSourceModel.SourceModel;
                        source.TextChange("春眠不");
                        source.TextChange("春眠");
                        source.TextChange("春眠不");
@@ -335,7 +335,7 @@ namespace Tests
             public IntPtr GetTypeHandle() { return IntPtr.Zero; }
             public IntPtr GetFormHandle() { return IntPtr.Zero; }
             public ISeeVisual GetTypeControl() { return Visual; }
-            public void SetSourceModel(DgetSourceModel sourceModel) { }
+            public void SetSourceModel(TypeSourceModel sourceModel) { }
             public void ActiveTypeArea() { }
             public void SetTopValue() { }
             public void SetTopPerValue() { }

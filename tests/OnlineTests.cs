@@ -31,7 +31,7 @@ namespace Tests
 
         public OnlineTests()
         {
-            new EngineTests();  // the shared start-up: working folder, MainInitModel, presenter, DgetSourceModel
+            new EngineTests();  // the shared start-up: working folder, MainInitModel, presenter, TypeSourceModel
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;

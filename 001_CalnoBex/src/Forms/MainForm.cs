@@ -19,7 +19,7 @@ namespace CalnoBex.Forms
     {
         private MainFormPresenter _presenter;
 
-        private DgetSourceModel _sourceModel;
+        private TypeSourceModel _sourceModel;
 
         private ScoreForm _scoreForm;
 
@@ -226,10 +226,10 @@ namespace CalnoBex.Forms
             return seeText;
         }
 
-        public void SetSourceModel(DgetSourceModel sourceModel)
+        public void SetSourceModel(TypeSourceModel sourceModel)
         {
             _sourceModel = sourceModel;
-            typeProgress.SetDgetSourceModel(sourceModel);
+            typeProgress.SetSourceModel(sourceModel);
         }
 
         public void ActiveTypeArea()

@@ -101,7 +101,7 @@ namespace CalnoBex.LordeTix
             ProgressGraphics.Clear(Color.FromArgb(0));
         }
 
-        private DgetSourceModel DgetSourceModel { get; set; }
+        private TypeSourceModel SourceModel { get; set; }
 
         private double _progress;
 
@@ -191,25 +191,25 @@ namespace CalnoBex.LordeTix
             }
         }
 
-        public void SetDgetSourceModel(DgetSourceModel dgetSourceModel)
+        public void SetSourceModel(TypeSourceModel sourceModel)
         {
             // Detaches from the previous model so repeated calls don't subscribe twice.
-            if (DgetSourceModel != null)
+            if (SourceModel != null)
             {
-                DgetSourceModel.TypeStart -= DgetSourceModel_TypeStart;
-                DgetSourceModel.TypeEnd -= DgetSourceModel_TypeEnd;
+                SourceModel.TypeStart -= SourceModel_TypeStart;
+                SourceModel.TypeEnd -= SourceModel_TypeEnd;
             }
-            DgetSourceModel = dgetSourceModel;
-            DgetSourceModel.TypeStart += DgetSourceModel_TypeStart;
-            DgetSourceModel.TypeEnd += DgetSourceModel_TypeEnd;
+            SourceModel = sourceModel;
+            SourceModel.TypeStart += SourceModel_TypeStart;
+            SourceModel.TypeEnd += SourceModel_TypeEnd;
         }
 
-        private void DgetSourceModel_TypeEnd(TyInfo tyInfo, DateTime dateTime, bool tickOut)
+        private void SourceModel_TypeEnd(TyInfo tyInfo, DateTime dateTime, bool tickOut)
         {
             AbortThread();
         }
 
-        private void DgetSourceModel_TypeStart(TyInfo tyInfo, DateTime dateTime, bool tickOut)
+        private void SourceModel_TypeStart(TyInfo tyInfo, DateTime dateTime, bool tickOut)
         {
             // A zero delay means no target time, so no marker is run.
             if (millSeconds == 0)

@@ -3,7 +3,7 @@
  * through TextReplace when Config.IsReplace is on), InitAll starts the same text again and counts
  * it as a retype, OutOrder sets the same characters in random order. Each of them clears the
  * counters, TimeModel and TempData, makes a new TypeAchievement and raises Init; a new text also
- * reads its average (TypeInfo.SearchSql) and raises GetTextInit first. DgetSourceModel fills the counters while the text is typed.
+ * reads its average (TypeInfo.SearchSql) and raises GetTextInit first. TypeSourceModel fills the counters while the text is typed.
  */
 using System;
 using System.Collections.Generic;

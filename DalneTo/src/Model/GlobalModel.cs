@@ -46,7 +46,7 @@ namespace DalneTo.Model
             GroupData = new GroupData { GroupList = new List<ListGroup>() };
             JaldaTo = new JaldaToModel(new JaldaToConfig());
             TyUpgradeModel = new TyUpgradeModel();
-            QQOperation = new DqqOperation();
+            QQOperation = new QQOperation();
             CommandModel = new CommandModel();
         }
 
@@ -79,7 +79,7 @@ namespace DalneTo.Model
         /// <summary>
         /// 群窗口操作
         /// </summary>
-        public DqqOperation QQOperation { get; private set; }
+        public QQOperation QQOperation { get; private set; }
 
         public CommandModel CommandModel { get; private set; }
 

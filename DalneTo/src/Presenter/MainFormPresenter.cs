@@ -73,18 +73,18 @@ namespace DalneTo.Presenter
             }
         }
 
-        private DqqOperation _dgetTextFromQQ;
+        private QQOperation _qqOperation;
 
-        private DqqOperation DgetTextFromQQ
+        private QQOperation QQOperation
         {
-            get { return _dgetTextFromQQ; }
+            get { return _qqOperation; }
             set
             {
-                if (_dgetTextFromQQ != null)
-                    _dgetTextFromQQ.AsynCompleted -= _dgetTextFromQQ_AsynCompleted;
-                _dgetTextFromQQ = value;
-                if (_dgetTextFromQQ != null)
-                    _dgetTextFromQQ.AsynCompleted += _dgetTextFromQQ_AsynCompleted;
+                if (_qqOperation != null)
+                    _qqOperation.AsynCompleted -= _qqOperation_AsynCompleted;
+                _qqOperation = value;
+                if (_qqOperation != null)
+                    _qqOperation.AsynCompleted += _qqOperation_AsynCompleted;
             }
         }
 
@@ -104,11 +104,11 @@ namespace DalneTo.Presenter
             WindowState = WindowState.Normal;
             View.SendTextView.UICommand += SendTextView_UICommand;
             GlobalModel.Instance.Init();
-            DgetSourceModel.SourceModel = new DgetSourceModel(View.GetTypeControl(), View as System.Windows.Forms.Form);
-            View.SetSourceModel(DgetSourceModel.SourceModel);
-            DgetSourceModel.SourceModel.TypeStart += DgetSourceModel_TypeStart;
-            DgetSourceModel.SourceModel.TypeEnd += DgetSourceModel_TypeEnd;
-            DgetTextFromQQ = GlobalModel.Instance.QQOperation;
+            TypeSourceModel.SourceModel = new TypeSourceModel(View.GetTypeControl(), View as System.Windows.Forms.Form);
+            View.SetSourceModel(TypeSourceModel.SourceModel);
+            TypeSourceModel.SourceModel.TypeStart += SourceModel_TypeStart;
+            TypeSourceModel.SourceModel.TypeEnd += SourceModel_TypeEnd;
+            QQOperation = GlobalModel.Instance.QQOperation;
             InputOperationModel = new InputOperationModel(View.GetTypeHandle());
 
             HotKeyModel = new HotKeyModel(View.GetFormHandle());
@@ -227,7 +227,7 @@ namespace DalneTo.Presenter
 
         #region 键盘漫游处理
 
-        private void _dgetTextFromQQ_AsynCompleted(object sender, TyEventArgs<CommonState> e)
+        private void _qqOperation_AsynCompleted(object sender, TyEventArgs<CommonState> e)
         {
         }
 
@@ -290,7 +290,7 @@ namespace DalneTo.Presenter
             }
         }
 
-        void DgetSourceModel_TypeEnd(TyInfo tyInfo, DateTime dateTime, bool tickOut)
+        void SourceModel_TypeEnd(TyInfo tyInfo, DateTime dateTime, bool tickOut)
         {
             GlobalModel.Instance.Record.TypeDuanCount++;
             TypeData instance = TypeData.Instance;
@@ -474,7 +474,7 @@ namespace DalneTo.Presenter
                     //如果启动了剪切板
                     if (GlobalModel.Instance.Config.IsSub)
                     {
-                        DgetTextFromQQ.SendToClipBoard(sendStr);
+                        QQOperation.SendToClipBoard(sendStr);
                     }
                     else
                     {
@@ -486,7 +486,7 @@ namespace DalneTo.Presenter
                                                                lock (_mutexObject)//同步方法
                                                                {
 
-                                                                   if (DgetTextFromQQ.SendToQQ(sendStr) == 1)
+                                                                   if (QQOperation.SendToQQ(sendStr) == 1)
                                                                    {
                                                                        View.ActiveTypeArea();
                                                                    }
@@ -497,7 +497,7 @@ namespace DalneTo.Presenter
                             {
                                 //发送到剪切板，并置发送标志
                                 instance.SendState = SendState.Limited;
-                                DgetTextFromQQ.SendToClipBoard(sendStr);
+                                QQOperation.SendToClipBoard(sendStr);
                             }
                             else
                             {
@@ -514,7 +514,7 @@ namespace DalneTo.Presenter
             }
         }
 
-        void DgetSourceModel_TypeStart(TyInfo tyInfo, DateTime dateTime, bool tickOut)
+        void SourceModel_TypeStart(TyInfo tyInfo, DateTime dateTime, bool tickOut)
         {
             timer.Enabled = true;
         }
@@ -590,10 +590,10 @@ namespace DalneTo.Presenter
                             return;
                         }
                         MatchService.Reset();
-                        if (DgetTextFromQQ.CommonState != CommonState.Doing)
+                        if (QQOperation.CommonState != CommonState.Doing)
                         {
                             if (View.GetTypeFlag() == 0)
-                                DgetTextFromQQ.GetTextFromQQ();
+                                QQOperation.GetTextFromQQ();
                             else
                                 newview_UICommand(sender, new UIEventArgs<MainFormEnum>() { CommandType = MainFormEnum.ReType });
                         }
@@ -619,7 +619,7 @@ namespace DalneTo.Presenter
                             // ReSharper disable once PossibleInvalidOperationException
                             else if (((int)e01.KeyCode == 69) & (e01.Alt))
                             {
-                                _dgetTextFromQQ.GetTextFromClipboard();
+                                _qqOperation.GetTextFromClipboard();
                             }
                             else if (((int)e01.KeyCode == 76 && e01.Control))
                             {
@@ -672,11 +672,11 @@ namespace DalneTo.Presenter
 
                                     case Keys.F7:
                                         string shareText = TypeData.Instance.TypeInfo.GetShareText();
-                                        DgetTextFromQQ.SendToQQ(shareText);
+                                        QQOperation.SendToQQ(shareText);
                                         break;
 
                                     case Keys.F8:
-                                        DgetTextFromQQ.SendToQQ(TempData.Instance.LastSend);
+                                        QQOperation.SendToQQ(TempData.Instance.LastSend);
                                         break;
 
                                     case Keys.F9:

@@ -54,7 +54,7 @@ namespace DalneTo.View
         /// </summary>
         ISeeVisual GetTypeControl();
 
-        void SetSourceModel(DgetSourceModel sourceModel);
+        void SetSourceModel(TypeSourceModel sourceModel);
 
         void ActiveTypeArea();
 

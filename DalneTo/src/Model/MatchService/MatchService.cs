@@ -25,8 +25,8 @@ namespace DalneTo.Model.MatchService
             this.Matches = new List<MatchRespondEntity>();
             GlobalModel.Instance.ChangeLoginModel -= Instance_ChangeLoginModel;
             GlobalModel.Instance.ChangeLoginModel += Instance_ChangeLoginModel;
-            DgetSourceModel.SourceModel.TypeEnd += DgetSourceModel_TypeEnd;
-            DgetSourceModel.SourceModel.TypeStart += SourceModel_TypeStart;
+            TypeSourceModel.SourceModel.TypeEnd += SourceModel_TypeEnd;
+            TypeSourceModel.SourceModel.TypeStart += SourceModel_TypeStart;
             this.WaitUploadModel = new LocalService.Model.WaitUploadModel();
             this.WaitUploadModel.Init();
         }
@@ -68,7 +68,7 @@ namespace DalneTo.Model.MatchService
         private static readonly object SyncRoot = new object();
         private static readonly object UploadSync = new object();
 
-        void DgetSourceModel_TypeEnd(TyInfo tyInfo, DateTime datetime, bool tickout)
+        void SourceModel_TypeEnd(TyInfo tyInfo, DateTime datetime, bool tickout)
         {
             if (this.CurrentMatch == null)
             {

@@ -19,7 +19,7 @@ namespace DalneTo.Model
     /// <summary>
     /// 群窗口操作：载文、发送成绩
     /// </summary>
-    public class DqqOperation : TyExcute<CommonState>
+    public class QQOperation : TyExcute<CommonState>
     {
         private readonly GetData _getData = new GetData();
 

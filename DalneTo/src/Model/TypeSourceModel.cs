@@ -18,17 +18,17 @@ using DalneTo.Interface;
 
 namespace DalneTo.Model
 {
-    public class DgetSourceModel : ITypeState
+    public class TypeSourceModel : ITypeState
     {
         /// <summary>
         /// 主界面的跟打数据源
         /// </summary>
-        public static DgetSourceModel SourceModel { get; set; }
+        public static TypeSourceModel SourceModel { get; set; }
 
         private static readonly Color WrongBgColor = Color.FromArgb(255, 96, 96);
         private static readonly Color WrongForeColor = Color.White;
 
-        public DgetSourceModel(ISeeVisual seeVisual, Form form)
+        public TypeSourceModel(ISeeVisual seeVisual, Form form)
         {
             SeeVisual = seeVisual;
             Form = form;
