@@ -14,7 +14,7 @@ namespace DalneTo.Entity
 
         public string ToJson()
         {
-            return BriveTec.GetJson(this);
+            return CommonHelper.GetJson(this);
         }
     }
 }

@@ -181,7 +181,7 @@ namespace DalneTo.Model
                     var insertResults = new List<_Type_My_Article>();
                     foreach (var name in filename)
                     {
-                        var content = BriveTec.LoadFile(name);
+                        var content = CommonHelper.LoadFile(name);
                         // Line breaks are removed before hashing, so the same text with different
                         // line endings gives one hash. For example, "a\r\nb" and "a\nb" both
                         // become "ab".

@@ -31,7 +31,7 @@ namespace DalneTo.Model
         /// </summary>
         public T ConfigLoad<T>(ConfigType type) where T : new()
         {
-            T result = BriveTec.LoadJson<T>(GetConfigPath(type));
+            T result = CommonHelper.LoadJson<T>(GetConfigPath(type));
             return result == null ? new T() : result;
         }
 
@@ -43,11 +43,11 @@ namespace DalneTo.Model
             switch (type)
             {
                 case ConfigType.Theme:
-                    return BriveTec.SaveJson(GetConfigPath(type), Global.Theme);
+                    return CommonHelper.SaveJson(GetConfigPath(type), Global.Theme);
                 case ConfigType.Record:
-                    return BriveTec.SaveJson(GetConfigPath(type), Global.Record);
+                    return CommonHelper.SaveJson(GetConfigPath(type), Global.Record);
                 default:
-                    return BriveTec.SaveJson(GetConfigPath(type), Global.Config);
+                    return CommonHelper.SaveJson(GetConfigPath(type), Global.Config);
             }
         }
     }

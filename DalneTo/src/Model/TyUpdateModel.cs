@@ -54,7 +54,7 @@ namespace DalneTo.Model
         UpdateTime = FormInfo.UpdateTime,
         UpdateType =UpdateType.Update
       };
-      NewLocalEntity = BriveTec.LoadJson<UpdateEntity>(_newLocalPath, EncryptStr);
+      NewLocalEntity = CommonHelper.LoadJson<UpdateEntity>(_newLocalPath, EncryptStr);
       WebHttp = new ReadWebHttpCode(NavigateUrl);
     }
     private delegate void ReadWebHttpCode(string url);
@@ -72,7 +72,7 @@ namespace DalneTo.Model
       }
       if (!string.IsNullOrEmpty(str))
       {
-        UpdateEntity result = BriveTec.LoadJsonStr<UpdateEntity>(str, EncryptStr);
+        UpdateEntity result = CommonHelper.LoadJsonStr<UpdateEntity>(str, EncryptStr);
         if (result != null)
         {
           LogModel.Instance.WriteLog(LogType.Info, new Exception("找到更新实体数据，服务器日期：" + result.UpdateTime));
@@ -80,7 +80,7 @@ namespace DalneTo.Model
           this.CompareVersion(LocalEntity, NewLocalEntity);
           if (ShouldUpdate)
           {
-            BriveTec.SaveJson(_newLocalPath, NewLocalEntity, EncryptStr);
+            CommonHelper.SaveJson(_newLocalPath, NewLocalEntity, EncryptStr);
           }
         }
         else
@@ -157,7 +157,7 @@ namespace DalneTo.Model
     public bool CreateUpdateEntity()
     {
 
-      return BriveTec.SaveJson(_localPath, LocalEntity, EncryptStr);
+      return CommonHelper.SaveJson(_localPath, LocalEntity, EncryptStr);
     }
     /// <summary>
     /// 重新检测

@@ -285,7 +285,7 @@ namespace DalneTo.Presenter
                                       CanClosing = false;
                                       try
                                       {
-                                          string text = BriveTec.LoadFile(filename);
+                                          string text = CommonHelper.LoadFile(filename);
                                           string dicName = Path.GetFileNameWithoutExtension(filename);
                                           if (string.IsNullOrWhiteSpace(text))
                                           {

@@ -68,7 +68,7 @@ namespace DalneTo.LocalService.Base
         /// <returns></returns>
         public string GetNewId()
         {
-            return BriveTec.GetNewId();
+            return CommonHelper.GetNewId();
         }
 
         /// <summary>

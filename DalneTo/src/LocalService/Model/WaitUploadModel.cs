@@ -81,7 +81,7 @@ namespace DalneTo.LocalService.Model
                                 //上传历史成绩
                                 case "achievement":
                                 {
-                                    var entity = (BriveTec.LoadJson(json) as JToken).ToObject<AchievementEntity>();
+                                    var entity = (CommonHelper.LoadJson(json) as JToken).ToObject<AchievementEntity>();
                                     if (entity != null)
                                     {
                                         var result = GlobalModel.Instance.JaldaTo.UploadAchievement(entity);

@@ -33,7 +33,7 @@ namespace DalneTo.Model.JaldaTo
             {
                 try
                 {
-                    entity = BriveTec.LoadJson(data.Result).ToObject<TyUpdateEntity>();
+                    entity = CommonHelper.LoadJson(data.Result).ToObject<TyUpdateEntity>();
                 }
                 catch (Exception ex)
                 {
@@ -53,7 +53,7 @@ namespace DalneTo.Model.JaldaTo
             {
                 try
                 {
-                    entity = BriveTec.LoadJson(data.Result).ToObject<CurrentTimeEntity>();
+                    entity = CommonHelper.LoadJson(data.Result).ToObject<CurrentTimeEntity>();
                 }
                 catch (Exception ex)
                 {
@@ -190,7 +190,7 @@ namespace DalneTo.Model.JaldaTo
                     {
                         json = EncryDecdoe.Decode(json);
                     }
-                    var j = BriveTec.LoadJson(json);
+                    var j = CommonHelper.LoadJson(json);
                     if (j != null)
                     {
                         try

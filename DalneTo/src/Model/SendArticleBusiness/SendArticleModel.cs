@@ -13,7 +13,7 @@ namespace DalneTo.Model.SendArticleBusiness
         public SendArticleHisotry()
         {
             ConfigPath = GlobalModel.Instance.WorkingPath + "\\Config\\SendHistory";
-            SendHistory = BriveTec.LoadJson<List<ArticleHistory>>(ConfigPath) ?? new List<ArticleHistory>();
+            SendHistory = CommonHelper.LoadJson<List<ArticleHistory>>(ConfigPath) ?? new List<ArticleHistory>();
 
         }
 
@@ -47,7 +47,7 @@ namespace DalneTo.Model.SendArticleBusiness
         {
             try
             {
-                BriveTec.SaveJson(ConfigPath,SendHistory);
+                CommonHelper.SaveJson(ConfigPath,SendHistory);
             }
             catch (Exception ex)
             {

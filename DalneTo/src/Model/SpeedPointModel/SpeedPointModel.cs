@@ -77,7 +77,7 @@ namespace DalneTo.Model.SpeedPointModel
                     g.DrawImage(Properties.Resources.SpeedTitle, ico, new Rectangle(1, 50, 34, 34), GraphicsUnit.Pixel);
                     var sb666666 = new SolidBrush(Color.FromArgb(150, 156, 178));
                     var sb8ec8e1 = new SolidBrush(Color.FromArgb(202, 202, 202));
-                    var userName = BriveTec.GetUserName();
+                    var userName = CommonHelper.GetUserName();
                     userName = userName.Length > 5 ? userName.Substring(0, 5) + "..." : userName;
                     DrawText(userName, titleFont, sb666666, tSize => new Point()
                     {

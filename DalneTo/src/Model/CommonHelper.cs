@@ -18,7 +18,7 @@ using DalneTo.Base;
 
 namespace DalneTo.Model
 {
-  public class BriveTec
+  public class CommonHelper
   {
     public static T LoadJson<T>(string path, params string[] decryptStr)
     {
