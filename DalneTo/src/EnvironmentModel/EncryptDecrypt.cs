@@ -33,8 +33,7 @@ namespace DalneTo.EnvironmentModel
         private static byte[] MakeMD5(byte[] key)
         {
             MD5CryptoServiceProvider hashmd5 = new MD5CryptoServiceProvider();
-            byte[] keyHash = key;
-            return hashmd5.ComputeHash(keyHash);
+            return hashmd5.ComputeHash(key);
         }
 
        /// <summary>

@@ -138,12 +138,9 @@ namespace DalneTo.Model
             {
                 Scroe = new ScroeInfo();
             }
-            double? scroe;
             if (PerSpeed == null || PerJj == null || PerJz == null)
                 return;
-            scroe = 0;
-            scroe = (1 - PerHgPer) * (1 - PerCzPer) * PerJz / 100 * PerSpeed;
-            Scroe.Scroe = scroe;
+            Scroe.Scroe = (1 - PerHgPer) * (1 - PerCzPer) * PerJz / 100 * PerSpeed;
 
         }
     }

@@ -51,12 +51,11 @@ namespace DalneTo.Model
       T result = default(T);
       try
       {
-        string str2 = str;
         if (decryptStr != null && decryptStr.Length > 0)
         {
-          str2 = EnvironmentModel.EncryptDecrypt.Decrypt(str2, decryptStr[0], Encoding.UTF8);
+          str = EnvironmentModel.EncryptDecrypt.Decrypt(str, decryptStr[0], Encoding.UTF8);
         }
-        StringReader sre = new StringReader(str2);
+        StringReader sre = new StringReader(str);
         result = (T)new JsonSerializer().Deserialize(new JsonTextReader(sre), typeof(T));
       }
       catch (Exception ex)

@@ -17,7 +17,6 @@ namespace DalneTo.Model
             New=new InputNewOpr();
             Normal=new InputNormalOpr();
             var version = Environment.OSVersion;
-            var platform = version.Platform;
             var mayor = version.Version.Major;
             var minor = version.Version.Minor;
             // Windows 8 reports version 6.2, so the test passes for any major above 6, or for

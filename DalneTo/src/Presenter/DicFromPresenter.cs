@@ -73,8 +73,7 @@ namespace DalneTo.Presenter
         }
         public override void PresenterInit()
         {
-            var m = MainInitModel.Instance.SqliteModel;
-            BLLDicList = m.DicList;
+            BLLDicList = MainInitModel.Instance.SqliteModel.DicList;
             if (MainInitModel.Instance.CommonState != CommonState.Completed)
             {
                 MainInitModel.Instance.AsynCompleted += (sender, args) =>
@@ -344,7 +343,7 @@ namespace DalneTo.Presenter
                                           DalDicList.Add(dic);
                                           CreateDicTable(dic.dbName);
                                           View.ShowWorkMsg("数据表创建成功，正在添加数据库...");
-                                          DicDbHelper.ExecuteSqlTran(ls.Select(tblDic => DalDicItem.GetTranObj(tblDic, dic.dbName)).Select(keys => new SqlTranClass() { CmdText = keys[0].ToString(), Parameters = keys[1] as SQLiteParameter[] }).ToList());
+                                          DicDbHelper.ExecuteSqlTran(ls.Select(tblDic => DalDicItem.GetTranObj(tblDic, dic.dbName)).Select(tranObj => new SqlTranClass() { CmdText = tranObj[0].ToString(), Parameters = tranObj[1] as SQLiteParameter[] }).ToList());
                                           View.ShowWorkMsg("数据库创建完成，正在生成索引...");
 
                                           CreateIndex(dic.dbName);
@@ -393,8 +392,8 @@ namespace DalneTo.Presenter
                 string cmdText = @"create index " + name + "_word_index on " + name +
                                  "(word)";
                 //检查索引是否已经创建
-                var oo = DicDbHelper.GetSingle("select * from sqlite_master where type='index' and name=@name", new SQLiteParameter("@name", name + "_word_index"));
-                if (oo == null)
+                var index = DicDbHelper.GetSingle("select * from sqlite_master where type='index' and name=@name", new SQLiteParameter("@name", name + "_word_index"));
+                if (index == null)
                 {
                     using (SQLiteCommand cmd = DicDbHelper.CreateCommand(cmdText))
                     {

@@ -271,9 +271,9 @@ namespace DalneTo.Presenter
             {
                 if (TypeData.Instance.TypeState == TypeState.Typing)
                 {
-                    DateTime tempe = DateTime.Now;
-                    TimeModel.Instance.EndTime.Add(tempe);
-                    if (TimeModel.Instance.Compute(tempe))
+                    DateTime pauseTime = DateTime.Now;
+                    TimeModel.Instance.EndTime.Add(pauseTime);
+                    if (TimeModel.Instance.Compute(pauseTime))
                     {
                         timer.Stop();
                     }
@@ -304,8 +304,6 @@ namespace DalneTo.Presenter
                 return;
             }
             var secondsCount = TimeModel.Instance.Times;
-            // ReSharper disable once UnusedVariable
-            var realSecondsCount = instance.TotalUseTime.TotalSeconds;
             int truelyTypeWords = instance.TypeText.Length - instance.ErrorWords.Count * 5;
             if (truelyTypeWords > 0)
             {
@@ -452,17 +450,17 @@ namespace DalneTo.Presenter
 
                     if (GlobalModel.Instance.Config.KeyBoardHook)
                     {
-                        string copyRight = "键盘追踪功能已开启";
+                        string hookLog = "键盘追踪功能已开启";
                         if (KeyBoardHookModel.hKeyboardHook == 1)
                         {
-                            copyRight += "，并且已成功获取键盘数据，该项成绩为：" + "\n" + sendStr;
+                            hookLog += "，并且已成功获取键盘数据，该项成绩为：" + "\n" + sendStr;
                         }
                         else
                         {
-                            copyRight += "，但是未获取到键盘数据！";
+                            hookLog += "，但是未获取到键盘数据！";
                         }
                         LogModel.Instance.WriteFlag();
-                        LogModel.Instance.WriteNormalText(copyRight);
+                        LogModel.Instance.WriteNormalText(hookLog);
                         LogModel.Instance.WriteFlag();
                     }
 
@@ -522,8 +520,7 @@ namespace DalneTo.Presenter
         void SendTextView_UICommand(object sender, UIEventArgs<SendTextEnum> e)
         {
 
-            var commandType = e.CommandType;
-            switch (commandType)
+            switch (e.CommandType)
             {
                 case SendTextEnum.StopSendText:
                     WindowState = WindowState.Normal;
@@ -553,8 +550,7 @@ namespace DalneTo.Presenter
         {
             try
             {
-                MainFormEnum commandType = e.CommandType;
-                switch (commandType)
+                switch (e.CommandType)
                 {
                     case MainFormEnum.ReType:
                         if (MatchService.CurrentMatch != null && MatchService.CurrentMatch.Method == CompetitionMode.Once)
@@ -602,35 +598,35 @@ namespace DalneTo.Presenter
                     case MainFormEnum.ShortKey:
                         if (e.ArgsCount == 2)
                         {
-                            System.Windows.Forms.KeyEventArgs e01 = e.CommandArgs[1] as System.Windows.Forms.KeyEventArgs;
+                            System.Windows.Forms.KeyEventArgs keyArgs = e.CommandArgs[1] as System.Windows.Forms.KeyEventArgs;
                             var keys = (Keys)e.CommandArgs[0];
                             // ReSharper disable once PossibleInvalidOperationException
-                            if (((int)e01.KeyCode == 78) & (e01.Control))
+                            if ((keyArgs.KeyCode == Keys.N) & (keyArgs.Control))
                             {
                                 if (GlobalModel.Instance.TyArticleModel != null)
                                     GlobalModel.Instance.TyArticleModel.Next();
                             }
                             // ReSharper disable once PossibleInvalidOperationException
-                            else if (((int)e01.KeyCode == 80) & (e01.Control))
+                            else if ((keyArgs.KeyCode == Keys.P) & (keyArgs.Control))
                             {
                                 if (GlobalModel.Instance.TyArticleModel != null)
                                     GlobalModel.Instance.TyArticleModel.Pre();
                             }
                             // ReSharper disable once PossibleInvalidOperationException
-                            else if (((int)e01.KeyCode == 69) & (e01.Alt))
+                            else if ((keyArgs.KeyCode == Keys.E) & (keyArgs.Alt))
                             {
                                 _qqOperation.GetTextFromClipboard();
                             }
-                            else if (((int)e01.KeyCode == 76 && e01.Control))
+                            else if ((keyArgs.KeyCode == Keys.L && keyArgs.Control))
                             {
                                 TypeData.Instance.OutOrder();
                             }
                             // ReSharper disable once PossibleInvalidOperationException
-                            else if (((int)e01.KeyCode == 67 && e01.Control))
+                            else if ((keyArgs.KeyCode == Keys.C && keyArgs.Control))
                             {
                                 Clipboard.SetText(View.GetSelText());
                             }
-                            else if (((int)e01.KeyCode == 70 && e01.Control))
+                            else if ((keyArgs.KeyCode == Keys.F && keyArgs.Control))
                             {
                                 View.ShowCurrentCode();
                             }
@@ -700,15 +696,13 @@ namespace DalneTo.Presenter
                         break;
 
                     case MainFormEnum.CommonWord:
-                        string word = Resources.DefaultSingleWords;
                         // ReSharper disable once UseStringInterpolation
                         if (e.ArgsCount == 1)
                         {
                             int length = (int)e.CommandArgs[0];
-                            string t = word.Substring(0, length);
                             TypeInfoArgs args = new TypeInfoArgs()
                                                 {
-                                                    Aritle = t,
+                                                    Aritle = Resources.DefaultSingleWords.Substring(0, length),
                                                     Title = "常用单字前" + length + "字",
                                                     Id = "1224"
                                                 };
@@ -729,9 +723,9 @@ namespace DalneTo.Presenter
             {
                 View.ShowMessage(e.ErrMsg);
             }
-            var user = View;
-            if (user != null && user.SendTextView != null)
-                user.SendTextView.SetState(e.State);
+            var view = View;
+            if (view != null && view.SendTextView != null)
+                view.SendTextView.SetState(e.State);
             if (e.State == ArticleSendEnum.Doing)
             {
                 WindowState = WindowState.SendText;

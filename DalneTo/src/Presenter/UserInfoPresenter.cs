@@ -77,10 +77,10 @@ namespace DalneTo.Presenter
 
         public override void PresenterInit()
         {
-            ILoginModel<LoginEntity> m = GlobalModel.Instance.CurrentLoginModel;
-            if (m != null && m.State == CommonState.Success)
+            ILoginModel<LoginEntity> loginModel = GlobalModel.Instance.CurrentLoginModel;
+            if (loginModel != null && loginModel.State == CommonState.Success)
             {
-                View.SetUserEntity(m.GetRepondEntity().Result);
+                View.SetUserEntity(loginModel.GetRepondEntity().Result);
                 UserInfoModel.Asyn();
             }
         }
@@ -101,8 +101,7 @@ namespace DalneTo.Presenter
         {
             try
             {
-                UserInfoEnum type = e.CommandType;
-                switch (type)
+                switch (e.CommandType)
                 {
                     case UserInfoEnum.Logout:
                         GlobalModel.Instance.CurrentLoginModel = null;
@@ -172,11 +171,11 @@ namespace DalneTo.Presenter
             View.SetState(CommonState.Completed);
             if (e.Exception == null)
             {
-                ILoginModel<LoginEntity> m = GlobalModel.Instance.CurrentLoginModel;
-                if (m != null && m.State == CommonState.Success && CurrentModifyEntity != null)
+                ILoginModel<LoginEntity> loginModel = GlobalModel.Instance.CurrentLoginModel;
+                if (loginModel != null && loginModel.State == CommonState.Success && CurrentModifyEntity != null)
                 {
-                    m.SetDisplayName(CurrentModifyEntity.DisplayName);
-                    View.SetUserEntity(m.GetRepondEntity().Result);
+                    loginModel.SetDisplayName(CurrentModifyEntity.DisplayName);
+                    View.SetUserEntity(loginModel.GetRepondEntity().Result);
                 }
                 if (CurrentModifyEntity != null)
                 {

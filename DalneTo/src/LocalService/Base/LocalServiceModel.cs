@@ -90,11 +90,11 @@ namespace DalneTo.LocalService.Base
         private void Init()
         {
             this.LocalService.CreateDatabase();
-            foreach (var _ in (from table in Tables
+            foreach (var missingTable in (from table in Tables
                                where this.LocalService.CheckTableExist(table.Key) == 0
                                select table))
             {
-                CreateTabel(_.Key, _.Value);
+                CreateTabel(missingTable.Key, missingTable.Value);
             }
             //赛事匹配
             UserMatchModel = new DalneTo.LocalService.Model.UserMatchModel(this);
@@ -132,7 +132,7 @@ namespace DalneTo.LocalService.Base
             {
                 if (respondEntity != null)
                 {
-                    var upload = new LoginHistoryEntity()
+                    var history = new LoginHistoryEntity()
                                      {
                                          Id = LocalService.GetNewId(),
                                          Qid = respondEntity.Result.Qid,
@@ -153,19 +153,19 @@ namespace DalneTo.LocalService.Base
                                                           new SQLiteParameter("@MachineKey", Data.FormInfo.MachineKey));
                         if (item == null)
                         {
-                            upload.UserName = userName;
-                            upload.Password = loginEntity.Md5Password;
-                            upload.Add();
-                            return upload;
+                            history.UserName = userName;
+                            history.Password = loginEntity.Md5Password;
+                            history.Add();
+                            return history;
                         }
                         else
                         {
-                            upload.GetModel(item.ToString());
-                            upload.Password = loginEntity.Md5Password;
-                            upload.SavePassword = savePwd ? 1 : 0;
-                            upload.LoginTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-                            upload.Update();
-                            return upload;
+                            history.GetModel(item.ToString());
+                            history.Password = loginEntity.Md5Password;
+                            history.SavePassword = savePwd ? 1 : 0;
+                            history.LoginTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                            history.Update();
+                            return history;
                         }  
                     }                    
                 }

@@ -111,11 +111,11 @@ namespace DalneTo.LocalService.Model
                     var ds = Service.LocalService.Query(String.Format("select * from tblUserMatch where UserId='{0}' And MId='{1}'", EscapeSql(userId), EscapeSql(match.Mid)));
                     if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                     {
-                        DataRowCollection row = ds.Tables[0].Rows;
+                        DataRowCollection rows = ds.Tables[0].Rows;
                         var ignore = match.Matched ? 1 : 0;
                         lock (ListSync)
                         {
-                            var ids = from n in row.Cast<DataRow>()
+                            var ids = from n in rows.Cast<DataRow>()
                                       select n["Id"].ToString();
                             foreach (var id in ids)
                             {
@@ -165,10 +165,10 @@ namespace DalneTo.LocalService.Model
         {
             lock (ListSync)
             {
-                var temp = this.UserMatchEntities.Find(o => o.UserId == uid && o.MId == mid);
-                if (temp != null)
+                var userMatch = this.UserMatchEntities.Find(o => o.UserId == uid && o.MId == mid);
+                if (userMatch != null)
                 {
-                    return temp.Ignore == 1;
+                    return userMatch.Ignore == 1;
                 }
             }
             return false;

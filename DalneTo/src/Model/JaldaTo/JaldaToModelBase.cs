@@ -180,7 +180,6 @@ namespace DalneTo.Model.JaldaTo
             T respond = default(T);
             var data = PostWebRequest(url, msg, Encoding.UTF8);
             TyException exception = data.Exception;
-            CommonResult<T> result;
             if (exception == null)
             {
                 try
@@ -218,8 +217,7 @@ namespace DalneTo.Model.JaldaTo
                 r.Code = EnumRespondType.ServiceError;
                 respond = r;
             }
-            result = new CommonResult<T>(respond, exception);
-            return result;
+            return new CommonResult<T>(respond, exception);
         }
     }
 }

@@ -22,15 +22,14 @@ namespace DalneTo.Model.JaldaTo
                 var buffer = new byte[(source.Length / 2)];
                 for (var index = 0; index < (source.Length / 2); ++index)
                 {
-                    var num2 = Convert.ToInt32(source.Substring(index * 2, 2), 0x10);
-                    buffer[index] = (byte)num2;
+                    buffer[index] = (byte)Convert.ToInt32(source.Substring(index * 2, 2), 0x10);
                 }
                 provider.Key = Encoding.ASCII.GetBytes(Key);
                 provider.IV = Encoding.ASCII.GetBytes(Key);
                 var stream = new MemoryStream();
-                var stream2 = new CryptoStream(stream, provider.CreateDecryptor(), CryptoStreamMode.Write);
-                stream2.Write(buffer, 0, buffer.Length);
-                stream2.FlushFinalBlock();
+                var cryptoStream = new CryptoStream(stream, provider.CreateDecryptor(), CryptoStreamMode.Write);
+                cryptoStream.Write(buffer, 0, buffer.Length);
+                cryptoStream.FlushFinalBlock();
                 return Encoding.UTF8.GetString(stream.ToArray());
             }
             catch (Exception)
@@ -43,14 +42,14 @@ namespace DalneTo.Model.JaldaTo
         {
             try
             {
-                var list = new DESCryptoServiceProvider();
+                var provider = new DESCryptoServiceProvider();
                 var bytes = Encoding.GetEncoding("UTF-8").GetBytes(source);
-                list.Key = Encoding.ASCII.GetBytes(Key);
-                list.IV = Encoding.ASCII.GetBytes(Key);
+                provider.Key = Encoding.ASCII.GetBytes(Key);
+                provider.IV = Encoding.ASCII.GetBytes(Key);
                 var stream = new MemoryStream();
-                var stream2 = new CryptoStream(stream, list.CreateEncryptor(), CryptoStreamMode.Write);
-                stream2.Write(bytes, 0, bytes.Length);
-                stream2.FlushFinalBlock();
+                var cryptoStream = new CryptoStream(stream, provider.CreateEncryptor(), CryptoStreamMode.Write);
+                cryptoStream.Write(bytes, 0, bytes.Length);
+                cryptoStream.FlushFinalBlock();
                 var builder = new StringBuilder();
                 foreach (var num in stream.ToArray())
                 {

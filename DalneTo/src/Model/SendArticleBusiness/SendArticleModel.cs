@@ -237,15 +237,9 @@ namespace DalneTo.Model.SendArticleBusiness
 
         private string GetSingleText(int start, int count)
         {
-            var result = string.Empty;
-
             var count1 = count + start <= ArticleAll.Length ? count : ArticleAll.Length - start;
 
-            result = ArticleAll.Substring(start, count1);
-
-
-
-            return result;
+            return ArticleAll.Substring(start, count1);
         }
     }
 
@@ -355,8 +349,7 @@ namespace DalneTo.Model.SendArticleBusiness
                 sb.Append(ArticleAll[t]);
             }
 
-            var result = sb.ToString();
-            return result;
+            return sb.ToString();
         }
 
         private int GetSingleTextCount(_Type_ArticleSingle_Info config)

@@ -32,8 +32,7 @@ namespace DalneTo.Model.TimeService
                         if (Client != null)
                         {
                             Client.Connect();
-                            var now2 = DateTime.Now;
-                            if (Math.Abs((Client.ReceiveTimestamp - now2).TotalSeconds) > 30)
+                            if (Math.Abs((Client.ReceiveTimestamp - DateTime.Now).TotalSeconds) > 30)
                             {
                                 SetLocalTime();
                             }
