@@ -52,7 +52,7 @@ namespace DalneTo.Model.SpeedPointModel
                 var titleFont = new Font("微软雅黑", 12f);
                 var normalFont = new Font("微软雅黑", 8f);
                 var normalFont2 = new Font("微软雅黑", 9f);
-                var brush8EC8E1 = new SolidBrush(Color.FromArgb(159, 159, 159));
+                var valueBrush = new SolidBrush(Color.FromArgb(159, 159, 159));
                 var now = DateTime.Now.ToString("yyyy-MM-dd");
                 using (var g = Graphics.FromImage(bmp))
                 {
@@ -75,11 +75,11 @@ namespace DalneTo.Model.SpeedPointModel
                         g.DrawImage(Properties.Resources.SpeedTitle, new Rectangle(ico.X + 7, ico.Y + 6, 20, 21), new Rectangle(67, 57, 20, 21), GraphicsUnit.Pixel);
                     }
                     g.DrawImage(Properties.Resources.SpeedTitle, ico, new Rectangle(1, 50, 34, 34), GraphicsUnit.Pixel);
-                    var sb666666 = new SolidBrush(Color.FromArgb(150, 156, 178));
-                    var sb8ec8e1 = new SolidBrush(Color.FromArgb(202, 202, 202));
+                    var titleBrush = new SolidBrush(Color.FromArgb(150, 156, 178));
+                    var labelBrush = new SolidBrush(Color.FromArgb(202, 202, 202));
                     var userName = CommonHelper.GetUserName();
                     userName = userName.Length > 5 ? userName.Substring(0, 5) + "..." : userName;
-                    DrawText(userName, titleFont, sb666666, tSize => new Point()
+                    DrawText(userName, titleFont, titleBrush, tSize => new Point()
                     {
                         X = 46,
                         Y = (int)(y + 25 - tSize.Height / 2)
@@ -91,7 +91,7 @@ namespace DalneTo.Model.SpeedPointModel
                         title = title.Substring(0, 10) + "...";
                     }
                     var article = ToolModel.Instance.GetArticleCount(TypeData.Instance.TypeInfo.Text.Length);
-                    DrawText("《" + title + "》  " + article + "字 " + TypeData.Instance.TypeInfo.HashCode, normalFont2, sb666666, tSize => new Point()
+                    DrawText("《" + title + "》  " + article + "字 " + TypeData.Instance.TypeInfo.HashCode, normalFont2, titleBrush, tSize => new Point()
                        {
                            X = 105,
                            Y = (int)(y + 25 - tSize.Height / 2)
@@ -103,34 +103,34 @@ namespace DalneTo.Model.SpeedPointModel
                         DrawOne(y, bmp.Width, g);
                         var titleSize = TextRenderer.MeasureText(text, titleFont);
 
-                        g.DrawString(text, titleFont, sb666666, 46, y + 25 - titleSize.Height / 2 - 1);
+                        g.DrawString(text, titleFont, titleBrush, 46, y + 25 - titleSize.Height / 2 - 1);
                         g.DrawImage(Properties.Resources.SpeedTitle, new Rectangle(20, y + 17, 14, 15), new Rectangle(44, 60, 14, 15), GraphicsUnit.Pixel); //微标
                         var jtY = 11 + y;
                         //速度
                         var jtX = 105;
-                        g.DrawString("速度", normalFont, sb8ec8e1, 106, jtY);
-                        DrawText(item.Speed.ToString("0.00"), normalFont2, brush8EC8E1, tSize => new Point()
+                        g.DrawString("速度", normalFont, labelBrush, 106, jtY);
+                        DrawText(item.Speed.ToString("0.00"), normalFont2, valueBrush, tSize => new Point()
                         {
                             X = (int)(jtX + 20 - (tSize.Width) / 2),
                             Y = jtY + 12
                         }, g);
                         //击键
-                        g.DrawString("击键", normalFont, sb8ec8e1, 156, jtY);
-                        DrawText(item.Jj.ToString("0.00"), normalFont2, brush8EC8E1, tSize => new Point()
+                        g.DrawString("击键", normalFont, labelBrush, 156, jtY);
+                        DrawText(item.Jj.ToString("0.00"), normalFont2, valueBrush, tSize => new Point()
                         {
                             X = (int)(jtX + 70 - (tSize.Width) / 2),
                             Y = jtY + 12
                         }, g);
                         //码长
-                        g.DrawString("码长", normalFont, sb8ec8e1, 210, jtY);
-                        DrawText(item.Mc.ToString("0.00"), normalFont2, brush8EC8E1, tSize => new Point()
+                        g.DrawString("码长", normalFont, labelBrush, 210, jtY);
+                        DrawText(item.Mc.ToString("0.00"), normalFont2, valueBrush, tSize => new Point()
                         {
                             X = (int)(jtX + 124 - (tSize.Width) / 2),
                             Y = jtY + 12
                         }, g);
                         //字数
-                        g.DrawString("字数", normalFont, sb8ec8e1, 262, jtY);
-                        DrawText(item.Text.Length.ToString(), normalFont2, brush8EC8E1, tSize => new Point()
+                        g.DrawString("字数", normalFont, labelBrush, 262, jtY);
+                        DrawText(item.Text.Length.ToString(), normalFont2, valueBrush, tSize => new Point()
                         {
                             X = (int)(jtX + 176 - (tSize.Width) / 2),
                             Y = jtY + 12
@@ -138,12 +138,12 @@ namespace DalneTo.Model.SpeedPointModel
                     }
                     y += 50;
                     DrawOne(y, bmp.Width, g);
-                    DrawText("speedtype.example", normalFont2, brush8EC8E1, tSize => new Point()
+                    DrawText("speedtype.example", normalFont2, valueBrush, tSize => new Point()
                     {
                         Y = (int)(y + 25 - tSize.Height / 2),
                         X = 20
                     }, g);
-                    DrawText(FormInfo.FormTitleAndVersion + " " + FormInfo.LittleVersion, normalFont2, brush8EC8E1, tSize => new Point()
+                    DrawText(FormInfo.FormTitleAndVersion + " " + FormInfo.LittleVersion, normalFont2, valueBrush, tSize => new Point()
                     {
                         Y = (int)(y + 25 - tSize.Height / 2),
                         X = (int)(bmp.Width - tSize.Width - 15)
@@ -154,11 +154,11 @@ namespace DalneTo.Model.SpeedPointModel
         }
         private void DrawOne(int y, int width, Graphics g)
         {
-            using (var backBmp = new System.Drawing.Drawing2D.LinearGradientBrush(new Point(0, y), new Point(0, y + 50), Color.White, Color.FromArgb(248, 247, 245)))
-            using (var penBmp = new Pen(Color.FromArgb(229, 229, 228)))
+            using (var backBrush = new System.Drawing.Drawing2D.LinearGradientBrush(new Point(0, y), new Point(0, y + 50), Color.White, Color.FromArgb(248, 247, 245)))
+            using (var linePen = new Pen(Color.FromArgb(229, 229, 228)))
             {
-                g.FillRectangle(backBmp, 0, y, width, 50);
-                g.DrawLine(penBmp, 0, y + 50 - 1, width, y + 50 - 1);
+                g.FillRectangle(backBrush, 0, y, width, 50);
+                g.DrawLine(linePen, 0, y + 50 - 1, width, y + 50 - 1);
             }
         }
         private void DrawText(string text, Font font, SolidBrush sb, Func<SizeF, Point> pos, Graphics g)
