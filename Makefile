@@ -11,11 +11,11 @@ deps:
 
 stubs:
 	$(MAKE) -C stubs/chat
-	cp stubs/chat/bin/libuser32.so 001_CalnoBex/bin/Debug/net48/
+	cp stubs/chat/bin/libuser32.so CalnoBex/bin/Debug/net48/
 	cp stubs/chat/bin/libuser32.so tests/bin/Debug/net48/
 
 build:
-	dotnet build 001_CalnoBex/CalnoBex.csproj
+	dotnet build CalnoBex/CalnoBex.csproj
 	dotnet build tests/Tests.csproj
 	$(MAKE) stubs
 
@@ -26,4 +26,4 @@ test: deps build
 	test -s tests/bin/Debug/net48/results.xml
 
 start: build
-	cd 001_CalnoBex/bin/Debug/net48 && $(RUN) mono CalnoBex.exe
+	cd CalnoBex/bin/Debug/net48 && $(RUN) mono CalnoBex.exe
