@@ -2,7 +2,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
-using CalnoBex.LordeTix;
+using CalnoBex.Controls;
 using Xunit;
 
 namespace Tests

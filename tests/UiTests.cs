@@ -8,7 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using CalnoBex.Forms;
 using CalnoBex.Forms.SettingPanels;
-using CalnoBex.LordeTix;
+using CalnoBex.Controls;
 using DalneTo.Base;
 using DalneTo.Data;
 using DalneTo.EnvironmentModel;

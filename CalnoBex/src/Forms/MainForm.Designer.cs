@@ -17,13 +17,13 @@ namespace CalnoBex.Forms
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
-            this.rightMenu = new CalnoBex.LordeTix.RightMenu();
-            this.splitPanel = new CalnoBex.LordeTix.SplitPanel();
-            this.seeText = new CalnoBex.LordeTix.SeeRichTextBox();
+            this.rightMenu = new CalnoBex.Controls.RightMenu();
+            this.splitPanel = new CalnoBex.Controls.SplitPanel();
+            this.seeText = new CalnoBex.Controls.SeeRichTextBox();
             this.tbxInput = new System.Windows.Forms.TextBox();
-            this.sendTextControl = new CalnoBex.LordeTix.SendTextControl();
-            this.typeProgress = new CalnoBex.LordeTix.TypeProgress();
-            this.goalControl = new CalnoBex.LordeTix.GoalControl();
+            this.sendTextControl = new CalnoBex.Controls.SendTextControl();
+            this.typeProgress = new CalnoBex.Controls.TypeProgress();
+            this.goalControl = new CalnoBex.Controls.GoalControl();
             this.panelTop = new System.Windows.Forms.Panel();
             this.lblTitle = new System.Windows.Forms.Label();
             this.lblTop = new System.Windows.Forms.Label();
@@ -156,13 +156,13 @@ namespace CalnoBex.Forms
             this.ResumeLayout(false);
         }
 
-        private CalnoBex.LordeTix.RightMenu rightMenu;
-        private CalnoBex.LordeTix.SplitPanel splitPanel;
-        private CalnoBex.LordeTix.SeeRichTextBox seeText;
+        private CalnoBex.Controls.RightMenu rightMenu;
+        private CalnoBex.Controls.SplitPanel splitPanel;
+        private CalnoBex.Controls.SeeRichTextBox seeText;
         private System.Windows.Forms.TextBox tbxInput;
-        private CalnoBex.LordeTix.SendTextControl sendTextControl;
-        private CalnoBex.LordeTix.TypeProgress typeProgress;
-        private CalnoBex.LordeTix.GoalControl goalControl;
+        private CalnoBex.Controls.SendTextControl sendTextControl;
+        private CalnoBex.Controls.TypeProgress typeProgress;
+        private CalnoBex.Controls.GoalControl goalControl;
         private System.Windows.Forms.Panel panelTop;
         private System.Windows.Forms.Label lblTitle;
         private System.Windows.Forms.Label lblTop;

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using CalnoBex.LordeTix;
+using CalnoBex.Controls;
 using DalneTo.Data;
 using DalneTo.Extension;
 using DalneTo.Interface;

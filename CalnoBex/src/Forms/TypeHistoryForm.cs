@@ -4,7 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using CalnoBex.LordeTix;
+using CalnoBex.Controls;
 using DalneTo.Model;
 using DalneTo.Data;
 using DalneTo.Extension;

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using CalnoBex.LordeTix;
+using CalnoBex.Controls;
 using DalneTo;
 using DalneTo.Data;
 using DalneTo.Presenter;

@@ -35,8 +35,8 @@ namespace CalnoBex.Forms.ScoreFormPanel
             this.Hg = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.lblState = new System.Windows.Forms.Label();
             this.tbxText = new System.Windows.Forms.RichTextBox();
-            this.btnShare = new CalnoBex.LordeTix.MMButtonWin8();
-            this.btnCopy = new CalnoBex.LordeTix.MMButtonWin8();
+            this.btnShare = new CalnoBex.Controls.MMButtonWin8();
+            this.btnCopy = new CalnoBex.Controls.MMButtonWin8();
             ((System.ComponentModel.ISupportInitialize)(this.dgvAll)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridScore)).BeginInit();
             this.SuspendLayout();
@@ -306,7 +306,7 @@ namespace CalnoBex.Forms.ScoreFormPanel
         private System.Windows.Forms.DataGridViewTextBoxColumn Jj;
         private System.Windows.Forms.DataGridViewTextBoxColumn Mc;
         private System.Windows.Forms.DataGridViewTextBoxColumn Hg;
-        private CalnoBex.LordeTix.MMButtonWin8 btnShare;
-        private CalnoBex.LordeTix.MMButtonWin8 btnCopy;
+        private CalnoBex.Controls.MMButtonWin8 btnShare;
+        private CalnoBex.Controls.MMButtonWin8 btnCopy;
     }
 }

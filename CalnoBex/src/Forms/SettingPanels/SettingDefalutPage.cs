@@ -23,7 +23,7 @@ namespace CalnoBex.Forms.SettingPanels
         private bool _debugModelShown;
 
         private System.ComponentModel.IContainer components = null;
-        private CalnoBex.LordeTix.MMButtonWin8 btnSaveDefault;
+        private CalnoBex.Controls.MMButtonWin8 btnSaveDefault;
         private System.Windows.Forms.CheckBox chkF5Global;
         private System.Windows.Forms.Label label15;
         private System.Windows.Forms.CheckBox chkF4Global;
@@ -231,7 +231,7 @@ namespace CalnoBex.Forms.SettingPanels
             this.cbxHook = new System.Windows.Forms.CheckBox();
             this.lblHookInfo = new System.Windows.Forms.Label();
             this.cbxDebugMode = new System.Windows.Forms.CheckBox();
-            this.btnSaveDefault = new CalnoBex.LordeTix.MMButtonWin8();
+            this.btnSaveDefault = new CalnoBex.Controls.MMButtonWin8();
             this.cbxAutoGetMatch = new System.Windows.Forms.CheckBox();
             this.cbxImmediateSpeed = new System.Windows.Forms.CheckBox();
             this.SuspendLayout();

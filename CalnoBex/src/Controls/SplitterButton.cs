@@ -2,7 +2,7 @@ using System.Drawing;
 using DalneTo.Base;
 using DalneTo.Data;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     public class SplitterButton
     {

@@ -1,4 +1,4 @@
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     partial class MMTurnPage
     {
@@ -28,9 +28,9 @@ namespace CalnoBex.LordeTix
         /// </summary>
         private void InitializeComponent()
         {
-            this.panelEx1 = new CalnoBex.LordeTix.PanelEx();
-            this.btnNext = new CalnoBex.LordeTix.MMButtonWin8();
-            this.btnPre = new CalnoBex.LordeTix.MMButtonWin8();
+            this.panelEx1 = new CalnoBex.Controls.PanelEx();
+            this.btnNext = new CalnoBex.Controls.MMButtonWin8();
+            this.btnPre = new CalnoBex.Controls.MMButtonWin8();
             this.SuspendLayout();
             // 
             // panelEx1
@@ -102,6 +102,6 @@ namespace CalnoBex.LordeTix
 
         private MMButtonWin8 btnPre;
         private MMButtonWin8 btnNext;
-        private CalnoBex.LordeTix.PanelEx panelEx1;
+        private CalnoBex.Controls.PanelEx panelEx1;
     }
 }

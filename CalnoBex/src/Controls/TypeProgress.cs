@@ -17,7 +17,7 @@ using DalneTo.Base;
 using DalneTo.Data;
 using DalneTo.Model;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     public partial class TypeProgress : UserControl
     {

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     public partial class GoalControl
     {

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     /// <summary>
     /// 在宿主控件上自绘的按钮，按添加顺序连成一串

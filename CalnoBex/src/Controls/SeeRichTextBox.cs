@@ -6,7 +6,7 @@ using DalneTo.Interface;
 using DalneTo.Model;
 using DalneTo.Model.DicManage;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     /// <summary>
     /// 跟打区：在 RichTextBox 上着色、滚动；开启编码提示时，页面加载完成后改由 WebBrowserVisual 显示

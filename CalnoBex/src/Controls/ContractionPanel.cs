@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DalneTo.Base;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     public sealed class ContractionPanel : SplitContainer
     {

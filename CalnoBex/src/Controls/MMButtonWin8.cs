@@ -12,7 +12,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Windows.Forms;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     /// <summary>
     /// Double-clicking the control in the designer wires up Click.

@@ -6,7 +6,7 @@ using DalneTo.Interface;
 using DalneTo.Model;
 using DalneTo.View;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     public partial class SendTextControl : UserControl, ISendTextView
     {

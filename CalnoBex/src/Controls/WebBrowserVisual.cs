@@ -12,7 +12,7 @@ using DalneTo.Model.DicManage;
 using CalnoBex.Properties;
 using System.Web;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     [System.Security.Permissions.PermissionSetAttribute(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
     [System.Runtime.InteropServices.ComVisibleAttribute(true)]

@@ -4,7 +4,7 @@ using DalneTo.Interface;
 using DalneTo.Model;
 using DalneTo.View;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     partial class SendTextControl
     {
@@ -22,11 +22,11 @@ namespace CalnoBex.LordeTix
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.btnTitle = new CalnoBex.LordeTix.MMButtonWin8();
-            this.btnState = new CalnoBex.LordeTix.MMButtonWin8();
-            this.mmButtonWin83 = new CalnoBex.LordeTix.MMButtonWin8();
-            this.mmButtonWin82 = new CalnoBex.LordeTix.MMButtonWin8();
-            this.btnStop = new CalnoBex.LordeTix.MMButtonWin8();
+            this.btnTitle = new CalnoBex.Controls.MMButtonWin8();
+            this.btnState = new CalnoBex.Controls.MMButtonWin8();
+            this.mmButtonWin83 = new CalnoBex.Controls.MMButtonWin8();
+            this.mmButtonWin82 = new CalnoBex.Controls.MMButtonWin8();
+            this.btnStop = new CalnoBex.Controls.MMButtonWin8();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.SuspendLayout();
             // 

@@ -8,7 +8,7 @@ using DalneTo.Data;
 using DalneTo.EnvironmentModel;
 using DalneTo.Model;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     public class SplitPanel : SplitContainer
     {

@@ -1,4 +1,4 @@
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     /// <summary>
     /// MMButtonWin8 的鼠标状态

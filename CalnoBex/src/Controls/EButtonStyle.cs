@@ -1,4 +1,4 @@
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     /// <summary>
     /// 可收缩面板按钮的鼠标状态

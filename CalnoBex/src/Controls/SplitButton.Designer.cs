@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     partial class SplitButton
     {

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     public sealed class RightMenu : ContextMenuStrip
     {

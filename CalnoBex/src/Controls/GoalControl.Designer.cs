@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     /// <summary>
     /// 

@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     public class TyPanel : Panel
     {

@@ -4,7 +4,7 @@
  */
 using System.Windows.Forms;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     public class PanelEx : Panel
     {

@@ -1,7 +1,7 @@
 using System;
 using DalneTo.Base;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     public class FlashClass
     {

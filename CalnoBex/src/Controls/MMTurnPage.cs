@@ -13,7 +13,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DalneTo.Base;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     public partial class MMTurnPage : UserControl
     {

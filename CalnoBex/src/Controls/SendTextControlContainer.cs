@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     public class SendTextControlContainer
     {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using DalneTo.Base;
 using System.ComponentModel;
 
-namespace CalnoBex.LordeTix
+namespace CalnoBex.Controls
 {
     [DefaultEvent("Click")]
     public partial class SplitButton : UserControl
