@@ -167,9 +167,7 @@ namespace CalnoBex.Controls
         {
             var js = Resources.jquery_3_0_0;
             var css = Resources.typo;
-            var res = Resources.SeeArea.Replace("<!--jq-->", "<script>" + js + "</script>").Replace("<!--css-->", "<style>" + css + "</style>");
-
-            return res;
+            return Resources.SeeArea.Replace("<!--jq-->", "<script>" + js + "</script>").Replace("<!--css-->", "<style>" + css + "</style>");
         }
 
 
@@ -373,8 +371,7 @@ namespace CalnoBex.Controls
                     }
                     htmlArray[item.Start] = "<span class='words" + className + "' title='" + title + "' data-code='" + item.Code + "' data-index='" + item.Index + "'>" + htmlArray[item.Start];
 
-                    var end = "";
-                    htmlArray[item.Start + item.Length - 1] += end + "</span>";
+                    htmlArray[item.Start + item.Length - 1] += "</span>";
 
                 }
 

@@ -201,17 +201,17 @@ namespace CalnoBex.Forms
                     dataGridScore.DataSource = DataTable;
                     GetTotal = MainInitModel.Instance.SqliteModel.GetTotalCount();
                     Maxjj = MainInitModel.Instance.SqliteModel.GetJJMax();
-                    var tmp = dataGridScore.Columns["文章标识"];
-                    if (tmp != null) { tmp.Visible = false; }
+                    var idColumn = dataGridScore.Columns["文章标识"];
+                    if (idColumn != null) { idColumn.Visible = false; }
                     dataGridScore.Columns["year"].Visible = false;
                     dataGridScore.Columns["month"].Visible = false;
-                    var tmp2 = dataGridScore.Columns["machineKey"];
-                    if (tmp2 != null) { tmp2.Visible = false; }
-                    var tmp3 = dataGridScore.Columns["标题"];
-                    if (tmp3 != null)
+                    var machineKeyColumn = dataGridScore.Columns["machineKey"];
+                    if (machineKeyColumn != null) { machineKeyColumn.Visible = false; }
+                    var titleColumn = dataGridScore.Columns["标题"];
+                    if (titleColumn != null)
                     {
-                        tmp3.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-                        tmp3.Width = 100;
+                        titleColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+                        titleColumn.Width = 100;
                     }
                     lblCount.Text = dataGridScore.Rows.Count + "/" + GetTotal;
                 });
@@ -270,8 +270,7 @@ namespace CalnoBex.Forms
             {
                 this.UIThread(() =>
                 {
-                    DateTime arg = (DateTime)e.Argument;
-                    SetMonthPageModel(arg);
+                    SetMonthPageModel((DateTime)e.Argument);
                     CurrentPageModel = MonthPageModel;
                     if (CurrentPageModel != null)
                     {

@@ -25,7 +25,7 @@ namespace CalnoBex.Forms {
             InitializeComponent();
         }
 
-        private void SettingForm_Load(object sender, EventArgs e) {
+        private void UpdateForm_Load(object sender, EventArgs e) {
             this.SetIco();
             _presenter = new UpdateFormPresenter(this);
             _presenter.PresenterInit();
@@ -184,7 +184,7 @@ namespace CalnoBex.Forms {
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "添雨跟打器检查更新";
             this.FormClosed += new FormClosedEventHandler(this.UpdateForm_FormClosed);
-            this.Load += new EventHandler(this.SettingForm_Load);
+            this.Load += new EventHandler(this.UpdateForm_Load);
             this.KeyDown += new KeyEventHandler(this.UpdateForm_KeyDown);
             this.ResumeLayout(false);
             this.PerformLayout();

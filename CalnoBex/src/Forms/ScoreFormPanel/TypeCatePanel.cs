@@ -75,8 +75,7 @@ namespace CalnoBex.Forms.ScoreFormPanel
                 SpeedPointModel.SetSource(DalneTo.Data.TempData.Instance.TypeReport, TypeData.Instance.TypeText);
                 dataGridScore.RowEnter += (o, args) =>
                 {
-                    string text = dataGridScore.Rows[args.RowIndex].Cells["Text"].Value as string;
-                    tbxText.Text = text;
+                    tbxText.Text = dataGridScore.Rows[args.RowIndex].Cells["Text"].Value as string;
                 };
             }
         }
@@ -234,7 +233,7 @@ namespace CalnoBex.Forms.ScoreFormPanel
         {
             if (SpeedPointModel != null)
             {
-                Clipboard.SetImage((Image)SpeedPointModel.GetShareBmp());
+                Clipboard.SetImage(SpeedPointModel.GetShareBmp());
                 GlobalModel.Instance.QQOperation.SendToQQ();
             }
         }
@@ -243,7 +242,7 @@ namespace CalnoBex.Forms.ScoreFormPanel
         {
             if (SpeedPointModel != null)
             {
-                Clipboard.SetImage((Image)SpeedPointModel.GetShareBmp());
+                Clipboard.SetImage(SpeedPointModel.GetShareBmp());
             }
         }
 
