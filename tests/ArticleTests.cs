@@ -17,7 +17,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Article sending (issue 9): the article window's presenter over the shared start-up of
+    /// Article sending: the article window's presenter over the shared start-up of
     /// EngineTests (working folder, databases, main presenter), and the two ways of cutting.
     /// </summary>
     public class ArticleTests

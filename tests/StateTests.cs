@@ -21,7 +21,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Start-up, settings and the local databases (issue 3).
+    /// Start-up, settings and the local databases.
     /// </summary>
     public class StateTests
     {
